@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class GuideWindow : IWindow {
+
+	public UIScrollView scrollView;
+
+	void Awake() 
+	{
+       
+    }
+
+	// 初始化
+	void Start ()
+	{
+		UISprite[] arr = scrollView.GetComponentsInChildren<UISprite>();
+		for(int i = 0;i < arr.Length;i++)
+		{
+			// Only sprites named Sprite1, Sprite2 and so on, in child order, get placed. Each sits
+			// one sprite width to the right of the one before.
+			if(arr[i].name == "Sprite"+(i+1).ToString())
+			{
+				arr[i].transform.localPosition = new Vector3(i*arr[i].width,arr[i].transform.localPosition.y,arr[i].transform.localPosition.z);
+			}
+		}
+    }
+	
+	void Update ()
+	{
+       
+    }
+
+	public void OnClickStart(GameObject control)
+	{
+		Debug.Log("点击的启动按钮");
+	}
+}
