@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CameraItems;
+using static CameraItems;
 
 public class CameraMenuController : MonoBehaviour 
 {

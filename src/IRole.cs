@@ -1441,7 +1441,7 @@ public class IRole : MonoBehaviour
         skinColorId = ItemDefaultId.SKIN_COLOR;
         // For any sex value other than the two handled here, every id except skin color stays 0
         // and is looked up as 0.
-        if (sex == EmItemSex.IS_FAMALE)
+        if (sex == EmItemSex.IS_FEMALE)
         {
             hairId = ItemDefaultId.FEMALE_HAIR_DEFAULT;
             faceId = ItemDefaultId.FEMALE_FACE_DEFAULT;

@@ -1,0 +1,110 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+// The app's HTTP requests, run as coroutines on CoroutineProvider: the server address lookup and
+// the typed form posts, whose replies go to GetServerDataControler by type.
+public class HttpServerHelper
+{
+	public static HttpServerHelper HSH = new HttpServerHelper();
+
+	// Set by CoroutineProvider.SetOverTimeBreak when no reply came in time.
+	public bool isOverTime;
+
+	private const float OverTime = 15f;
+	private int waiting;
+
+	public IEnumerator Get(string url)
+	{
+		Send();
+		WWW www = new WWW(url);
+		yield return www;
+		if (Late())
+		{
+			yield break;
+		}
+		if (string.IsNullOrEmpty(www.error))
+		{
+			GetServerDataControler.GDC.ChangeBaseServerIP(www.text);
+		}
+		else
+		{
+			GetServerDataControler.GDC.ErrorWork(www.error, "get");
+		}
+	}
+
+	// Looks up the server address, then posts there.
+	public IEnumerator GetNew(string url, Dictionary<string, string> post)
+	{
+		Send();
+		WWW www = new WWW(url);
+		yield return www;
+		if (Late())
+		{
+			yield break;
+		}
+		Hashtable ht = string.IsNullOrEmpty(www.error) ? MiniJSON.jsonDecode(www.text) as Hashtable : null;
+		if (ht != null && ht["statuCode"] != null && ht["statuCode"].ToString() == "0")
+		{
+			UserInfo.GetUserInfo.WorkServerIP = (ht["data"] as Hashtable)["serverUrl"].ToString();
+			CoroutineProvider.sInstance.StartCoroutine(Post(UserInfo.GetUserInfo.WorkServerIP, post));
+		}
+		else
+		{
+			GetServerDataControler.GDC.FailGetTrueUrlAndLogin(url, post);
+		}
+	}
+
+	// watch false: no time-out (the payment checks).
+	public IEnumerator Post(string url, Dictionary<string, string> post, bool watch = true)
+	{
+		WWWForm form = new WWWForm();
+		foreach (KeyValuePair<string, string> pair in post)
+		{
+			form.AddField(pair.Key, pair.Value);
+		}
+		if (watch)
+		{
+			Send();
+		}
+		WWW www = new WWW(url, form);
+		yield return www;
+		if (watch && Late())
+		{
+			yield break;
+		}
+		if (string.IsNullOrEmpty(www.error))
+		{
+			GetServerDataControler.GDC.JsonWork(www.text, post["type"]);
+		}
+		else
+		{
+			GetServerDataControler.GDC.ErrorWork(www.error, post["type"]);
+		}
+	}
+
+	// One time-out watch for all requests in flight, counted from the last one sent.
+	private void Send()
+	{
+		waiting++;
+		CoroutineProvider.sInstance.CancelInvoke("SetOverTimeBreak");
+		CoroutineProvider.sInstance.Invoke("SetOverTimeBreak", OverTime);
+	}
+
+	// True for a reply that came after the time-out, which has already been handled.
+	private bool Late()
+	{
+		waiting--;
+		CoroutineProvider.sInstance.CancelInvoke("SetOverTimeBreak");
+		if (isOverTime)
+		{
+			isOverTime = false;
+			return true;
+		}
+		if (waiting > 0)
+		{
+			CoroutineProvider.sInstance.Invoke("SetOverTimeBreak", OverTime);
+		}
+		return false;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Base of the app's windows.
+public class IWindow : MonoBehaviour
+{
+}

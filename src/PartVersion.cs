@@ -1,0 +1,7 @@
+/// <summary>
+/// 版本
+/// </summary>
+public enum PartVersion
+{
+    theA4comic,
+}

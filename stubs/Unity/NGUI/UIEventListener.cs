@@ -1,0 +1,23 @@
+// Stand-in for NGUI's UIEventListener: per-object click and press callbacks (the host runs onClick on a click).
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+
+	public VoidDelegate onClick;
+	public BoolDelegate onPress;
+
+	void OnPress(bool isPressed)
+	{
+		if (onPress != null) onPress(gameObject, isPressed);
+	}
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}

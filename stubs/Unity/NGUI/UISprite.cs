@@ -1,0 +1,9 @@
+// Stand-in for NGUI's UISprite: a widget showing a named sprite of an atlas.
+public class UISprite : UIWidget
+{
+	UIAtlas mAtlas;
+	string mSpriteName;
+
+	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
+	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+}

@@ -1,0 +1,9 @@
+// Stand-in for NGUI's UIToggle: a checkbox holding its state.
+using UnityEngine;
+
+public class UIToggle : MonoBehaviour
+{
+	bool mValue;
+
+	public bool value { get { return mValue; } set { mValue = value; } }
+}

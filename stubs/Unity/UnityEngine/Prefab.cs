@@ -1,0 +1,121 @@
+// Stand-in for the Unity editor's prefabs, which are not written: a placeholder object from a prefab file
+// (scripts on the first line, `FIELD N` list sizes after, for the scripts on it and below it) that makes missing children and components on demand.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Prefab
+	{
+		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+		static readonly HashSet<Type> filling = new HashSet<Type>();
+		static readonly char[] separators = { ' ', ',', '\t' };
+		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+		// The loaded prefab is kept out of the scene: its scripts wake only in its clones.
+		internal static GameObject Load(string file, string name)
+		{
+			string[] lines = File.ReadAllLines(file);
+			var root = new GameObject(name, false) { placeholder = true, sizes = new Dictionary<string, int>() };
+			for (int i = 1; i < lines.Length; i++)
+			{
+				string[] parts = lines[i].Split(separators, StringSplitOptions.RemoveEmptyEntries);
+				if (parts.Length == 2 && int.TryParse(parts[1], out int n)) root.sizes[parts[0]] = n;
+			}
+			if (lines.Length > 0)
+				foreach (string script in lines[0].Split(separators, StringSplitOptions.RemoveEmptyEntries))
+				{
+					Type t = FindType(script);
+					if (t == null) Debug.LogError("The script " + script + " named in " + file + " is missing!");
+					else root.AddComponent(t);
+				}
+			return root;
+		}
+
+		static IList Elements(GameObject owner, Type listType, string field, int n)
+		{
+			Type e = listType.IsArray ? listType.GetElementType() : listType.GetGenericArguments()[0];
+			IList list = listType.IsArray ? Array.CreateInstance(e, n) : (IList)Activator.CreateInstance(listType);
+			for (int i = 0; i < n; i++)
+			{
+				object v = Element(owner, e, field + i);
+				if (listType.IsArray) list[i] = v;
+				else list.Add(v);
+			}
+			return list;
+		}
+
+		// A GameObject or component reference is a placeholder child named after the field.
+		static object Element(GameObject owner, Type type, string name)
+		{
+			if (type == typeof(string)) return "";
+			if (type.IsValueType) return Activator.CreateInstance(type);
+			if (type == typeof(GameObject)) return Child(owner, name);
+			if (typeof(Component).IsAssignableFrom(type)) return Child(owner, name).GetComponent(type);
+			return type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : null;
+		}
+
+		internal static GameObject Child(GameObject parent, string name)
+		{
+			foreach (Transform t in parent.transform.children) if (t.go.name == name) return t.go;
+			var g = new GameObject(name, parent.inScene) { placeholder = true, sizes = parent.sizes };
+			g.transform.Attach(parent.transform);
+			g.Refresh();
+			return g;
+		}
+
+		// A script added to a placeholder gets its empty serialized fields filled as the editor would have:
+		// references with placeholder children, lists and arrays empty, strings "". The engine's and NGUI's
+		// own components are left alone; a field of a script type being filled stays null.
+		internal static void Fill(Component c)
+		{
+			Type type = c.GetType();
+			if (type.Assembly == typeof(Prefab).Assembly || !filling.Add(type)) return;
+			try
+			{
+				for (Type t = type; t.Assembly != typeof(Prefab).Assembly; t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(Fields))
+					{
+						if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+						Type ft = f.FieldType;
+						object v = f.GetValue(c);
+						if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
+						{
+							if (!(v as Object) && !filling.Contains(ft)) f.SetValue(c, Element(c.go, ft, f.Name));
+						}
+						else if (v == null && ft == typeof(string)) f.SetValue(c, "");
+						else if ((ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+							&& (v == null || ((IList)v).Count == 0 && c.go.sizes != null && c.go.sizes.ContainsKey(f.Name)))
+							f.SetValue(c, Elements(c.go, ft, f.Name, c.go.sizes != null && c.go.sizes.TryGetValue(f.Name, out int n) ? n : 0));
+					}
+			}
+			finally { filling.Remove(type); }
+		}
+
+		// A component type by its simple name, in every loaded assembly (and those they reference).
+		internal static Type FindType(string name)
+		{
+			if (types.TryGetValue(name, out Type found)) return found;
+			for (int pass = 0; pass < 2; pass++)
+			{
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					Type[] all;
+					try { all = a.GetTypes(); }
+					catch (ReflectionTypeLoadException e) { all = e.Types; }
+					foreach (Type t in all)
+						if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t)) return types[name] = t;
+				}
+				if (pass == 0)
+					foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+						foreach (AssemblyName r in a.GetReferencedAssemblies())
+							if (!r.Name.StartsWith("System") && !r.Name.StartsWith("Microsoft") && r.Name != "netstandard" && r.Name != "mscorlib")
+								try { Assembly.Load(r); } catch (Exception) { }
+			}
+			return null;
+		}
+	}
+}

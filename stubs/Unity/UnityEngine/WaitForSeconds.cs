@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's WaitForSeconds: a coroutine resumes once that much game time has passed.
+namespace UnityEngine
+{
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+}

@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The app as the example starts it: the game server stand-in on a free loopback port, the
+// persistent data folder in a temporary directory, the start scene, frames stepped until a condition.
+public sealed class Harness : IDisposable
+{
+    public readonly GameServer.Server Server;
+    public readonly string Dir;
+    readonly StringWriter log = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    public Harness(string settings = "isFirstPlay=1\n", bool server = true, bool forceUpdate = false, bool newVersion = false)
+    {
+        Dir = Path.Combine(Path.GetTempPath(), "pis-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Dir);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Dir);
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        File.WriteAllText(Path.Combine(Dir, "StartConfig.txt"), "LoginIp=http://127.0.0.1:" + port + "/lookup\n" + settings);
+        if (server) Server = GameServer.Server.Start(port, Player.ResourcesRoot, forceUpdate, newVersion);
+        Console.SetOut(log);
+        App.Start();
+    }
+
+    // A second start of the app on the same device and server.
+    public void Restart() { App.Start(); }
+
+    public string Log { get { return log.ToString(); } }
+    public bool Until(Func<bool> condition, float seconds = 10) { return Player.RunUntil(condition, seconds); }
+    public bool Shown(string window) { return GameObject.Find(window) != null; }
+    public string Screen() { return App.Screen(); }
+    public void Do(params string[] commands) { foreach (string c in commands) App.Command(c); }
+
+    public void Dispose()
+    {
+        Player.Reset();
+        Console.SetOut(console);
+        if (Server != null) Server.Stop();
+        try { Directory.Delete(Dir, true); } catch (IOException) { }
+        string errors = string.Join("\n", Log.Split('\n').Where(x => x.StartsWith("Error: System.")));
+        Assert.True(errors == "", errors);
+    }
+}
