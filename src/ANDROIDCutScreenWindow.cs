@@ -76,8 +76,8 @@ public class AndroidCutScreenWindow : IWindow {
 	
 	/// <summary>
 	/// AddOrDeleteButtonDisplay hides the add button once this many roles are shown.
-	/// DisplayRoleParentList needs at least this many slots, because AddHuman indexes it by the
-	/// current role count.
+	/// DisplayRoleParentList needs at least this many slots, because AddHuman gives each shown
+	/// role a slot of its own.
 	/// </summary>
 	public int MaxPeopleDisplayNumber = 3;			// 最大人物数量
 	public List<GameObject>	DisplayRoleParentList = new List<GameObject>();
@@ -269,12 +269,14 @@ public class AndroidCutScreenWindow : IWindow {
 				{
 					if( WebCamTexture.devices[cameraIndex].isFrontFacing )
 					{
+						webCameraTexture = new WebCamTexture(WebCamTexture.devices[cameraIndex].name);
 					}
 				}
 				else
 				{
 					if( !WebCamTexture.devices[cameraIndex].isFrontFacing )
 					{
+						webCameraTexture = new WebCamTexture(WebCamTexture.devices[cameraIndex].name);
 					}
 				}
 				
@@ -299,9 +301,8 @@ public class AndroidCutScreenWindow : IWindow {
 		GameObject RoleRObj = Instantiate(cloneRole) as GameObject;
 		tempDeleteRole = RoleRObj;
 		
-		// The slot is chosen by the current count: 0 roles gives slot 0 and 2 roles gives slot 2.
-		// The count must stay below DisplayRoleParentList.Count.
-		RoleRObj.transform.parent = DisplayRoleParentList[DisplayRoleList.Count].transform;
+		// The first slot that holds no shown role. The count must stay below DisplayRoleParentList.Count.
+		RoleRObj.transform.parent = DisplayRoleParentList.Find(slot => !DisplayRoleList.Exists(r => r.transform.parent == slot.transform)).transform;
 		RoleRObj.transform.localScale = Vector3.one;
 		RoleRObj.transform.localEulerAngles = Vector3.zero;
 		RoleRObj.transform.localPosition = Vector3.zero;
@@ -467,7 +468,7 @@ public class AndroidCutScreenWindow : IWindow {
 	public void PlayRandomAnimation()
 	{
 		IActionAnimation ia = ActionAnimationConfig.RandomMainAction();
-		IRole role = cloneRole.GetComponentInChildren<IRole>();
+		IRole role = tempDeleteRole.GetComponentInChildren<IRole>();
 		if(role != null)
 		{
 			role.Play(ia.AnimationId);
@@ -1757,7 +1758,7 @@ public class AndroidCutScreenWindow : IWindow {
 		for (int j = 0; j < allPanelList.Count; j ++)
 		{
 			tempBool = true;
-			for (int i = j; i < allPanelList.Count - 1; i ++)
+			for (int i = 0; i < allPanelList.Count - 1; i ++)
 			{
 				if(allPanelList[i].depth > allPanelList[i + 1].depth)
 				{

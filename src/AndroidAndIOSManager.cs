@@ -93,6 +93,7 @@ public class AndroidAndIOSManager : MonoBehaviour
 	
 	public void OnMainCameraShare(string title,string ImageCount,string RoleName,string RoleId)
 	{
+		ShareSDKManager.sInstance.Share(2, int.Parse(ImageCount));
 	}
 	
 	public void SetCameraFocus()

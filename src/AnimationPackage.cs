@@ -38,8 +38,7 @@ public class AnimationPackage
     /// </summary>
     public static Dictionary<string, AnimationPackage> MyDicAnimationPackage = new Dictionary<string, AnimationPackage>();
     /// <summary>
-    /// Token packs. Nothing in this class ever adds to this map, so until something else fills it,
-    /// lookups and moves that go through it find nothing.
+    /// Token packs: LoadConfig puts here the packs that have a token price.
     /// </summary>
     public static Dictionary<string, AnimationPackage> DicTokenAnimationPackage = new Dictionary<string, AnimationPackage>();
 
@@ -148,6 +147,7 @@ public class AnimationPackage
             package.name = packageEle.GetAttribute("PackAgeName");
             package.PackAgeIcon = packageEle.GetAttribute("PackAgeIcon");
             package.gold = packageEle.GetAttribute("gold");
+            package.token = packageEle.GetAttribute("token");
             package.PackAgeIconAtlas = packageEle.GetAttribute("PackAgeIconAtlas");
             // The attribute is parsed as an unsigned integer: 0 gives false and any other value
             // gives true. A missing or empty attribute leaves isActive at false.
@@ -176,8 +176,8 @@ public class AnimationPackage
                 package.AnimationList.Add(animation);
             }
             // Add throws on a duplicate PackAgeID. Calling LoadConfig a second time without
-            // clearing the map also throws on the first package.
-            DicAnimationPackage.Add(package.id, package);
+            // clearing the map also throws on the first package. A pack with a token price is a token pack.
+            (string.IsNullOrEmpty(package.token) || package.token == "0" ? DicAnimationPackage : DicTokenAnimationPackage).Add(package.id, package);
             Debug.Log(DicAnimationPackage.Keys.Count.ToString());
         }
     }

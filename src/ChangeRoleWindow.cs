@@ -1859,18 +1859,18 @@ public class ChangeRoleWindow : IWindow
         if (currentItemType == EmItemType.IT_EquipSuit)
         {
 
-            // tempSex 0 takes the bought slots from the woman preview and any other value from the
-            // man preview. Only hair, clothes and shoes are copied.
+            // A two-sex set takes the bought slots from the woman preview for tempSex 0 and from the
+            // man preview otherwise; a one-sex set from the single preview. Only hair, clothes and shoes are copied.
             if (tempSex == 0)
             {
                 
 
-                CopyUserRole(doubleRoleWoman.ThisUserRole, role.ThisUserRole,true);
+                CopyUserRole(sdtempItemPackage.haveTwoSex ? doubleRoleWoman.ThisUserRole : TempRole.ThisUserRole, role.ThisUserRole,true);
             }
             else {
                 
 
-                CopyUserRole(doubleRoleMan.ThisUserRole, role.ThisUserRole,true);
+                CopyUserRole(sdtempItemPackage.haveTwoSex ? doubleRoleMan.ThisUserRole : TempRole.ThisUserRole, role.ThisUserRole,true);
             }
 
             ItemPackage.MoveToUserDic(tempChangeBackgroundItemPackage.id);

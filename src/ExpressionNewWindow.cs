@@ -1266,13 +1266,13 @@ public class ExpressionNewWindow : IWindow
 			UserInfo.GetUserInfo.ActionAnimationId = this.wholeCurrentAniId;
 			bool isPlayPackageAnimation = false;
 			// Records whether the current animation belongs to an owned pack or a token pack, and
-			// which one. The first match wins the flag, but the inner break leaves the outer loop
-			// running, so a later pack with the same animation id overwrites ActionPackageId.
+			// which one. Inside a pack only the open pack matches, so another pack with the same
+			// animation id does not overwrite ActionPackageId.
 			foreach (KeyValuePair<string, AnimationPackage> keyValuePair in AnimationPackage.MyDicAnimationPackage)
 			{
 				foreach (IActionAnimation actionAnimation in keyValuePair.Value.AnimationList)
 				{
-					if (actionAnimation.AnimationId == this.wholeCurrentAniId)
+					if (actionAnimation.AnimationId == this.wholeCurrentAniId && (!this.isSecond || keyValuePair.Value == this.tempPackage))
 					{
 						isPlayPackageAnimation = true;
 						UserInfo.GetUserInfo.ActionPackageId = uint.Parse(keyValuePair.Value.id);

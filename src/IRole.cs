@@ -784,6 +784,8 @@ public class IRole : MonoBehaviour
         userRole.EyebrowItem = eyebrowItem;
         userRole.NoseItem = noseItem;
         userRole.MouthItem = mouthItem;
+        userRole.FeaturesItem = featuresItem;
+        userRole.GlassesItem = glassesItem;
         userRole.UpperClothesItem = upperClothesItem;
         userRole.LowerClothesItem = lowerClothesItem;
         userRole.ShoesItem = shoesItem;
@@ -795,6 +797,8 @@ public class IRole : MonoBehaviour
         ChangeEyebrowsComponent(eyebrowItem);
         ChangeNoseComponent(noseItem);
         ChangeMouthComponent(mouthItem);
+        ChangeFeaturesComponent(featuresItem);
+        ChangeGlassesComponent(glassesItem);
         ChangeUpperClothesComponent(upperClothesItem);
         ChangeLowerClothesComponent(lowerClothesItem);
         ChangeShoesComponent(shoesItem);
@@ -1673,6 +1677,8 @@ public class IRole : MonoBehaviour
         leftHandEffetNode2.atlas = null;
 
         rightHandEffetNode1.atlas = null;
+
+        Symbol.atlas = null;
     }
 
     /// <summary>

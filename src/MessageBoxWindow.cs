@@ -148,7 +148,7 @@ public class MessageBoxWindow : IWindow
     {
         // Cancels pending timed hints first so they cannot replay the tween after it is forced
         // down.
-        CancelInvoke("OnClickWoZhiDaoFunction");
+        CancelInvoke("OnClickWoZhiDao");
         CancelInvoke("OnClickYinDao");
         IsUp = true;
         tempMoveTween.Play(false);

@@ -89,7 +89,7 @@ public class ScreenshotManager
 	// A still of the role held at the action's pause frame.
 	public void AnimationScreenShotOneImage(GameObject window, IActionAnimation action)
 	{
-		CoroutineProvider.sInstance.StartCoroutine(ExpressionShot(window, action, true));
+		CoroutineProvider.sInstance.StartCoroutine(ExpressionShot(action, true));
 	}
 
 	public void AnimationScreenShot(GameObject window)
@@ -100,10 +100,10 @@ public class ScreenshotManager
 	// Ten frames a second over the action's clip, for an animated picture.
 	public void AnimationScreenShot(GameObject window, IActionAnimation action)
 	{
-		CoroutineProvider.sInstance.StartCoroutine(ExpressionShot(window, action, false));
+		CoroutineProvider.sInstance.StartCoroutine(ExpressionShot(action, false));
 	}
 
-	IEnumerator ExpressionShot(GameObject window, IActionAnimation action, bool still)
+	IEnumerator ExpressionShot(IActionAnimation action, bool still)
 	{
 		bool play = role != null && action != null;
 		if (play)
@@ -147,10 +147,7 @@ public class ScreenshotManager
 		{
 			role.Play(action);
 		}
-		if (window != null)
-		{
-			window.SendMessage("SetAllButtonEnable");
-		}
+		// The share sheet, once closed, unlocks the window's buttons (AndroidAndIOSManager.CloseTheLoading).
 		ShareSDKManager.sInstance.Share(1, AniShotCount);
 	}
 

@@ -25,11 +25,12 @@ public class ShareSDKManager
 		GetServerDataControler.GDC.Login(UserInfo.GetUserInfo.Serial_number, user["uid"].ToString(), platform, GameObject.Find("CreateAccountWindow"));
 	}
 
-	// Shares the expression capture (expressionShotImage0..count-1.png); a share done earns its reward.
+	// Shares the expression capture (type 1: expressionShotImage0..count-1.png) or the camera shots (type 2:
+	// mianCameraShotImage0..count-1.png); a share done earns its reward.
 	public void Share(int type, int count)
 	{
 		Hashtable content = new Hashtable();
-		content["imagePath"] = GlobalSetting.GetSaveShotPath() + "/expressionShotImage0.png";
+		content["imagePath"] = GlobalSetting.GetSaveShotPath() + (type == 2 ? "/mianCameraShotImage0.png" : "/expressionShotImage0.png");
 		content["imageCount"] = count;
 		ShareSDK.shareContent(PlatformType.WeChatMoments, content, OnShare);
 	}

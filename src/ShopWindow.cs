@@ -585,7 +585,7 @@ public class ShopWindow : IWindow
             }
             GameObject tempObject = Instantiate(tempShopItem) as GameObject;
 
-            tempObject.transform.parent = StarGrid.transform;
+            tempObject.transform.parent = shopScrollView.transform;
             tempObject.name = item.Key.ToString();
             tempObject.transform.localScale = Vector3.one;
             tempObject.transform.localEulerAngles = Vector3.zero;
@@ -971,6 +971,7 @@ public class ShopWindow : IWindow
     {
         Debug.Log("11111111111111");
 
+        IsToken = false;
         isExpPackage = true;
         ShowParentObj.SetActive(true);
         BuyItem = control;
@@ -1667,7 +1668,7 @@ public class ShopWindow : IWindow
                     GetServerDataControler.GDC.BuyAnimationPackAgeByID(gameObject, BuyItem.name);
                 }
             }
-            else if (currentGoods == GoodsType.GT_EquipSuit)
+            else if (currentGoods == GoodsType.GT_EquipSuit || currentGoods == GoodsType.GT_Star && ItemPackage.DicItemPackage.ContainsKey(BuyItem.name))
             {
                 WindowManager.sInstance.Show("LoadingWindow");
                 WindowManager.sInstance.haveInfoWindow = false;
@@ -2222,7 +2223,7 @@ public class ShopWindow : IWindow
             {
                 theItem = item;
                 GameObject tempObject = Instantiate(tempShopItem) as GameObject;
-                tempObject.transform.parent = StarGrid.transform;
+                tempObject.transform.parent = tempView;
                 tempObject.name = theItem.Key.ToString();
                 tempObject.transform.localScale = Vector3.one;
                 tempObject.transform.localEulerAngles = Vector3.zero;

@@ -33,6 +33,49 @@ public class WindowManager
 		window.name = windowName;
 		window.transform.parent = GameObject.Find("UI Root").transform;
 		openWindows[windowName] = window;
+		if (windowName == "AndroidCutScreenWindow")
+		{
+			// The add-role panel's slide-up tween waits to be played and ends in AfterTweenFinishedFunction, as set on the prefab.
+			AndroidCutScreenWindow cut = window.GetComponent<AndroidCutScreenWindow>();
+			cut.bottomMovePanel.GetComponent<TweenPosition>().enabled = false;
+			EventDelegate.Add(cut.bottomMovePanel.GetComponent<TweenPosition>().onFinished, cut.AfterTweenFinishedFunction);
+		}
+		if (windowName == "HeadGenerationWindow")
+		{
+			// The portrait's move tween on mainObject waits to be played and ends in HeadMoveFinished, as set on the prefab.
+			HeadGenerationWindow head = window.GetComponent<HeadGenerationWindow>();
+			head.mainObject.GetComponent<TweenPosition>().enabled = false;
+			EventDelegate.Add(head.mainObject.AddComponent<UIPlayTween>().onFinished, head.HeadMoveFinished);
+		}
+		if (windowName == "DownloadWindow")
+		{
+			// The id input's shake (tween group 4) waits for the OK button's play tween, as set on the prefab.
+			TweenPosition shake = window.GetComponent<DownloadWindow>().roleIdInput.GetComponent<TweenPosition>();
+			shake.tweenGroup = 4;
+			shake.to = new Vector3(20f, 0f, 0f);
+			shake.enabled = false;
+		}
+		if (windowName == "CreateRoleWindow")
+		{
+			// The name input's shake (tween group 3) waits for the OK button's play tween, as set on the prefab.
+			TweenPosition shake = window.GetComponent<CreateRoleWindow>().inputName.GetComponent<TweenPosition>();
+			shake.tweenGroup = 3;
+			shake.to = new Vector3(20f, 0f, 0f);
+			shake.enabled = false;
+		}
+		if (windowName == "ChangeRoleWindow")
+		{
+			// The two item lists' slide tweens (group 1) wait for the tab buttons' play tweens and end in DetailsViewMoveFinished, as set on the prefab.
+			ChangeRoleWindow change = window.GetComponent<ChangeRoleWindow>();
+			foreach (GameObject list in new[] { change.huiDetailsGameObject, change.chuDetailsGameObject })
+			{
+				TweenPosition slide = list.GetComponent<TweenPosition>();
+				slide.tweenGroup = 1;
+				slide.duration = 0.3f;
+				slide.enabled = false;
+				EventDelegate.Add(slide.onFinished, change.DetailsViewMoveFinished);
+			}
+		}
 		return window;
 	}
 

@@ -1,6 +1,10 @@
+using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using GameServer;
+using cn.sharesdk.unity3d;
 using Xunit;
 
 public class StartTests
@@ -31,6 +35,136 @@ public class StartTests
             Assert.True(guest.Guest);
             Assert.Equal(guest.AuthorizeId, UserInfo.GetUserInfo.Authorize_id);
             Assert.Equal(guest.Gold, UserInfo.GetUserInfo.Gold);
+        }
+    }
+
+    static string Content(string box) { return GameObject.Find(box).transform.Find("contentLabel").gameObject.GetComponents<UILabel>().Single().text; }
+
+    [Fact]
+    public void ForcedUpdateShowsTheBoxWhoseOkQuits()
+    {
+        using (var h = new Harness(forceUpdate: true))
+        {
+            Assert.True(h.Until(() => h.Shown("MessageBoxWindow")));
+            Assert.Equal("info_0093", Content("MessageBoxWindow"));
+            h.Do("click MessageBoxWindow OnClickOk");
+            Assert.True(Player.QuitRequested);
+        }
+    }
+
+    [Fact]
+    public void NewerVersionShowsItsPromptOnTheMainScreen()
+    {
+        using (var h = new Harness("isFirstPlay=1\nisFirstLogin=1\n", newVersion: true))
+        {
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.WorkServerIP != ""));
+            Assert.False(h.Shown("PromptBoxWindow"));
+            h.Do("click CreateAccountWindow OnClickFastLoginButton", "click MessageBoxWindow OnClickOk");
+            Assert.True(h.Until(() => h.Shown("MainWindow") && h.Shown("PromptBoxWindow")));
+            Assert.Equal("info_0092", Content("PromptBoxWindow"));
+            Assert.True(h.Until(() => !h.Shown("PromptBoxWindow")));
+        }
+    }
+
+    [Fact]
+    public void AGuestsLaterFastLoginOpensTheMainScreen()
+    {
+        using (var h = new Harness())
+        {
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.WorkServerIP != ""));
+            h.Do("click CreateAccountWindow OnClickFastLoginButton", "click MessageBoxWindow OnClickOk");
+            Assert.True(h.Until(() => h.Shown("CreateRoleWindow")));
+            h.Restart();
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.WorkServerIP != ""));
+            h.Do("click CreateAccountWindow OnClickFastLoginButton", "click MessageBoxWindow OnClickOk");
+            Assert.True(h.Until(() => h.Screen().Contains("goldLabel label:\"500\"")));
+            Assert.False(h.Shown("CreateRoleWindow") || h.Shown("RenWuRewardWindow"));
+            Assert.Single(h.Server.Accounts);
+        }
+    }
+
+    [Theory]
+    [InlineData("OnClickQQLogin", PlatformType.QZone, TTYPE.QZone)]
+    [InlineData("OnClickWeChatLogin", PlatformType.WeChat, TTYPE.WeChat)]
+    [InlineData("OnClickWeiBoLogin", PlatformType.SinaWeibo, TTYPE.SinaWeibo)]
+    public void SocialSignInLogsInForThatPlatformWithItsDailyMissions(string button, PlatformType platform, TTYPE type)
+    {
+        using (var h = new Harness())
+        {
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.WorkServerIP != ""));
+            h.Do("click CreateAccountWindow " + button);
+            Assert.True(h.Until(() => h.Screen().Contains("OneDayMoney label:\"10\"")));
+            Account a = h.Server.Accounts.Values.Single();
+            Assert.False(a.Guest);
+            Assert.Equal(((int)type).ToString(), a.Platform);
+            Assert.Equal(ShareSDK.UserId(platform), a.Username);
+            Assert.Equal(type, UserInfo.GetUserInfo.tp);
+            Assert.Equal(a.AuthorizeId, StartConfig.GetStartData("theUserId"));
+            Assert.Equal(5, UserInfo.GetUserInfo.DQ.QuestList.Count);
+            Assert.True(UserInfo.GetUserInfo.DQ.QuestList[0].haveDone);
+            Assert.Contains("goldLabel label:\"" + a.Gold + "\"", h.Screen());
+            Assert.False(h.Shown("LoadingWindow"));
+        }
+    }
+
+    [Fact]
+    public void QuickLoginAtStartWhenTheUserIdIsStored()
+    {
+        using (var h = new Harness())
+        {
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.WorkServerIP != ""));
+            h.Do("click CreateAccountWindow OnClickQQLogin");
+            Assert.True(h.Until(() => h.Shown("MainWindow")));
+            h.Restart();
+            // no input: the stored user starts a device login by itself
+            Assert.True(h.Until(() => h.Shown("CreateRoleWindow")));
+            Assert.Equal(2, h.Server.Accounts.Count);
+            Assert.Equal(h.Server.Accounts.Values.Single(a => a.Guest).AuthorizeId, UserInfo.GetUserInfo.Authorize_id);
+        }
+    }
+
+    [Fact]
+    public void WithoutTheServerTheErrorPromptShowsAndTheAppGoesBackToLogin()
+    {
+        using (var h = new Harness(server: false))
+        {
+            Assert.True(h.Until(() => h.Shown("PromptBoxWindowFunction")));
+            Assert.Equal("info_0025", Content("PromptBoxWindowFunction"));
+            GameObject login = GameObject.Find("CreateAccountWindow");
+            Assert.True(h.Until(() => !h.Shown("PromptBoxWindowFunction")));
+            Assert.True(h.Until(() => login == null && h.Shown("CreateAccountWindow")));
+            Assert.Equal(ApplicationState.AS_Login, ApplicationStateManager.sInstance.CurrentState);
+        }
+    }
+
+    [Fact]
+    public void AServerThatNeverAnswersTimesOutBackToLogin()
+    {
+        using (var h = new Harness(server: false))
+        {
+            var silent = new TcpListener(IPAddress.Loopback, new Uri(StartConfig.GetStartData("LoginIp")).Port);
+            silent.Start();
+            try
+            {
+                GameObject login = null;
+                Assert.True(h.Until(() => (login = GameObject.Find("CreateAccountWindow")) != null));
+                Assert.False(h.Until(() => h.Shown("PromptBoxWindowFunction"), 14));
+                Assert.True(h.Until(() => h.Shown("PromptBoxWindowFunction"), 3));
+                Assert.Equal("info_0025", Content("PromptBoxWindowFunction"));
+                Assert.True(h.Until(() => login == null && h.Shown("CreateAccountWindow") && !h.Shown("PromptBoxWindowFunction")));
+            }
+            finally { silent.Stop(); }
+        }
+    }
+
+    [Fact]
+    public void TheBackKeyQuitsOnTheLoginScreen()
+    {
+        using (var h = new Harness())
+        {
+            Assert.True(h.Until(() => h.Shown("CreateAccountWindow") && UserInfo.GetUserInfo.WorkServerIP != ""));
+            h.Do("key Escape");
+            Assert.True(Player.QuitRequested);
         }
     }
 }

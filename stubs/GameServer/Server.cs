@@ -248,7 +248,7 @@ namespace GameServer
 				case "18":
 					string task = Arg(f, "task_token_type");
 					string[] m = Missions.FirstOrDefault(x => x[0] == task);
-					if (m == null || task == "1") return Reply("1801");
+					if (m == null || task == "1" || a.Guest) return Reply("1801");      // guests have no daily missions
 					if (a.MissionsDone.Contains(task)) return Reply("1802");
 					if (task == "5" && !new[] { "2", "3", "4" }.All(a.MissionsDone.Contains)) return Reply("1803");
 					Complete(a, m);

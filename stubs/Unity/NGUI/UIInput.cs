@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIInput: a text field holding its value and whether it has the keyboard focus.
+// Stand-in for NGUI's UIInput: a text field holding its value (shown on its label) and whether it has the keyboard focus.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -7,7 +7,20 @@ public class UIInput : MonoBehaviour
 
 	string mValue = "";
 
-	public string value { get { return mValue; } set { mValue = value ?? ""; } }
+	// The label that shows the text: this one, or else the input's own or first child UILabel.
+	public UILabel label;
+
+	public string value
+	{
+		get { return mValue; }
+		set
+		{
+			mValue = value ?? "";
+			UILabel[] own = GetComponentsInChildren<UILabel>(true);
+			if (label != null) label.text = mValue;
+			else if (own.Length > 0) own[0].text = mValue;
+		}
+	}
 
 	public bool isSelected
 	{

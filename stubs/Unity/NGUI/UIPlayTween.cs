@@ -14,6 +14,12 @@ public class UIPlayTween : MonoBehaviour
 
 	int mActive;
 
+	// NGUI's default trigger: a click on its object plays it forward.
+	void OnClick()
+	{
+		Play(true);
+	}
+
 	public void Play(bool forward)
 	{
 		mActive = 0;

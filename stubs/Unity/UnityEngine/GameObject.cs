@@ -74,13 +74,13 @@ namespace UnityEngine
 			return c;
 		}
 
-		// On a placeholder a missing component is added.
+		// On a placeholder a missing component is added (not a UIPlayTween: the scripts add their own where none is).
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return placeholder && !type.IsAbstract ? AddComponent(type) : null;
+			return placeholder && !type.IsAbstract && type != typeof(UIPlayTween) ? AddComponent(type) : null;
 		}
 
 		public Component GetComponent(string type)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity editor's prefabs, which are not written: a placeholder object from a prefab file
-// (scripts on the first line, `FIELD N` list sizes after, for the scripts on it and below it) that makes missing children and components on demand.
+// (scripts on the first line, `FIELD N` list sizes after, for the scripts on it and below it, `inactive NAME...` children saved
+// inactive, `FIELD = NAME` a reference field's child named NAME, or at the path NAME) that makes missing children and components on demand.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +25,8 @@ namespace UnityEngine
 			{
 				string[] parts = lines[i].Split(separators, StringSplitOptions.RemoveEmptyEntries);
 				if (parts.Length == 2 && int.TryParse(parts[1], out int n)) root.sizes[parts[0]] = n;
+				else if (parts.Length > 1 && parts[0] == "inactive") foreach (string c in parts) root.sizes["inactive " + c] = 0;
+				else if (parts.Length == 3 && parts[1] == "=") root.sizes["= " + parts[0] + " " + parts[2]] = 0;
 			}
 			if (lines.Length > 0)
 				foreach (string script in lines[0].Split(separators, StringSplitOptions.RemoveEmptyEntries))
@@ -60,11 +63,21 @@ namespace UnityEngine
 
 		internal static GameObject Child(GameObject parent, string name)
 		{
+			int slash = name.LastIndexOf('/');
+			if (slash > 0) return Child(Child(parent, name.Substring(0, slash)), name.Substring(slash + 1));
 			foreach (Transform t in parent.transform.children) if (t.go.name == name) return t.go;
 			var g = new GameObject(name, parent.inScene) { placeholder = true, sizes = parent.sizes };
+			g.active = parent.sizes == null || !parent.sizes.ContainsKey("inactive " + name);
 			g.transform.Attach(parent.transform);
 			g.Refresh();
 			return g;
+		}
+
+		// A reference field's placeholder child is named after the field, or NAME where a `FIELD = NAME` line says so.
+		static string ChildName(GameObject owner, string field)
+		{
+			if (owner.sizes != null) foreach (string k in owner.sizes.Keys) if (k.StartsWith("= " + field + " ")) return k.Substring(field.Length + 3);
+			return field;
 		}
 
 		// A script added to a placeholder gets its empty serialized fields filled as the editor would have:
@@ -84,7 +97,7 @@ namespace UnityEngine
 						object v = f.GetValue(c);
 						if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 						{
-							if (!(v as Object) && !filling.Contains(ft)) f.SetValue(c, Element(c.go, ft, f.Name));
+							if (!(v as Object) && !filling.Contains(ft)) f.SetValue(c, Element(c.go, ft, ChildName(c.go, f.Name)));
 						}
 						else if (v == null && ft == typeof(string)) f.SetValue(c, "");
 						else if ((ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
