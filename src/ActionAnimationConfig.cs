@@ -57,7 +57,7 @@ public static class ActionAnimationConfig
                 action.Gold = uint.Parse(actionEle.GetAttribute("gold")).ToString();
             }
 
-            // A duplicate AnimationId throws. Call Clear before loading again.
+            // A duplicate AnimationId throws, and so does a second load.
             actionAnimationDic.Add(action.AnimationId, action);
             actionAnimationList.Add(action.AnimationId);
             shopAnimationDic.Add(action.AnimationId, action);

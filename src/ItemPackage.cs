@@ -138,7 +138,7 @@ public class ItemPackage
                     package.ItemList.Add(item);
                 }
             }
-            // A duplicate PackAgeID throws. Call Clear before loading again.
+            // A duplicate PackAgeID throws, and so does a second load.
             DicItemPackage.Add(package.id, package);
         }
     }

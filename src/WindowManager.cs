@@ -35,10 +35,9 @@ public class WindowManager
 		openWindows[windowName] = window;
 		if (windowName == "AndroidCutScreenWindow")
 		{
-			// The add-role panel's slide-up tween waits to be played and ends in AfterTweenFinishedFunction, as set on the prefab.
+			// The add-role panel's slide-up tween, as set on the prefab.
 			AndroidCutScreenWindow cut = window.GetComponent<AndroidCutScreenWindow>();
-			cut.bottomMovePanel.GetComponent<TweenPosition>().enabled = false;
-			EventDelegate.Add(cut.bottomMovePanel.GetComponent<TweenPosition>().onFinished, cut.AfterTweenFinishedFunction);
+			WaitingTween(cut.bottomMovePanel, 0, cut.AfterTweenFinishedFunction);
 		}
 		if (windowName == "HeadGenerationWindow")
 		{
@@ -49,34 +48,37 @@ public class WindowManager
 		}
 		if (windowName == "DownloadWindow")
 		{
-			// The id input's shake (tween group 4) waits for the OK button's play tween, as set on the prefab.
-			TweenPosition shake = window.GetComponent<DownloadWindow>().roleIdInput.GetComponent<TweenPosition>();
-			shake.tweenGroup = 4;
-			shake.to = new Vector3(20f, 0f, 0f);
-			shake.enabled = false;
+			// The id input's shake (tween group 4), played by the OK button's play tween, as set on the prefab.
+			WaitingTween(window.GetComponent<DownloadWindow>().roleIdInput.gameObject, 4, null).to = new Vector3(20f, 0f, 0f);
 		}
 		if (windowName == "CreateRoleWindow")
 		{
-			// The name input's shake (tween group 3) waits for the OK button's play tween, as set on the prefab.
-			TweenPosition shake = window.GetComponent<CreateRoleWindow>().inputName.GetComponent<TweenPosition>();
-			shake.tweenGroup = 3;
-			shake.to = new Vector3(20f, 0f, 0f);
-			shake.enabled = false;
+			// The name input's shake (tween group 3), played by the OK button's play tween, as set on the prefab.
+			WaitingTween(window.GetComponent<CreateRoleWindow>().inputName.gameObject, 3, null).to = new Vector3(20f, 0f, 0f);
 		}
 		if (windowName == "ChangeRoleWindow")
 		{
-			// The two item lists' slide tweens (group 1) wait for the tab buttons' play tweens and end in DetailsViewMoveFinished, as set on the prefab.
+			// The two item lists' slide tweens (group 1), played by the tab buttons' play tweens, as set on the prefab.
 			ChangeRoleWindow change = window.GetComponent<ChangeRoleWindow>();
 			foreach (GameObject list in new[] { change.huiDetailsGameObject, change.chuDetailsGameObject })
 			{
-				TweenPosition slide = list.GetComponent<TweenPosition>();
-				slide.tweenGroup = 1;
-				slide.duration = 0.3f;
-				slide.enabled = false;
-				EventDelegate.Add(slide.onFinished, change.DetailsViewMoveFinished);
+				WaitingTween(list, 1, change.DetailsViewMoveFinished).duration = 0.3f;
 			}
 		}
 		return window;
+	}
+
+	// A position tween of the group that waits to be played, ending in onFinished where one is given.
+	private static TweenPosition WaitingTween(GameObject go, int group, EventDelegate.Callback onFinished)
+	{
+		TweenPosition tween = go.GetComponent<TweenPosition>();
+		tween.tweenGroup = group;
+		tween.enabled = false;
+		if (onFinished != null)
+		{
+			EventDelegate.Add(tween.onFinished, onFinished);
+		}
+		return tween;
 	}
 
 	// A message box (two buttons) or prompt (no cancel key: it slides away after a few seconds).

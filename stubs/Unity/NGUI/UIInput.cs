@@ -16,9 +16,8 @@ public class UIInput : MonoBehaviour
 		set
 		{
 			mValue = value ?? "";
-			UILabel[] own = GetComponentsInChildren<UILabel>(true);
-			if (label != null) label.text = mValue;
-			else if (own.Length > 0) own[0].text = mValue;
+			UILabel[] own = label != null ? new[] { label } : GetComponentsInChildren<UILabel>(true);
+			if (own.Length > 0) own[0].text = mValue;
 		}
 	}
 

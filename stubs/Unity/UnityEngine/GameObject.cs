@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true, inScene, placeholder, live;
-		internal Dictionary<string, int> sizes;
+		internal Prefab.Layout layout;
 		readonly Transform trans;
 
 		public GameObject() : this("New Game Object") { }

@@ -57,7 +57,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map, List<Component> components)
 		{
-			GameObject g = new GameObject(source.name, false) { active = source.active, placeholder = source.placeholder, sizes = source.sizes, tag = source.tag };
+			GameObject g = new GameObject(source.name, false) { active = source.active, placeholder = source.placeholder, layout = source.layout, tag = source.tag };
 			Transform from = source.transform, to = g.transform;
 			to.localPosition = from.localPosition;
 			to.localScale = from.localScale;

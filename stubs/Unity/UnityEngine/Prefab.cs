@@ -16,18 +16,27 @@ namespace UnityEngine
 		static readonly char[] separators = { ' ', ',', '\t' };
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+		// What a prefab file says beyond its scripts, shared by the placeholder objects made from it.
+		internal sealed class Layout
+		{
+			internal readonly Dictionary<string, int> sizes = new Dictionary<string, int>();        // FIELD N
+			internal readonly HashSet<string> inactive = new HashSet<string>();                      // inactive NAME...
+			internal readonly Dictionary<string, string> paths = new Dictionary<string, string>();  // FIELD = PATH
+		}
+
 		// The loaded prefab is kept out of the scene: its scripts wake only in its clones.
 		internal static GameObject Load(string file, string name)
 		{
 			string[] lines = File.ReadAllLines(file);
-			var root = new GameObject(name, false) { placeholder = true, sizes = new Dictionary<string, int>() };
+			var layout = new Layout();
 			for (int i = 1; i < lines.Length; i++)
 			{
 				string[] parts = lines[i].Split(separators, StringSplitOptions.RemoveEmptyEntries);
-				if (parts.Length == 2 && int.TryParse(parts[1], out int n)) root.sizes[parts[0]] = n;
-				else if (parts.Length > 1 && parts[0] == "inactive") foreach (string c in parts) root.sizes["inactive " + c] = 0;
-				else if (parts.Length == 3 && parts[1] == "=") root.sizes["= " + parts[0] + " " + parts[2]] = 0;
+				if (parts.Length == 2 && int.TryParse(parts[1], out int n)) layout.sizes[parts[0]] = n;
+				else if (parts.Length > 1 && parts[0] == "inactive") for (int k = 1; k < parts.Length; k++) layout.inactive.Add(parts[k]);
+				else if (parts.Length == 3 && parts[1] == "=") layout.paths[parts[0]] = parts[2];
 			}
+			var root = new GameObject(name, false) { placeholder = true, layout = layout };
 			if (lines.Length > 0)
 				foreach (string script in lines[0].Split(separators, StringSplitOptions.RemoveEmptyEntries))
 				{
@@ -66,8 +75,8 @@ namespace UnityEngine
 			int slash = name.LastIndexOf('/');
 			if (slash > 0) return Child(Child(parent, name.Substring(0, slash)), name.Substring(slash + 1));
 			foreach (Transform t in parent.transform.children) if (t.go.name == name) return t.go;
-			var g = new GameObject(name, parent.inScene) { placeholder = true, sizes = parent.sizes };
-			g.active = parent.sizes == null || !parent.sizes.ContainsKey("inactive " + name);
+			var g = new GameObject(name, parent.inScene) { placeholder = true, layout = parent.layout };
+			g.active = parent.layout == null || !parent.layout.inactive.Contains(name);
 			g.transform.Attach(parent.transform);
 			g.Refresh();
 			return g;
@@ -76,8 +85,7 @@ namespace UnityEngine
 		// A reference field's placeholder child is named after the field, or NAME where a `FIELD = NAME` line says so.
 		static string ChildName(GameObject owner, string field)
 		{
-			if (owner.sizes != null) foreach (string k in owner.sizes.Keys) if (k.StartsWith("= " + field + " ")) return k.Substring(field.Length + 3);
-			return field;
+			return owner.layout != null && owner.layout.paths.TryGetValue(field, out string path) ? path : field;
 		}
 
 		// A script added to a placeholder gets its empty serialized fields filled as the editor would have:
@@ -100,9 +108,12 @@ namespace UnityEngine
 							if (!(v as Object) && !filling.Contains(ft)) f.SetValue(c, Element(c.go, ft, ChildName(c.go, f.Name)));
 						}
 						else if (v == null && ft == typeof(string)) f.SetValue(c, "");
-						else if ((ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
-							&& (v == null || ((IList)v).Count == 0 && c.go.sizes != null && c.go.sizes.ContainsKey(f.Name)))
-							f.SetValue(c, Elements(c.go, ft, f.Name, c.go.sizes != null && c.go.sizes.TryGetValue(f.Name, out int n) ? n : 0));
+						else if (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+						{
+							int n = 0;
+							bool sized = c.go.layout != null && c.go.layout.sizes.TryGetValue(f.Name, out n);
+							if (v == null || sized && ((IList)v).Count == 0) f.SetValue(c, Elements(c.go, ft, f.Name, n));
+						}
 					}
 			}
 			finally { filling.Remove(type); }
