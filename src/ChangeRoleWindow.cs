@@ -1768,7 +1768,6 @@ public class ChangeRoleWindow : IWindow
                 }
                 // The third argument is false only when the gold price string is exactly "0".
                 tempSetButton.SetMoney(temp.gold, temp.token, temp.gold == "0"? false:true);
-                tempChangeBackgroundItemPackage = temp;
                 sdtempItemPackage = temp;
                 DisplayMoney(true);
                 return;
@@ -1873,6 +1872,7 @@ public class ChangeRoleWindow : IWindow
                 CopyUserRole(sdtempItemPackage.haveTwoSex ? doubleRoleMan.ThisUserRole : TempRole.ThisUserRole, role.ThisUserRole,true);
             }
 
+            tempChangeBackgroundItemPackage = sdtempItemPackage;
             ItemPackage.MoveToUserDic(tempChangeBackgroundItemPackage.id);
             setItemPackageBackgroundIsOk = true;
 

@@ -222,6 +222,37 @@ public class DressUpTests
     }
 
     [Fact]
+    public void TwoRolesMadeInOneRunStayTwoAndACancelledSetPreviewLeavesTheWornBackground()
+    {
+        using (var h = new Harness(Seen + "isFirstChangeRole=1\n"))
+        {
+            Guest(h, new string[0]);
+            Assert.True(h.Until(() => h.Shown("CreateRoleWindow")));
+            h.Do("wait 0.2", "click CreateRoleWindow/femaleButton OnClickFemale", "type CreateRoleWindow/inputName Ann", "click CreateRoleWindow/okButton OnClickOk");
+            Assert.True(h.Until(() => h.Shown("ChangeRoleWindow")));
+            Transform[] sets = Tab(h, "equipSuit");
+            Pick(h, Row(sets, "35004"));
+            Pick(h, Row(sets, "35001"));          // not owned: previewed, then cancelled
+            h.Do("click ChangeRoleWindow/parentTransform/ShowRolePrefab(Clone)/CancelButton", "click ChangeRoleWindow/okButton OnClickOk");
+            Assert.True(h.Until(() => Active("ChangeRoleWindow/shareObject")));
+            h.Do("click ChangeRoleWindow OnClickShareBack");
+            Assert.True(h.Until(() => h.Shown("MainWindow")));
+            Assert.Equal("bg_22002", GameObject.Find("MainWindow/MainBackgroundTexture").GetComponents<UITexture>().Single().mainTexture.name);
+            h.Do("click MainWindow OnClickNew");
+            NewMale(h, "Bob");
+            h.Do("click ChangeRoleWindow/okButton OnClickOk");
+            Assert.True(h.Until(() => Active("ChangeRoleWindow/shareObject")));
+            h.Do("click ChangeRoleWindow OnClickShareBack");
+            Assert.True(h.Until(() => h.Shown("MainWindow") && Text("MainWindow/roleScrollView/100001/NameGameObject/NameLabel") == "Ann"));
+            Assert.Equal("Bob", Text("MainWindow/roleScrollView/100002/NameGameObject/NameLabel"));
+            h.Do("click MainWindow OnClickRoleManager");
+            Assert.True(h.Until(() => h.Shown("RoleManagerWindow")));
+            Assert.Equal("Bob Ann", string.Join(" ", RoleManager.sInstance.GetRoleList().Select(r => r.Name)));
+            Assert.Equal("Bob Ann", string.Join(" ", GameObject.Find("RoleManagerWindow").GetComponentsInChildren<UILabel>().Where(l => l.name == "NameLabel").Take(2).Select(l => l.text)));
+        }
+    }
+
+    [Fact]
     public void TheSavedRoleIsPosedCapturedAndItsSharePaysAndTicksMissionTwo()
     {
         using (var h = new Harness(Seen + "isFirstChangeRole=1\n"))

@@ -5,7 +5,7 @@ using UnityEngine;
 public class UIButton : MonoBehaviour
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	string mNormalSprite;
+	[SerializeField] string mNormalSprite;
 
 	// Setting it also shows it on the button's sprite, as NGUI does for a button at rest.
 	public string normalSprite

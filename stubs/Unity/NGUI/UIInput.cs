@@ -5,7 +5,7 @@ public class UIInput : MonoBehaviour
 {
 	public static UIInput selection;
 
-	string mValue = "";
+	[SerializeField] string mValue = "";
 
 	// The label that shows the text: this one, or else the input's own or first child UILabel.
 	public UILabel label;

@@ -1,7 +1,9 @@
 // Stand-in for NGUI's UILabel: a text widget holding its text.
+using UnityEngine;
+
 public class UILabel : UIWidget
 {
-	string mText = "";
+	[SerializeField] string mText = "";
 
 	public string text { get { return mText; } set { mText = value ?? ""; } }
 }

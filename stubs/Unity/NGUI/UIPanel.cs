@@ -3,9 +3,9 @@ using UnityEngine;
 
 public class UIPanel : UIRect
 {
-	int mDepth;
-	UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
-	Vector2 mClipOffset;
+	[SerializeField] int mDepth;
+	[SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
+	[SerializeField] Vector2 mClipOffset;
 
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 	public UIDrawCall.Clipping clipping { get { return mClipping; } set { mClipping = value; } }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIToggle : MonoBehaviour
 {
-	bool mValue;
+	[SerializeField] bool mValue;
 
 	public bool value { get { return mValue; } set { mValue = value; } }
 }

@@ -6,11 +6,11 @@ public class UIWidget : UIRect
 	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
 	public float aspectRatio = 1f;
-	Color mColor = Color.white;
-	int mDepth;
-	int mWidth = 100;
-	int mHeight = 100;
-	Pivot mPivot = Pivot.Center;
+	[SerializeField] Color mColor = Color.white;
+	[SerializeField] int mDepth;
+	[SerializeField] int mWidth = 100;
+	[SerializeField] int mHeight = 100;
+	[SerializeField] Pivot mPivot = Pivot.Center;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
 	public float alpha { get { return mColor.a; } set { mColor.a = value; } }

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public class Behaviour : Component
 	{
-		bool on = true;
+		[SerializeField] bool on = true;
 
 		public bool enabled
 		{

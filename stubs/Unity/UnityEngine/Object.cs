@@ -35,8 +35,8 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj) { if (obj) Player.DestroyNow(obj); }
 
-		// Clones the hierarchy of a GameObject (or of a component's GameObject) with every component's
-		// fields; references to objects inside the original point to their clones.
+		// Clones the hierarchy of a GameObject (or of a component's GameObject) with what Unity serializes
+		// of each component; references to objects inside the original point to their clones.
 		public static Object Instantiate(Object original)
 		{
 			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
@@ -77,15 +77,30 @@ namespace UnityEngine
 			return g;
 		}
 
-		// The engine's own bookkeeping is not copied; delegates are not copied either, as Unity does not serialize them.
+		// The engine's own bookkeeping is not copied; other fields keep what the copy's own initializers give them.
 		static void CopyFields(object source, object target, Type type, Dictionary<object, object> map)
 		{
 			for (Type t = type; t != null; t = t.BaseType)
 			{
 				if (t == typeof(Object) || t == typeof(Component) || t == typeof(MonoBehaviour) || t == typeof(Transform)) continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(target, CopyValue(f.GetValue(source), map));
+					if (Serialized(f)) f.SetValue(target, CopyValue(f.GetValue(source), map));
 			}
+		}
+
+		// Public or [SerializeField], not [NonSerialized] nor readonly, of a type Unity serializes.
+		internal static bool Serialized(FieldInfo f)
+		{
+			return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType, true);
+		}
+
+		// Plain values, Unity's structs and objects, [Serializable] classes of the scripts, and arrays and lists of these.
+		static bool Serializable(Type t, bool list)
+		{
+			if (list && (t.IsArray && t.GetArrayRank() == 1 || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
+				return Serializable(t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0], false);
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsValueType && t.Assembly == typeof(Object).Assembly
+				|| t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
 		}
 
 		static object CopyValue(object value, Dictionary<object, object> map)

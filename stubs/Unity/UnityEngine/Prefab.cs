@@ -100,7 +100,7 @@ namespace UnityEngine
 				for (Type t = type; t.Assembly != typeof(Prefab).Assembly; t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(Fields))
 					{
-						if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+						if (!Object.Serialized(f)) continue;
 						Type ft = f.FieldType;
 						object v = f.GetValue(c);
 						if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
