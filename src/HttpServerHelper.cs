@@ -13,13 +13,14 @@ public class HttpServerHelper
 
 	private const float OverTime = 15f;
 	private int waiting;
+	private int timeOuts;
 
 	public IEnumerator Get(string url)
 	{
-		Send();
+		int sent = Send();
 		WWW www = new WWW(url);
 		yield return www;
-		if (Late())
+		if (Late(sent))
 		{
 			yield break;
 		}
@@ -36,10 +37,10 @@ public class HttpServerHelper
 	// Looks up the server address, then posts there.
 	public IEnumerator GetNew(string url, Dictionary<string, string> post)
 	{
-		Send();
+		int sent = Send();
 		WWW www = new WWW(url);
 		yield return www;
-		if (Late())
+		if (Late(sent))
 		{
 			yield break;
 		}
@@ -63,13 +64,10 @@ public class HttpServerHelper
 		{
 			form.AddField(pair.Key, pair.Value);
 		}
-		if (watch)
-		{
-			Send();
-		}
+		int sent = watch ? Send() : 0;
 		WWW www = new WWW(url, form);
 		yield return www;
-		if (watch && Late())
+		if (watch && Late(sent))
 		{
 			yield break;
 		}
@@ -83,24 +81,31 @@ public class HttpServerHelper
 		}
 	}
 
-	// One time-out watch for all requests in flight, counted from the last one sent.
-	private void Send()
+	// One time-out watch for all requests in flight, counted from the last one sent. Gives the
+	// number of time-outs before the request; those in flight at a time-out no longer count.
+	private int Send()
 	{
-		waiting++;
-		CoroutineProvider.sInstance.CancelInvoke("SetOverTimeBreak");
-		CoroutineProvider.sInstance.Invoke("SetOverTimeBreak", OverTime);
-	}
-
-	// True for a reply that came after the time-out, which has already been handled.
-	private bool Late()
-	{
-		waiting--;
-		CoroutineProvider.sInstance.CancelInvoke("SetOverTimeBreak");
 		if (isOverTime)
 		{
 			isOverTime = false;
+			timeOuts++;
+			waiting = 0;
+		}
+		waiting++;
+		CoroutineProvider.sInstance.CancelInvoke("SetOverTimeBreak");
+		CoroutineProvider.sInstance.Invoke("SetOverTimeBreak", OverTime);
+		return timeOuts;
+	}
+
+	// True for a reply to a request sent before a time-out, which has already been handled.
+	private bool Late(int sent)
+	{
+		if (isOverTime || sent != timeOuts)
+		{
 			return true;
 		}
+		waiting--;
+		CoroutineProvider.sInstance.CancelInvoke("SetOverTimeBreak");
 		if (waiting > 0)
 		{
 			CoroutineProvider.sInstance.Invoke("SetOverTimeBreak", OverTime);

@@ -138,12 +138,14 @@ public class StartTests
     }
 
     [Fact]
-    public void AServerThatNeverAnswersTimesOutBackToLogin()
+    public void AServerThatStopsAnsweringTimesOutBackToLoginWhereAFastLoginWorksOnceItAnswers()
     {
         using (var h = new Harness(server: false))
         {
-            var silent = new TcpListener(IPAddress.Loopback, new Uri(StartConfig.GetStartData("LoginIp")).Port);
+            int port = new Uri(StartConfig.GetStartData("LoginIp")).Port;
+            var silent = new TcpListener(IPAddress.Loopback, port);
             silent.Start();
+            Server server = null;
             try
             {
                 GameObject login = null;
@@ -152,8 +154,21 @@ public class StartTests
                 Assert.True(h.Until(() => h.Shown("PromptBoxWindowFunction"), 3));
                 Assert.Equal("info_0025", Content("PromptBoxWindowFunction"));
                 Assert.True(h.Until(() => login == null && h.Shown("CreateAccountWindow") && !h.Shown("PromptBoxWindowFunction")));
+                // the start's lookup stays unanswered while the server answers new requests again
+                using (Socket held = silent.AcceptSocket())
+                {
+                    silent.Stop();
+                    server = Server.Start(port, Player.ResourcesRoot);
+                    h.Do("click CreateAccountWindow OnClickFastLoginButton", "click MessageBoxWindow OnClickOk");
+                    Assert.True(h.Until(() => h.Shown("CreateRoleWindow")));
+                    Assert.Equal(server.Accounts.Values.Single().AuthorizeId, UserInfo.GetUserInfo.Authorize_id);
+                }
             }
-            finally { silent.Stop(); }
+            finally
+            {
+                silent.Stop();
+                if (server != null) server.Stop();
+            }
         }
     }
 
