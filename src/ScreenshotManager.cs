@@ -115,7 +115,7 @@ public class ScreenshotManager
 			}
 			else
 			{
-				role.Play(action);
+				role.Play(action, 0f);
 			}
 		}
 		yield return null;

@@ -139,12 +139,16 @@ public class ExpressionTests
             int gold = a.Gold, tokens = a.Tokens;
             h.Do("click " + Grid + "60001", "click " + W + "ShareButtonCollider OnClickShare");
             Assert.True(h.Shown(W + "shareObject/ShareChoosePanel/ShareRoleParentL/tempWholeRole(Clone)") && h.Shown(W + "shareObject/ShareChoosePanel/ShareRoleParentR/tempWholeRole(Clone)"));
-            h.Do("click " + W + "shareObject/ShareChoosePanel ShareAGIF");
+            h.Do("wait 1.5", "click " + W + "shareObject/ShareChoosePanel ShareAGIF");
             Assert.False(h.Shown(W + "shareObject/ShareChoosePanel"));
             Assert.True(h.Shown(W + "shareObject/WaitInfoLable") && !GameObject.Find(W + "BackButtonCollider").GetComponents<BoxCollider>().Single().enabled);
-            Assert.True(h.Until(() => h.Shown("RenWuRewardWindow")));
             string shots = GlobalSetting.GetSaveShotPath();
+            IRole role = Shown(W + "shareObject/wholeBodyRoleObject");
+            Assert.True(h.Until(() => File.Exists(shots + "/expressionShotImage0.png")));
+            Assert.True(role.GetAnimator().GetCurrentAnimatorStateInfo(0).normalizedTime < 1f);     // the clip played again from its start
+            Assert.True(h.Until(() => h.Shown("RenWuRewardWindow")));
             Assert.Equal(10, Directory.GetFiles(shots, "expressionShotImage*.png").Length);     // a 1 s clip, ten frames a second
+            Assert.Equal((720, 960), Harness.PngSize(shots + "/expressionShotImage9.png"));     // the share's rectangle in the window's prefab
             Assert.Equal(gold + 10 + 20, a.Gold);      // the share's reward and mission 3
             Assert.Equal(tokens + 2, a.Tokens);
             Assert.Contains("3", a.MissionsDone);

@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -40,6 +41,8 @@ public sealed class Harness : IDisposable
     public bool Shown(string window) { return GameObject.Find(window) != null; }
     public string Screen() { return App.Screen(); }
     public void Do(params string[] commands) { foreach (string c in commands) App.Command(c); }
+    // Width and height from a PNG file's header.
+    public static (int, int) PngSize(string file) { byte[] b = File.ReadAllBytes(file); return (BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(20))); }
 
     public void Dispose()
     {

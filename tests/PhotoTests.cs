@@ -194,7 +194,7 @@ public class PhotoTests
             string shots = GlobalSetting.GetSaveShotPath();
             h.Do("type " + W + "titleLabel Beach day", "click AndroidCutScreenWindow OnClickCutImage");
             Assert.True(h.Until(() => h.Shown("AndroidSharePictureWindow")));
-            Assert.True(File.Exists(shots + "/mianCameraShotImage0.png"));
+            Assert.Equal((1080, 1920), Harness.PngSize(shots + "/mianCameraShotImage0.png"));     // the band between the anchors at the screen's corners
             Assert.True(h.Until(() => h.Screen().Contains("BackgroundTexture texture:mianCameraShotImage0")));
             Assert.Contains("titleLabel label:\"Beach day\"", h.Screen());
 

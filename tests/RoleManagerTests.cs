@@ -134,17 +134,10 @@ public class RoleManagerTests
             h.Do("click RoleManagerWindow OnClickHead");
             Assert.True(h.Until(() => h.Shown("HeadGenerationWindow")));
             Assert.Equal("11011_1", Sprite("HeadGenerationWindow/roleObject/forntHairObject"));
-            // the head's rectangle, as laid out in the editor
             HeadGenerationWindow head = GameObject.Find("HeadGenerationWindow").GetComponents<HeadGenerationWindow>().Single();
-            head.RectSpriteBL.transform.localPosition = new Vector3(-100f, -50f, 0f);
-            head.RectSpriteTR.transform.localPosition = new Vector3(100f, 150f, 0f);
             string png = Path.Combine(GlobalSetting.GetSaveShotPath(), "headShotImage.png");
             Assert.True(h.Until(() => File.Exists(png) && head.textObject.activeSelf, 5));
-            byte[] b = File.ReadAllBytes(png);
-            int w = (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19], ht = (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23];
-            Assert.Equal((int)ScreenshotManager.sInstance.ExpressionShareScreenW, w);
-            Assert.Equal((int)ScreenshotManager.sInstance.ExpressionShareScreenH, ht);
-            Assert.True(w > 1 && ht > 1);
+            Assert.Equal((400, 400), Harness.PngSize(png));     // the head's rectangle in the window's prefab
             h.Do("click HeadGenerationWindow OnClickBack");
             Assert.True(h.Until(() => h.Shown("RoleManagerWindow") && !h.Shown("HeadGenerationWindow")));
         }

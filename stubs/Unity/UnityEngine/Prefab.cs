@@ -1,9 +1,11 @@
 // Stand-in for the Unity editor's prefabs, which are not written: a placeholder object from a prefab file
 // (scripts on the first line, `FIELD N` list sizes after, for the scripts on it and below it, `inactive NAME...` children saved
-// inactive, `FIELD = NAME` a reference field's child named NAME, or at the path NAME) that makes missing children and components on demand.
+// inactive, `FIELD = NAME` a reference field's child named NAME, or at the path NAME, `pos NAME X Y` a child's local position,
+// `anchor NAME SIDE` a child kept at a side of the screen by a UIAnchor) that makes missing children and components on demand.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 
@@ -22,6 +24,8 @@ namespace UnityEngine
 			internal readonly Dictionary<string, int> sizes = new Dictionary<string, int>();        // FIELD N
 			internal readonly HashSet<string> inactive = new HashSet<string>();                      // inactive NAME...
 			internal readonly Dictionary<string, string> paths = new Dictionary<string, string>();  // FIELD = PATH
+			internal readonly Dictionary<string, Vector3> places = new Dictionary<string, Vector3>(); // pos NAME X Y
+			internal readonly Dictionary<string, UIAnchor.Side> anchors = new Dictionary<string, UIAnchor.Side>(); // anchor NAME SIDE
 		}
 
 		// The loaded prefab is kept out of the scene: its scripts wake only in its clones.
@@ -35,6 +39,9 @@ namespace UnityEngine
 				if (parts.Length == 2 && int.TryParse(parts[1], out int n)) layout.sizes[parts[0]] = n;
 				else if (parts.Length > 1 && parts[0] == "inactive") for (int k = 1; k < parts.Length; k++) layout.inactive.Add(parts[k]);
 				else if (parts.Length == 3 && parts[1] == "=") layout.paths[parts[0]] = parts[2];
+				else if (parts.Length == 4 && parts[0] == "pos")
+					layout.places[parts[1]] = new Vector3(float.Parse(parts[2], CultureInfo.InvariantCulture), float.Parse(parts[3], CultureInfo.InvariantCulture), 0f);
+				else if (parts.Length == 3 && parts[0] == "anchor") layout.anchors[parts[1]] = Enum.Parse<UIAnchor.Side>(parts[2]);
 			}
 			var root = new GameObject(name, false) { placeholder = true, layout = layout };
 			if (lines.Length > 0)
@@ -78,7 +85,9 @@ namespace UnityEngine
 			var g = new GameObject(name, parent.inScene) { placeholder = true, layout = parent.layout };
 			g.active = parent.layout == null || !parent.layout.inactive.Contains(name);
 			g.transform.Attach(parent.transform);
+			if (parent.layout != null && parent.layout.places.TryGetValue(name, out Vector3 place)) g.transform.localPosition = place;
 			g.Refresh();
+			if (parent.layout != null && parent.layout.anchors.TryGetValue(name, out UIAnchor.Side side)) g.AddComponent<UIAnchor>().side = side;
 			return g;
 		}
 
