@@ -89,11 +89,12 @@ public class AndroidAndIOSManager : MonoBehaviour
 	}
 	public void ChangeRoleShare()
 	{	
+		ShareSDKManager.sInstance.Share(0, 1);
 	}
 	
 	public void OnMainCameraShare(string title,string ImageCount,string RoleName,string RoleId)
 	{
-		ShareSDKManager.sInstance.Share(2, int.Parse(ImageCount));
+		ShareSDKManager.sInstance.Share(2, int.Parse(ImageCount), title);
 	}
 	
 	public void SetCameraFocus()

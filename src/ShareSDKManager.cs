@@ -25,13 +25,19 @@ public class ShareSDKManager
 		GetServerDataControler.GDC.Login(UserInfo.GetUserInfo.Serial_number, user["uid"].ToString(), platform, GameObject.Find("CreateAccountWindow"));
 	}
 
-	// Shares the expression capture (type 1: expressionShotImage0..count-1.png) or the camera shots (type 2:
-	// mianCameraShotImage0..count-1.png); a share done earns its reward.
-	public void Share(int type, int count)
+	// Shares the role picture (type 0: changeRoleShotImage.png), the expression capture (type 1:
+	// expressionShotImage0..count-1.png) or the camera shots (type 2: mianCameraShotImage0..count-1.png)
+	// under the title; a share done earns its reward.
+	public void Share(int type, int count, string title = "")
 	{
 		Hashtable content = new Hashtable();
-		content["imagePath"] = GlobalSetting.GetSaveShotPath() + (type == 2 ? "/mianCameraShotImage0.png" : "/expressionShotImage0.png");
-		content["imageCount"] = count;
+		string[] images = new string[count];
+		for (int i = 0; i < count; i++)
+		{
+			images[i] = GlobalSetting.GetSaveShotPath() + "/" + (type == 0 ? "changeRoleShotImage" : (type == 2 ? "mianCameraShotImage" : "expressionShotImage") + i) + ".png";
+		}
+		content["title"] = title;
+		content["imageArray"] = images;
 		ShareSDK.shareContent(PlatformType.WeChatMoments, content, OnShare);
 	}
 

@@ -243,8 +243,9 @@ public class DressUpTests
 
             Account a = h.Server.Accounts.Values.Single();
             int gold = a.Gold, tokens = a.Tokens;
-            h.Do("send PisApplication OnClickShareGetMoney 2");
+            h.Do("click PisApplication ChangeRoleShare");     // the share button's editor binding
             Assert.True(h.Until(() => a.MissionsDone.Contains("2") && a.SharesToday == 1));
+            Assert.Contains("share to WeChatMoments: \"\" " + png + "\n", h.Log);
             Assert.Equal(1, a.SharesToday);
             Assert.Equal(gold + Server.ShareReward + 20, a.Gold);
             Assert.Equal(tokens + 2, a.Tokens);

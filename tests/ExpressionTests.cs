@@ -145,6 +145,7 @@ public class ExpressionTests
             Assert.True(h.Until(() => h.Shown("RenWuRewardWindow")));
             string shots = GlobalSetting.GetSaveShotPath();
             Assert.Equal(10, Directory.GetFiles(shots, "expressionShotImage*.png").Length);     // a 1 s clip, ten frames a second
+            Assert.Contains("share to WeChatMoments: \"\" " + string.Join(" ", Enumerable.Range(0, 10).Select(i => shots + "/expressionShotImage" + i + ".png")) + "\n", h.Log);
             Assert.Equal(gold + 10 + 20, a.Gold);      // the share's reward and mission 3
             Assert.Equal(tokens + 2, a.Tokens);
             Assert.Contains("3", a.MissionsDone);

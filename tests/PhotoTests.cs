@@ -220,8 +220,12 @@ public class PhotoTests
         {
             Account a = h.Server.Accounts.Values.Single();
             int gold = a.Gold, tokens = a.Tokens;
-            h.Do("click AndroidCutScreenWindow OnClickCutImage");
+            h.Do("type " + W + "titleLabel Beach day", "click AndroidCutScreenWindow OnClickCutImage");
             Assert.True(h.Until(() => h.Shown("AndroidSharePictureWindow")));
+            h.Do("click AndroidSharePictureWindow AddCamera");
+            Assert.True(h.Until(() => h.Shown(W + "DisplayRoleParentList0/cloneRole(Clone)")));
+            h.Do("click AndroidCutScreenWindow OnClickCutImage");
+            Assert.True(h.Until(() => h.Screen().Contains("BackgroundTexture texture:mianCameraShotImage1")));
             h.Do("click AndroidSharePictureWindow BackShare");
             Assert.True(h.Until(() => h.Shown("RenWuRewardWindow")));
             Assert.True(h.Until(() => h.Screen().Contains("GouFour")));
@@ -232,7 +236,8 @@ public class PhotoTests
                 Assert.Equal(gold + Server.ShareReward + 20, a.Gold);
                 Assert.Equal(tokens + 2, a.Tokens);
             }
-            Assert.Contains("share to WeChatMoments: " + GlobalSetting.GetSaveShotPath() + "/mianCameraShotImage0.png", h.Log);
+            string shots = GlobalSetting.GetSaveShotPath();
+            Assert.Contains("share to WeChatMoments: \"Beach day\" " + shots + "/mianCameraShotImage0.png " + shots + "/mianCameraShotImage1.png\n", h.Log);
         }
     }
 

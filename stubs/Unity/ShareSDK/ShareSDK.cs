@@ -44,10 +44,11 @@ namespace cn.sharesdk.unity3d
 			if (resultHandler != null) resultHandler(ResponseState.Success, type, user, null);
 		}
 
-		// content: "title", "content", "imagePath", "url"... (any keys); answered with success and the content.
+		// content: "title", "content", "imageArray" (the pictures' paths), "url"... (any keys); the title and
+		// pictures are logged; answered with success and the content.
 		public static void shareContent(PlatformType type, Hashtable content, ShareResultEvent resultHandler)
 		{
-			Debug.Log("ShareSDK share to " + type + (content != null && content["imagePath"] != null ? ": " + content["imagePath"] : ""));
+			Debug.Log("ShareSDK share to " + type + ": \"" + content["title"] + "\" " + string.Join(" ", content["imageArray"] as string[] ?? new string[0]));
 			if (resultHandler != null) resultHandler(ResponseState.Success, type, content, null, true);
 		}
 	}
