@@ -18,7 +18,7 @@ public static class App
         if (!args.Contains("--no-server"))
         {
             server = GameServer.Server.Start(new Uri(StartConfig.GetStartData("LoginIp")).Port, Player.ResourcesRoot,
-                args.Contains("--force-update"), args.Contains("--new-version"));
+                System.IO.Path.Combine(Application.persistentDataPath, GameServer.Server.StateFile), args.Contains("--force-update"), args.Contains("--new-version"));
         }
         var lines = new System.Collections.Concurrent.BlockingCollection<string>();
         new System.Threading.Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();

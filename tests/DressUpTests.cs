@@ -18,11 +18,10 @@ public class DressUpTests
     }
 
     // A guest who has been on this device before (account and roles on the server), by the fast login.
-    static Account Guest(Harness h, string[] roles, params string[] favourites)
+    static Account Guest(Harness h, params string[] roles)
     {
         File.WriteAllText(Path.Combine(h.Dir, "serial_number.txt"), "device7");
         Account a = h.Server.Accounts["device7|1"] = new Account { SerialNumber = "device7", Platform = "1", AuthorizeId = "70001", Guest = true, Gold = 500, Tokens = 20 };
-        a.Favourites.AddRange(favourites);
         for (int i = 0; i < roles.Length; i++) AddRole(h, a, "20000" + i, roles[i]);
         Assert.True(h.Until(() => UserInfo.GetUserInfo.WorkServerIP != ""));
         h.Do("click CreateAccountWindow OnClickFastLoginButton", "click MessageBoxWindow OnClickOk");
@@ -65,7 +64,7 @@ public class DressUpTests
     {
         using (var h = new Harness())
         {
-            Guest(h, new string[0]);
+            Guest(h);
             Assert.True(h.Until(() => h.Shown("CreateRoleWindow")));
             CreateRoleWindow w = GameObject.Find("CreateRoleWindow").GetComponents<CreateRoleWindow>().Single();
             h.Do("click CreateRoleWindow/okButton OnClickOk", "click CreateRoleWindow/okButton");
@@ -89,7 +88,7 @@ public class DressUpTests
     {
         using (var h = new Harness(Seen))
         {
-            Guest(h, new string[0], "3_11034", "15_35002");
+            Guest(h);
             NewMale(h);
             string[] tabs = { "face", "hair", "eyebrow", "eye", "nose", "mouth", "features", "glasses", "upperClothes", "lowerClothes", "shoes", "skinColor", "equipSuit" };
             string[] lists = { "10002 10003 10001", "11000 11024 11034", "12010 12020 12034", "13013 13020 13037", "14002 14003 14014",
@@ -121,7 +120,7 @@ public class DressUpTests
     {
         using (var h = new Harness(Seen))
         {
-            Account a = Guest(h, new string[0]);
+            Account a = Guest(h);
             NewMale(h, "Bob");
             Transform[] glasses = Tab(h, "glasses");
             Pick(h, Row(glasses, "17002"));
@@ -155,7 +154,7 @@ public class DressUpTests
     {
         using (var h = new Harness("isFirstPlay=1\nisFirstLogin=1\n"))
         {
-            Guest(h, new[] { "Ann", "Ben" });
+            Guest(h, "Ann", "Ben");
             Assert.True(h.Until(() => h.Shown("MainWindow") && RoleManager.sInstance.GetRoleList().Count == 2 && !h.Shown("LoadingWindow")));
             // a swipe to the second role
             MainWindow main = GameObject.Find("MainWindow").GetComponents<MainWindow>().Single();
@@ -183,7 +182,7 @@ public class DressUpTests
     {
         using (var h = new Harness(Seen))
         {
-            Account a = Guest(h, new string[0]);
+            Account a = Guest(h);
             NewMale(h);
             string panel = "ChangeRoleWindow/parentTransform/ShowRolePrefab(Clone)/";
             Transform[] sets = Tab(h, "equipSuit");
@@ -196,17 +195,17 @@ public class DressUpTests
             Assert.DoesNotContain("15_35001", a.Owned);
             Assert.True(h.Until(() => !h.Shown("PromptBoxWindow"), 5));   // the toast goes before the next
 
-            Pick(h, Row(Tab(h, "hair"), "11034"));
-            Assert.Equal("30", Text(panel + "moneyLabel"));
+            Pick(h, Row(Tab(h, "hair"), "11034"));     // the server's offer: 20 gold, the table's 30
+            Assert.Equal("20", Text(panel + "moneyLabel"));
             h.Do("click " + panel + "moneyBuyButton");
-            Assert.True(h.Until(() => Prompt() == "info_0032" && UserInfo.GetUserInfo.Gold == 470));
-            Assert.Equal(470, a.Gold);
+            Assert.True(h.Until(() => Prompt() == "info_0032" && UserInfo.GetUserInfo.Gold == 480));
+            Assert.Equal(480, a.Gold);
             Assert.Equal("11034_1", Sprite("ChangeRoleWindow/roleGameObject/forntHairObject"));
 
             sets = Tab(h, "equipSuit");
-            Pick(h, Row(sets, "35002"));          // a male set, 200 gold
+            Pick(h, Row(sets, "35002"));          // a male set, offered at 150 gold (the table's 200)
             h.Do("click " + panel + "moneyBuyButton2");
-            Assert.True(h.Until(() => UserInfo.GetUserInfo.Gold == 270 && !h.Shown("LoadingWindow")));
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.Gold == 330 && !h.Shown("LoadingWindow")));
             Assert.Equal("11101_1", Sprite("ChangeRoleWindow/roleGameObject/forntHairObject"));
             Assert.Equal("18101_1", Sprite("ChangeRoleWindow/roleGameObject/upperClothesObject"));
             Assert.Equal("bg_22102", GameObject.Find("ChangeRoleWindow/Background").GetComponents<UITexture>().Single().mainTexture.name);
@@ -216,7 +215,7 @@ public class DressUpTests
             h.Do("click " + panel + "otherMoneyBuyButton2");
             Assert.True(h.Until(() => UserInfo.GetUserInfo.Gold_token == 10 && !h.Shown("LoadingWindow")));
             Assert.Contains("15_35001", a.Owned);
-            Assert.Equal(270, a.Gold);
+            Assert.Equal(330, a.Gold);
             Assert.Equal("bg_22101", GameObject.Find("ChangeRoleWindow/Background").GetComponents<UITexture>().Single().mainTexture.name);
         }
     }

@@ -13,11 +13,10 @@ public class ExpressionTests
     const string Grid = W + "mainObject/centerExpScorllView/";
 
     // A QQ player with roles on the server logs in from the start and opens the expressions.
-    static Account Open(Harness h, string[] favourites, params string[] roles)
+    static Account Open(Harness h, params string[] roles)
     {
         File.WriteAllText(Path.Combine(h.Dir, "serial_number.txt"), "device6");
         Account a = h.Server.Accounts["device6|2"] = new Account { SerialNumber = "device6", Platform = "2", AuthorizeId = "60001", Gold = 500, Tokens = 20, Day = DateTime.Today };
-        a.Favourites.AddRange(favourites);
         string[] parts = { "material_face_id=10002", "material_hair_id=11024", "material_eyebrow_id=12010", "material_eye_id=13013",
             "material_nose_id=14002", "material_mouth_id=15014", "material_skincolor=21001", "material_feature_id=16002", "material_glasses_id=",
             "material_upper_clothes_id=18022", "material_lower_clothes_id=19022", "material_shoes_id=20001" };
@@ -44,7 +43,7 @@ public class ExpressionTests
     {
         using (var h = new Harness())
         {
-            Open(h, new[] { "14_60004", "16_40008" }, "Bob");
+            Open(h, "Bob");
             Assert.Equal(new[] { "40001", "40004", "60001", "60002", "60019", "40008", "60004", "40002", "40010", "60003" }, Tiles(Grid.TrimEnd('/')));
             Assert.Equal("exp_50002", Sprite(Grid + "60001/FGSprite").spriteName);
             Assert.Equal("bq_icon_png", Sprite(Grid + "40004/isActive").spriteName);     // still pictures only
@@ -65,7 +64,7 @@ public class ExpressionTests
     {
         using (var h = new Harness())
         {
-            Open(h, new string[0], "Bob", "Ann");
+            Open(h, "Bob", "Ann");
             h.Do("click " + Grid + "60001");     // wave, smile face, star effect
             IRole bob = Shown(W + "shareObject/wholeBodyRoleObject");
             Assert.Equal("Bob", Text(W + "shareObject/roleNameLabel"));
@@ -96,7 +95,7 @@ public class ExpressionTests
     {
         using (var h = new Harness())
         {
-            Account a = Open(h, new string[0], "Bob");
+            Account a = Open(h, "Bob");
             int gold = a.Gold, tokens = a.Tokens;
             string panel = W + "DisplayRolePanelParent/DisplayRolePanelPrefab(Clone)/";
             h.Do("click " + Grid + "60003");
@@ -135,7 +134,7 @@ public class ExpressionTests
     {
         using (var h = new Harness())
         {
-            Account a = Open(h, new string[0], "Bob");
+            Account a = Open(h, "Bob");
             int gold = a.Gold, tokens = a.Tokens;
             h.Do("click " + Grid + "60001", "click " + W + "ShareButtonCollider OnClickShare");
             Assert.True(h.Shown(W + "shareObject/ShareChoosePanel/ShareRoleParentL/tempWholeRole(Clone)") && h.Shown(W + "shareObject/ShareChoosePanel/ShareRoleParentR/tempWholeRole(Clone)"));
@@ -169,7 +168,7 @@ public class ExpressionTests
     {
         using (var h = new Harness())
         {
-            Open(h, new string[0], "Bob");
+            Open(h, "Bob");
             h.Do("key Escape");
             Assert.True(h.Until(() => h.Shown("MainWindow") && !h.Shown("LoadingWindow")));
             var part = new IEffectComponent { SpriteName = "star_1", Pos = (EmEffectAnmationPos)25 };
@@ -191,7 +190,7 @@ public class ExpressionTests
     {
         using (var h = new Harness())
         {
-            Open(h, new string[0], "Bob");
+            Open(h, "Bob");
             // another owned pack with its own version of the action: the open pack's version is the one posed
             var other = new IActionAnimation { AnimationId = 60033, AnimationName = "clap", PauseFrames = 0.9f, ExpressionId = 50004 };
             AnimationPackage.MyDicAnimationPackage["40004"].AnimationList.Add(other);

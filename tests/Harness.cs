@@ -12,10 +12,11 @@ using Xunit;
 // persistent data folder in a temporary directory, the start scene, frames stepped until a condition.
 public sealed class Harness : IDisposable
 {
-    public readonly GameServer.Server Server;
+    public GameServer.Server Server;
     public readonly string Dir;
     readonly StringWriter log = new StringWriter();
     readonly TextWriter console = Console.Out;
+    readonly int port;
 
     public Harness(string settings = "isFirstPlay=1\n", bool server = true, bool forceUpdate = false, bool newVersion = false)
     {
@@ -24,16 +25,24 @@ public sealed class Harness : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Dir);
         var l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        port = ((IPEndPoint)l.LocalEndpoint).Port;
         l.Stop();
         File.WriteAllText(Path.Combine(Dir, "StartConfig.txt"), "LoginIp=http://127.0.0.1:" + port + "/lookup\n" + settings);
-        if (server) Server = GameServer.Server.Start(port, Player.ResourcesRoot, forceUpdate, newVersion);
+        if (server) Server = GameServer.Server.Start(port, Player.ResourcesRoot, Path.Combine(Dir, GameServer.Server.StateFile), forceUpdate, newVersion);
         Console.SetOut(log);
         App.Start();
     }
 
-    // A second start of the app on the same device and server.
-    public void Restart() { App.Start(); }
+    // A second start of the app on the same device; the server quits and starts again with it, as the example's does.
+    public void Restart()
+    {
+        if (Server != null)
+        {
+            Server.Stop();
+            Server = GameServer.Server.Start(port, Player.ResourcesRoot, Path.Combine(Dir, GameServer.Server.StateFile));
+        }
+        App.Start();
+    }
 
     public string Log { get { return log.ToString(); } }
     public bool Until(Func<bool> condition, float seconds = 10) { return Player.RunUntil(condition, seconds); }

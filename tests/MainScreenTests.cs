@@ -142,7 +142,7 @@ public class MainScreenTests
             Assert.Equal("bg_22002", MainOf().MainBackgroundTexture.mainTexture.name);
             Assert.True(h.Until(() => a.Background == "22002"));
             h.Restart();
-            GuestLogin(h);
+            a = GuestLogin(h);
             Assert.Equal("bg_22002", MainOf().MainBackgroundTexture.mainTexture.name);
 
             h.Do("click MainWindow OnClickChangeBackgroundShop", "click " + picker + "PointPanel MoveRight");
@@ -163,6 +163,13 @@ public class MainScreenTests
             Assert.False(h.Shown("LoadingWindow"));
             Assert.Equal("bg_22003", MainOf().MainBackgroundTexture.mainTexture.name);
             Assert.Equal(10, a.Gold);
+
+            // the bought background and the balance are there at the next start
+            h.Restart();
+            a = GuestLogin(h);
+            Assert.Equal("bg_22003", MainOf().MainBackgroundTexture.mainTexture.name);
+            Assert.Equal("10", MainOf().goldLabel.text);
+            Assert.Contains("17_22003", a.Owned);
         }
     }
 

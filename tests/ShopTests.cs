@@ -58,6 +58,11 @@ public class ShopTests
             }
             Assert.True(Lists("ShopWindow/expressionGrid", "40002") && Lists("ShopWindow/expressionGrid", "60003"));
             Assert.False(Lists("ShopWindow/expressionGrid", "40001") || Lists("ShopWindow/expressionGrid", "60001"));
+            // the server's offers first, at their price, with the sale badge
+            Transform grid = App.Find("ShopWindow/expressionGrid").transform;
+            Assert.Equal("40008 60004 40002 60003", string.Join(" ", grid.GetComponentsInChildren<Transform>().Where(t => t.parent != null && t.parent.parent == grid).Select(t => t.name)));
+            Assert.Equal("80", Label("ShopWindow/expressionGrid/0/40008/BuyMoneyObject/MoneyLabel"));
+            Assert.True(Active("ShopWindow/expressionGrid/0/60004/sale") && !Lists("ShopWindow/expressionGrid/0/40002", "sale"));
             Assert.True(Lists("ShopWindow/toolsBubbleGrid", "46002") && !Lists("ShopWindow/toolsBubbleGrid", "46001"));
             Assert.True(Lists("ShopWindow/toolsBackgroundGrid", "45003") && !Lists("ShopWindow/toolsBackgroundGrid", "45001"));
             Assert.True(Lists("ShopWindow/StarGrid", "35001") && Lists("ShopWindow/StarGrid", "40010") && !Lists("ShopWindow/StarGrid", "35004"));
@@ -89,7 +94,7 @@ public class ShopTests
             Account a = Open(h);
             int gold = a.Gold;
             h.Do("click ShopWindow/mainMenuPanel/1 ChangeGoodsType", "click ShopWindow/clothScroll/Hair OnClickHair");
-            Buy(h, "ShopWindow/shopScrollView/11034 OnClickBuy", "moneyBuyButton", "ShopWindow/MoneyLab", (gold -= 30).ToString());
+            Buy(h, "ShopWindow/shopScrollView/11034 OnClickBuy", "moneyBuyButton", "ShopWindow/MoneyLab", (gold -= 20).ToString());     // the offer, below the table's 30
             Assert.False(Lists("ShopWindow/shopScrollView", "11034"));
             Assert.True(ItemConfig.hairItemDic.ContainsKey(11034) && !ItemConfig.SDhairItemDic.ContainsKey(11034));
             h.Do("click ShopWindow/clothScroll/WallPaper OnClickWallPaper");
@@ -97,7 +102,7 @@ public class ShopTests
             Assert.True(ItemConfig.BackGroudItemDic.ContainsKey(22003) && !Lists("ShopWindow/shopScrollView", "22003"));
 
             h.Do("click ShopWindow/backButton", "click ShopWindow/mainMenuPanel/2 ChangeGoodsType");
-            Buy(h, "ShopWindow/expressionGrid/0/60003", "moneyBuyButton", "ShopWindow/MoneyLab", (gold -= 100).ToString());
+            Buy(h, "ShopWindow/expressionGrid/1/60003", "moneyBuyButton", "ShopWindow/MoneyLab", (gold -= 100).ToString());
             Buy(h, "ShopWindow/expressionGrid/0/40002", "moneyBuyButton", "ShopWindow/MoneyLab", (gold -= 200).ToString());
             Assert.False(Lists("ShopWindow/expressionGrid", "60003") || Lists("ShopWindow/expressionGrid", "40002"));
             Assert.True(AnimationPackage.MyDicAnimationPackage.ContainsKey("40002"));
@@ -142,7 +147,7 @@ public class ShopTests
             Account a = Open(h);
             h.Do("click ShopWindow/mainMenuPanel/1 ChangeGoodsType", "click ShopWindow/clothScroll/EquipSuit OnClickEquipSuit");
             Assert.True(Lists("ShopWindow/shopScrollView", "35002"));
-            Buy(h, "ShopWindow/shopScrollView/35002 OnClickBuy", "moneyBuyButton2", "ShopWindow/MoneyLab", (a.Gold - 200).ToString());
+            Buy(h, "ShopWindow/shopScrollView/35002 OnClickBuy", "moneyBuyButton2", "ShopWindow/MoneyLab", (a.Gold - 150).ToString());     // the offer, below the table's 200
             Assert.Contains("15_35002", a.Owned);
             Assert.False(Lists("ShopWindow/shopScrollView", "35002"));
             h.Do("click ShopWindow/backButton", "click ShopWindow/mainMenuPanel/6 ChangeGoodsType");

@@ -108,7 +108,7 @@ public class StartTests
     }
 
     [Fact]
-    public void QuickLoginAtStartWhenTheUserIdIsStored()
+    public void QuickLoginAtStartBringsBackTheDevicesQQAccount()
     {
         using (var h = new Harness())
         {
@@ -116,10 +116,15 @@ public class StartTests
             h.Do("click CreateAccountWindow OnClickQQLogin");
             Assert.True(h.Until(() => h.Shown("MainWindow")));
             h.Restart();
-            // no input: the stored user starts a device login by itself
-            Assert.True(h.Until(() => h.Shown("CreateRoleWindow")));
-            Assert.Equal(2, h.Server.Accounts.Count);
-            Assert.Equal(h.Server.Accounts.Values.Single(a => a.Guest).AuthorizeId, UserInfo.GetUserInfo.Authorize_id);
+            h.Server.Today = () => DateTime.Today.AddDays(1);
+            // no input: the stored user starts a device login by itself, answered with the device's QQ account, signed in for day 2
+            Assert.True(h.Until(() => h.Shown("MainWindow") && h.Shown("RenWuRewardWindow") && !h.Shown("LoadingWindow")));
+            Account a = h.Server.Accounts.Values.Single();
+            Assert.Equal(a.AuthorizeId, UserInfo.GetUserInfo.Authorize_id);
+            Assert.Equal(TTYPE.QZone, UserInfo.GetUserInfo.tp);
+            Assert.Equal("2", UserInfo.GetUserInfo.LoginDays);
+            Assert.Equal(a.Gold, UserInfo.GetUserInfo.Gold);
+            Assert.False(h.Shown("CreateRoleWindow"));
         }
     }
 

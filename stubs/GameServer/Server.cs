@@ -1,4 +1,5 @@
-// Stand-in for the app's game server: the address lookup and the typed POST API over HTTP on 127.0.0.1, with accounts, roles and prices in memory.
+// Stand-in for the app's game server: the address lookup and the typed POST API over HTTP on 127.0.0.1, with accounts, roles and prices
+// kept in a state file between starts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +18,6 @@ namespace GameServer
 		public bool Guest;
 		public int Gold, Tokens, SignDays, SharesToday;
 		public HashSet<string> Owned = new HashSet<string>();      // "kind_id"
-		public List<string> Favourites = new List<string>();       // "kind_id"
 		public DateTime LastSignDay, Day;                           // Day: the day MissionsDone and SharesToday count for
 		public HashSet<string> MissionsDone = new HashSet<string>();
 	}
@@ -39,6 +39,7 @@ namespace GameServer
 
 	public class Server
 	{
+		public const string StateFile = "GameServer.json";     // the state file's name in the player's data folder
 		public const int StartGold = 500, StartTokens = 20, RoleLimit = 6, ShareLimit = 5, ShareReward = 10;
 		public static readonly int[] SignRewards = { 10, 20, 30, 40, 50, 60, 100 };
 		// daily missions: type, gold, tokens, description; "1" is done by signing in, "5" is the bonus for 2, 3 and 4
@@ -46,6 +47,9 @@ namespace GameServer
 			new[] { "1", "5", "1", "Sign in today" }, new[] { "2", "20", "2", "Share a role" },
 			new[] { "3", "20", "2", "Share an expression" }, new[] { "4", "20", "2", "Share a photo" },
 			new[] { "5", "50", "5", "Finish every mission" } };
+		// the server's own offers, sent as the login's favoured list: "kind_id" -> gold, below the table's price
+		public static readonly Dictionary<string, int> Offers = new Dictionary<string, int> {
+			["3_11034"] = 20, ["14_60004"] = 100, ["15_35002"] = 150, ["16_40008"] = 80, ["19_47002"] = 30 };
 		static readonly string[] PartKeys = { "material_face_id", "material_hair_id", "material_eyebrow_id", "material_eye_id",
 			"material_nose_id", "material_mouth_id", "material_skincolor", "material_feature_id", "material_glasses_id",
 			"material_upper_clothes_id", "material_lower_clothes_id", "material_shoes_id" };
@@ -53,6 +57,7 @@ namespace GameServer
 		// state; lock the server object around reads and writes while it runs
 		public Dictionary<string, Account> Accounts = new Dictionary<string, Account>();   // by SerialNumber + "|" + Platform
 		public Dictionary<string, Role> Roles = new Dictionary<string, Role>();            // by id
+		public Dictionary<string, string> Devices = new Dictionary<string, string>();      // serial number -> Accounts key of its last platform login
 		public Dictionary<string, Ware> Catalog = new Dictionary<string, Ware>();          // by "kind_id"
 		public Func<DateTime> Today = () => DateTime.Today;
 
@@ -60,11 +65,15 @@ namespace GameServer
 		HttpListener listener = new HttpListener();
 		int port, accountSeq = 10000, roleSeq = 100000;
 		bool forceUpdate, newVersion;
+		string stateFile;
+		static readonly JsonSerializerOptions Fields = new JsonSerializerOptions { IncludeFields = true };
 
-		public static Server Start(int port, string resourcesDir, bool forceUpdate = false, bool newVersion = false)
+		public static Server Start(int port, string resourcesDir, string stateFile, bool forceUpdate = false, bool newVersion = false)
 		{
-			Server s = new Server { port = port, forceUpdate = forceUpdate, newVersion = newVersion };
+			Server s = new Server { port = port, forceUpdate = forceUpdate, newVersion = newVersion, stateFile = stateFile };
 			s.LoadTables(resourcesDir);
+			if (File.Exists(stateFile))
+				(s.Accounts, s.Roles, s.Devices) = JsonSerializer.Deserialize<(Dictionary<string, Account>, Dictionary<string, Role>, Dictionary<string, string>)>(File.ReadAllText(stateFile), Fields);
 			s.listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			s.listener.Start();
 			Task.Run(s.Listen);
@@ -144,7 +153,11 @@ namespace GameServer
 						int eq = pair.IndexOf('=');
 						form[WebUtility.UrlDecode(eq < 0 ? pair : pair.Substring(0, eq))] = eq < 0 ? "" : WebUtility.UrlDecode(pair.Substring(eq + 1));
 					}
-					lock (this) reply = JsonSerializer.Serialize(Handle(form));
+					lock (this)
+					{
+						reply = JsonSerializer.Serialize(Handle(form));
+						File.WriteAllText(stateFile, JsonSerializer.Serialize((Accounts, Roles, Devices), Fields));
+					}
 				}
 				else
 					c.Response.StatusCode = 404;
@@ -207,7 +220,7 @@ namespace GameServer
 					if (r.Owner == a.AuthorizeId) return Reply("901");
 					if (count >= RoleLimit) return Reply("703");
 					List<string> lack = Lacking(a, r);
-					int total = lack.Sum(k => Catalog[k].Gold);
+					int total = lack.Sum(Gold);
 					if (type == "9" && lack.Count > 0)
 						return Reply("903", new Dictionary<string, object> { ["material_ids"] = string.Join(",", lack), ["gold_piece"] = a.Gold, ["total_price"] = total });
 					if (total > a.Gold) return Reply("1101");
@@ -234,7 +247,7 @@ namespace GameServer
 					if (!Catalog.TryGetValue(key, out ware) || ware.SetOnly) return Reply("1102");
 					if (Has(a, key)) return Reply("1103");
 					bool token = type == "19";
-					int price = token ? ware.Token : ware.Gold;
+					int price = token ? ware.Token : Gold(key);
 					if (price <= 0) return Reply("1102");
 					if ((token ? a.Tokens : a.Gold) < price) return Reply("1101");
 					if (token) a.Tokens -= price;
@@ -270,18 +283,20 @@ namespace GameServer
 
 		Dictionary<string, object> Login(Dictionary<string, string> f)
 		{
-			string serial = Arg(f, "serial_number"), platform = Arg(f, "platform_type");
+			string serial = Arg(f, "serial_number"), platform = Arg(f, "platform_type"), key = serial + "|" + platform;
+			if (Arg(f, "username") != "") Devices[serial] = key;
+			else if (Devices.ContainsKey(serial)) key = Devices[serial];      // a device login answers with the device's last platform account
 			Account a;
-			if (!Accounts.TryGetValue(serial + "|" + platform, out a))
+			if (!Accounts.TryGetValue(key, out a))
 			{
 				string id;
 				do id = (++accountSeq).ToString(); while (Accounts.Values.Any(x => x.AuthorizeId == id));
-				a = Accounts[serial + "|" + platform] = new Account { SerialNumber = serial, Platform = platform, AuthorizeId = id,
+				a = Accounts[key] = new Account { SerialNumber = serial, Platform = platform, AuthorizeId = id,
 					Guest = Arg(f, "username") == "", Gold = StartGold, Tokens = StartTokens,
 					Background = Catalog.Where(w => w.Key.StartsWith("17_") && w.Value.Free).Select(w => w.Key.Substring(3)).FirstOrDefault() ?? "" };
 				foreach (string k in Catalog.Where(w => w.Value.Free).Select(w => w.Key)) Own(a, k);
 			}
-			a.Username = Arg(f, "username");
+			if (Arg(f, "username") != "") a.Username = Arg(f, "username");
 			DateTime today = NewDay(a);
 			string signed = "1";
 			if (!a.Guest && a.LastSignDay != today)
@@ -295,7 +310,7 @@ namespace GameServer
 			Dictionary<string, object> d = new Dictionary<string, object> {
 				["authorize_id"] = a.AuthorizeId, ["platform_type"] = a.Guest ? "GUEST" : a.Platform,
 				["gold_piece"] = a.Gold, ["gold_token"] = a.Tokens,
-				["favored"] = string.Join(",", a.Favourites.Where(Catalog.ContainsKey).Select(k => k.Substring(k.IndexOf('_') + 1) + "_" + k.Substring(0, k.IndexOf('_')) + "_" + Catalog[k].Gold)),
+				["favored"] = string.Join(",", Offers.Keys.Where(Catalog.ContainsKey).Select(k => k.Substring(k.IndexOf('_') + 1) + "_" + k.Substring(0, k.IndexOf('_')) + "_" + Gold(k))),
 				["propertys"] = string.Join(",", a.Owned.Where(k => !Catalog.ContainsKey(k) || !Catalog[k].Free)),
 				["freeMaterils"] = string.Join(",", Catalog.Where(w => w.Value.Free).Select(w => w.Key)) };
 			if (a.Background != "") d["background_id"] = a.Background;
@@ -331,6 +346,13 @@ namespace GameServer
 			a.MissionsDone.Add(mission[0]);
 			a.Gold += int.Parse(mission[1]);
 			a.Tokens += int.Parse(mission[2]);
+		}
+
+		// the gold price: the offer's where the server has one, else the table's
+		int Gold(string key)
+		{
+			int offer;
+			return Offers.TryGetValue(key, out offer) ? offer : Catalog[key].Gold;
 		}
 
 		bool Has(Account a, string key)
