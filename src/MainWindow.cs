@@ -419,13 +419,18 @@ public class MainWindow:IWindow
         centerChild = roleScrollView.GetComponent<UICenterOnChild>();
         if (centerChild != null)
         {
+            centerChild.onFinished = OnRoleCenterChildNoticeFinished;
             centerChild.Recenter();
         }
 		WindowManager.sInstance.Hide("LoadingWindow");
 		WindowManager.sInstance.haveInfoWindow=true;
 
-		// A first login with quest 1 open shows the reward window and clears firstLogin. Because
-		// of that, the payment-result request below runs only when the quest was already done.
+		// While firstLogin holds, the main screen asks about a pending Alipay trade; this comes before
+		// a first login with quest 1 open shows the reward window and clears firstLogin.
+		if(UserInfo.GetUserInfo.firstLogin)
+		{
+			GetServerDataControler.GDC.AlipayResultRequestInMainWindow(gameObject,StartConfig.tempAlipayString);
+		}
 		if(!UserInfo.GetUserInfo.Quest1Complated)
 		{
 			if(UserInfo.GetUserInfo.firstLogin)
@@ -434,10 +439,6 @@ public class MainWindow:IWindow
 				UserInfo.GetUserInfo.firstLogin = false;
 				UserInfo.GetUserInfo.Quest1Complated = true;
 			}
-		}
-		if(UserInfo.GetUserInfo.firstLogin)
-		{
-			GetServerDataControler.GDC.AlipayResultRequestInMainWindow(gameObject,StartConfig.tempAlipayString);
 		}
 
 		// Coming back from download or role manager plays a greeting on the first role, then

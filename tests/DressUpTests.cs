@@ -157,10 +157,7 @@ public class DressUpTests
         {
             Guest(h, new[] { "Ann", "Ben" });
             Assert.True(h.Until(() => h.Shown("MainWindow") && RoleManager.sInstance.GetRoleList().Count == 2 && !h.Shown("LoadingWindow")));
-            // a swipe to the second role
-            MainWindow main = GameObject.Find("MainWindow").GetComponents<MainWindow>().Single();
-            main.roleScrollView.transform.localPosition = main.roleScrollView.transform.localPosition - new Vector3(640f, 0f, 0f);
-            main.roleScrollView.gameObject.GetComponents<UICenterOnChild>().Single().Recenter();
+            h.Do("drag 800 900 200 900");     // a swipe to the second role
             string second = RoleManager.sInstance.GetRoleList()[1].Id;
             h.Do("click MainWindow OnClickChange");
             Assert.True(h.Until(() => h.Shown("ChangeRoleWindow")));

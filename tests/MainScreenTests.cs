@@ -167,17 +167,40 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void APendingAlipayTradeIsCheckedAndUnpaidLeavesTheBalance()
+    public void APendingAlipayTradeIsCheckedWhenTheSignInPanelShowsAndUnpaidLeavesTheBalance()
     {
-        using (var h = new Harness("isFirstPlay=1\nisFirstLogin=1\nAlipayIdArray=trade42\n"))
+        using (var h = new Harness("isFirstPlay=1\nAlipayIdArray=trade42\n"))
         {
             Assert.Equal("trade42", StartConfig.tempAlipayString);
-            Account a = GuestLogin(h);
-            Assert.True(h.Until(() => StartConfig.AlipayIdArray.Count == 0));
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.WorkServerIP != ""));
+            h.Do("click CreateAccountWindow OnClickQQLogin");
+            Assert.True(h.Until(() => h.Shown("RenWuRewardWindow")));
+            // the server's answer to request 23 names the trade, which leaves the player's settings
+            Assert.True(h.Until(() => !File.ReadAllText(Path.Combine(h.Dir, "StartConfig.txt")).Contains("trade42")));
             h.Do("wait 0.5");
-            Assert.Equal(Server.StartGold, a.Gold);
+            Account a = h.Server.Accounts.Values.Single();
+            Assert.Equal(Server.StartGold + 10 + 5, a.Gold);     // the sign-in and its mission only
             Assert.Equal(a.Gold.ToString(), MainOf().goldLabel.text);
             Assert.DoesNotContain("info_0032", h.Screen());
+        }
+    }
+
+    [Fact]
+    public void TheCentredRoleIsNamedASwipeCentresTheOtherAndATapPlaysOnIt()
+    {
+        using (var h = new Harness())
+        {
+            QQLoginWithRoles(h, 2);
+            h.Do("click RenWuRewardWindow OnClickBack");
+            MainWindow main = MainOf();
+            string first = RoleManager.sInstance.GetRoleList()[0].Id, second = RoleManager.sInstance.GetRoleList()[1].Id;
+            GameObject one = main.roleScrollView.transform.Find(first).gameObject, two = main.roleScrollView.transform.Find(second).gameObject;
+            Assert.Equal(h.Server.Roles[first].Name + " " + first, main.nameLabel.text + " " + main.idLabel.text);
+            h.Do("drag 800 900 200 900");
+            Assert.Equal(h.Server.Roles[second].Name + " " + second, main.nameLabel.text + " " + main.idLabel.text);
+            h.Do("click MainWindow/roleScrollView/" + second);
+            Assert.Contains(Clip(two), new[] { "wave", "jump", "greet" });
+            Assert.Equal("stand", Clip(one));
         }
     }
 

@@ -1,8 +1,13 @@
-// Stand-in for NGUI's UICenterOnChild: finds the active child nearest the middle of its scroll view and moves the view to centre it.
+// Stand-in for NGUI's UICenterOnChild: finds the active child nearest the middle of its scroll view and moves the view to centre it,
+// then calls onFinished; it recentres when a drag of the view ends.
 using UnityEngine;
 
 public class UICenterOnChild : MonoBehaviour
 {
+	public delegate void OnFinished();
+
+	public OnFinished onFinished;
+
 	GameObject mCenteredObject;
 
 	public GameObject centeredObject { get { return mCenteredObject; } }
@@ -25,6 +30,7 @@ public class UICenterOnChild : MonoBehaviour
 				break;
 			}
 		}
+		if (view != null) view.onDragFinished = Recenter;
 		Vector3 center = view != null ? view.viewCenter : Vector3.zero;
 
 		mCenteredObject = null;
@@ -50,5 +56,6 @@ public class UICenterOnChild : MonoBehaviour
 			}
 		}
 		if (mCenteredObject != null && view != null) view.MoveRelative(center.x - bx, center.y - by);
+		if (mCenteredObject != null && onFinished != null) onFinished();
 	}
 }
