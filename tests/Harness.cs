@@ -14,7 +14,7 @@ using Xunit;
 public sealed class Harness : IDisposable
 {
     public GameServer.Server Server;
-    public readonly string Dir;
+    public readonly string Dir, StateFile;
     readonly StringWriter log = new StringWriter();
     readonly TextWriter console = Console.Out;
     readonly int port;
@@ -24,12 +24,13 @@ public sealed class Harness : IDisposable
         Dir = Path.Combine(Path.GetTempPath(), "pis-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Dir);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Dir);
+        StateFile = Path.Combine(Dir, GameServer.Server.StateFile);
         var l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();
         port = ((IPEndPoint)l.LocalEndpoint).Port;
         l.Stop();
         File.WriteAllText(Path.Combine(Dir, "StartConfig.txt"), "LoginIp=http://127.0.0.1:" + port + "/lookup\n" + settings);
-        if (server) Server = GameServer.Server.Start(port, Player.ResourcesRoot, Path.Combine(Dir, GameServer.Server.StateFile), forceUpdate, newVersion);
+        if (server) Server = GameServer.Server.Start(port, Player.ResourcesRoot, StateFile, forceUpdate, newVersion);
         Console.SetOut(log);
         App.Start();
     }
@@ -40,7 +41,7 @@ public sealed class Harness : IDisposable
         if (Server != null)
         {
             Server.Stop();
-            Server = GameServer.Server.Start(port, Player.ResourcesRoot, Path.Combine(Dir, GameServer.Server.StateFile));
+            Server = GameServer.Server.Start(port, Player.ResourcesRoot, StateFile);
         }
         App.Start();
     }

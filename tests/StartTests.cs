@@ -163,7 +163,7 @@ public class StartTests
                 using (Socket held = silent.AcceptSocket())
                 {
                     silent.Stop();
-                    server = Server.Start(port, Player.ResourcesRoot, System.IO.Path.Combine(h.Dir, Server.StateFile));
+                    server = Server.Start(port, Player.ResourcesRoot, h.StateFile);
                     h.Do("click CreateAccountWindow OnClickFastLoginButton", "click MessageBoxWindow OnClickOk");
                     Assert.True(h.Until(() => h.Shown("CreateRoleWindow")));
                     Assert.Equal(server.Accounts.Values.Single().AuthorizeId, UserInfo.GetUserInfo.Authorize_id);
