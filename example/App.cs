@@ -129,6 +129,7 @@ public static class App
     {
         string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return;
+        Player.StartPending();     // a window shown in this frame has had Start before a person can touch it
         string rest(int n) => string.Join(" ", w.Skip(n));
         switch (w[0])
         {

@@ -166,7 +166,7 @@ public class PhotoTests
     }
 
     [Fact]
-    public void ALockedBubblePackIsBoughtWithGoldAndOpensInTheMenu()
+    public void LockedBubbleAndFavouredStickerPacksAreBoughtAtTheShownPrice()
     {
         using (var h = Open(false, "Amy"))
         {
@@ -183,6 +183,12 @@ public class PhotoTests
             Assert.DoesNotContain("ty_lock", h.Screen());
             h.Do("click " + W + "MenuParent/MenuParent/46002", "click " + W + "MenuParent/MenuParent/46002/Grid/460021");
             Assert.True(h.Shown(W + "toolsParent/460021"));
+            // a favoured sticker pack costs what the composer shows
+            h.Do("click AndroidCutScreenWindow OnClickExpMenu", "click " + W + "MenuParent/MenuParent/47002");
+            Assert.Contains("moneyLabel label:\"50\"", h.Screen());
+            h.Do("click " + W + "parentTransform/ShowRolePrefab(Clone)/moneyBuyButton");
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.Gold == 400));
+            Assert.Equal(400, a.Gold);
         }
     }
 

@@ -348,11 +348,11 @@ namespace GameServer
 			a.Tokens += int.Parse(mission[2]);
 		}
 
-		// the gold price: the offer's where the server has one, else the table's
+		// the gold price: the offer's where the server has one, else the table's; the client shows a camera pack (18-20) at the table's price
 		int Gold(string key)
 		{
 			int offer;
-			return Offers.TryGetValue(key, out offer) ? offer : Catalog[key].Gold;
+			return Offers.TryGetValue(key, out offer) && !new[] { "18", "19", "20" }.Contains(key.Split('_')[0]) ? offer : Catalog[key].Gold;
 		}
 
 		bool Has(Account a, string key)

@@ -35,12 +35,7 @@ namespace UnityEngine
 			Thread.Sleep(10);
 			Time.BeginFrame();
 			Input.BeginFrame();
-			foreach (MonoBehaviour b in Behaviours())
-				if (b.onEnabled && !b.started)
-				{
-					b.started = true;
-					b.Call("Start");
-				}
+			StartPending();
 			foreach (MonoBehaviour b in Behaviours()) if (b.onEnabled && b.started) b.Call("Update");
 			MonoBehaviour.RunInvokes();
 			Coroutine.RunAll(false);
@@ -54,6 +49,17 @@ namespace UnityEngine
 				doomed.Clear();
 				foreach (Object o in now) DestroyNow(o);
 			}
+		}
+
+		// Start for the enabled behaviours that have not had it; Unity calls it before the frame's input and Update.
+		public static void StartPending()
+		{
+			foreach (MonoBehaviour b in Behaviours())
+				if (b.onEnabled && !b.started)
+				{
+					b.started = true;
+					b.Call("Start");
+				}
 		}
 
 		public static void Run(float seconds)
