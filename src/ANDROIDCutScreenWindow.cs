@@ -653,18 +653,22 @@ public class AndroidCutScreenWindow : IWindow {
 		
 		WWW www = new WWW (filePath);
 		yield return www;
+		// Each read of www.texture makes a new texture, so it is read once.
+		Texture2D texture = www.error == null ? www.texture : null;
 		// Both a load error and a missing texture show the same prompt, and the previous
 		// background texture is kept.
-		if (www.error != null || www.texture==null)
+		if (www.error != null || texture==null)
 		{
 			WindowManager.sInstance.Show("PromptBoxWindow", this.gameObject, string.Empty, "info_0098", "info_0068", string.Empty, string.Empty, string.Empty, string.Empty);
 		}
 		else
 		{
-			FreeBackgroundTexture.mainTexture = (Texture) www.texture;
+			// The previous picked image is released before it is replaced.
+			Destroy(FreeBackgroundTexture.mainTexture);
+			FreeBackgroundTexture.mainTexture = (Texture) texture;
 			// Width over height. For example, a 1024x768 picture gives 1.333 before pixel-perfect
 			// sizing.
-			FreeBackgroundTexture.aspectRatio = (float) www.texture.width / (float) www.texture.height;
+			FreeBackgroundTexture.aspectRatio = (float) texture.width / (float) texture.height;
 			FreeBackgroundTexture.MakePixelPerfect();
 		}
 	}
@@ -698,7 +702,8 @@ public class AndroidCutScreenWindow : IWindow {
 		NGUITools.Destroy(tempDeleteRole);
 		AddOrDeleteButtonDisplay();
 
-		// After a delete, the most recently added remaining role is selected.
+		// After a delete, the most recently added remaining role is selected, or tool if no role
+		// remains.
 		TheRemoveOrCancelAddRole();
 	}
 
@@ -1718,12 +1723,17 @@ public class AndroidCutScreenWindow : IWindow {
 	// 当点击删除角色按钮或者取消添加角色按钮时人物默认处于可编辑状态
 	private void TheRemoveOrCancelAddRole()
 	{
-		// With no roles left, nothing is selected.
+		// With no roles left, the most recently added tool is selected, so Delete never keeps a
+		// destroyed role.
 		int temp = DisplayRoleList.Count;
 		
 		if(temp > 0)
 		{
 			CleanOtherRoleLine(DisplayRoleList[temp-1]);
+		}
+		else if(toolsList.Count > 0)
+		{
+			CleanOtherToolsLine(toolsList[toolsList.Count-1].transform.FindChild("Bubble").gameObject, true);
 		}
 	}
 	#region 人物层级刷新显示

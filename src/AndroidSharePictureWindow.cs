@@ -66,6 +66,7 @@ public class AndroidSharePictureWindow : IWindow
         // Waits for the local file load before the texture is assigned.
         yield return www;
         BackgroundTexture.GetComponent<UITexture>().mainTexture = www.texture as Texture;
+        www.Dispose();
     }
 
     private void Update()

@@ -146,5 +146,6 @@ public class PisApplication : MonoBehaviour
         sw.Write(bytes);
         sw.Close();
         flstr.Close();
+        Destroy(tex);
     }
 }

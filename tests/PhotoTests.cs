@@ -97,6 +97,14 @@ public class PhotoTests
             Assert.False(h.Shown("LoadingWindow"));
             Assert.False(h.Shown(W + "videoTexture"));
             Assert.Equal(400f / 300f, One<UITexture>(W + "FreeBackgroundTexture").aspectRatio);
+            // a second pick releases the first picture
+            Texture first = One<UITexture>(W + "FreeBackgroundTexture").mainTexture;
+            h.Do("click AndroidCutScreenWindow OnClickBGMenu", "click " + W + "MenuParent/MenuParent/ChooseImageToBackground",
+                "send PisApplication OnStartLoadingPicture", "send PisApplication OnSelectedPicturePath /sdcard/DCIM/sea.png");
+            Assert.True(h.Until(() => !ReferenceEquals(One<UITexture>(W + "FreeBackgroundTexture").mainTexture, first)));
+            h.Do("wait 0.2");
+            Assert.True(first == null);
+            Assert.True(One<UITexture>(W + "FreeBackgroundTexture").mainTexture != null);
         }
     }
 
@@ -150,6 +158,10 @@ public class PhotoTests
             h.Do("click AndroidCutScreenWindow OnClickDelete", "wait 0.2");
             Assert.False(h.Shown(sticker));
             Assert.True(h.Shown(bubble) && h.Shown(r0) && h.Shown(r1) && h.Shown(W + "DeleteRoleButton"));
+            // with the roles deleted, Delete takes the bubble left
+            h.Do("click " + r0 + " CleanOtherRoleLine", "click AndroidCutScreenWindow OnClickDelete", "wait 0.2", "click AndroidCutScreenWindow OnClickDelete", "wait 0.2",
+                "click AndroidCutScreenWindow OnClickDelete", "wait 0.2");
+            Assert.False(h.Shown(bubble) || h.Shown(r0) || h.Shown(r1) || h.Shown(W + "DeleteRoleButton"));
         }
     }
 

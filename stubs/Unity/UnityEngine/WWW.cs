@@ -51,6 +51,9 @@ namespace UnityEngine
 		public byte[] bytes { get { task.Wait(); return data; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
+		// Releases the request; a texture already read from it stays.
+		public void Dispose() { }
+
 		// The picture's size; data that is no PNG or JPEG gives an 8x8 texture as in Unity; null on error.
 		public Texture2D texture
 		{
