@@ -568,10 +568,10 @@ public class ChangeRoleWindow : IWindow
 
     public void UpdateAlreadyHaveList()
     {
-		// This local variable hides the tempSex field. Only the main screen uses the selected
-		// role's sex; every other entry uses the creating role's sex.
+		// This local variable hides the tempSex field. The main screen, the download screen and the
+		// role manager use the selected role's sex, as Init does; every other entry uses the creating role's sex.
 		byte tempSex=0;
-		if(ApplicationStateManager.sInstance.LastState ==ApplicationState.AS_Main)
+		if(ApplicationStateManager.sInstance.LastState ==ApplicationState.AS_Main || ApplicationStateManager.sInstance.LastState == ApplicationState.AS_DownLoad || ApplicationStateManager.sInstance.LastState == ApplicationState.AS_RoleManager)
 		{
 			tempSex=RoleManager.sInstance.CurrentSelectRole.Sex;
 		}
@@ -700,7 +700,7 @@ public class ChangeRoleWindow : IWindow
         else
         {
             //切换内在地图  如果有套装
-            if (currentItemType == EmItemType.IT_EquipSuit)
+            if (currentItemType == EmItemType.IT_EquipSuit && setItemPackageBackgroundIsOk)
             {
                 ItemPackage.AddBackGround(tempChangeBackgroundItemPackage);
                 ChangeTheBackground(StartConfig.TheMainBackground);

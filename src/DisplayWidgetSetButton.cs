@@ -86,7 +86,7 @@ public class DisplayWidgetSetButton : MonoBehaviour {
     }
 
     /// <summary>
-    /// Two-currency layout: hides the single buy button and shows both buy buttons and both price
+    /// Two-currency layout: hides the single buy button and the info label and shows both buy buttons and both price
     /// images, the first button enabled only when canGold is true.
     /// </summary>
     public void SetMoney(string moneyNumber, string otherMoneyNumber, bool canGold)
@@ -115,6 +115,10 @@ public class DisplayWidgetSetButton : MonoBehaviour {
         if (!otherMoneyImage.activeSelf)
         {
             otherMoneyImage.SetActive(true);
+        }
+        if (infoLabel.activeSelf)
+        {
+            infoLabel.SetActive(false);
         }
         if (moneyBuyButton.activeSelf)
         {

@@ -31,9 +31,12 @@ public class HeadGenerationWindow : IWindow
 		jiaoObject.SetActive(false);
 		textObject.SetActive(false);
 
-		// Runs outside the null check above, so a missing IRole child throws here.
-		role.ThisUserRole = RoleManager.sInstance.CurrentSelectRole;
-		role.ChangeSelected();
+		// Skipped like the calls above when roleObject has no IRole child.
+		if(role != null)
+		{
+			role.ThisUserRole = RoleManager.sInstance.CurrentSelectRole;
+			role.ChangeSelected();
+		}
 
 		// The generation tween starts after 1 second. HeadMoveFinished is expected to be its
 		// callback.

@@ -214,6 +214,12 @@ public class DressUpTests
             Assert.Contains("15_35001", a.Owned);
             Assert.Equal(330, a.Gold);
             Assert.Equal("bg_22101", GameObject.Find("ChangeRoleWindow/Background").GetComponents<UITexture>().Single().mainTexture.name);
+
+            a.Tokens = 40;
+            Pick(h, Row(sets, "35003"));          // a one-sex set (the women's, 25 tokens): previewed on the single preview role
+            h.Do("click " + panel + "otherMoneyBuyButton2");
+            Assert.True(h.Until(() => UserInfo.GetUserInfo.Gold_token == 15 && !h.Shown("LoadingWindow")));
+            Assert.Equal("11102_1", Sprite("ChangeRoleWindow/roleGameObject/forntHairObject"));
         }
     }
 

@@ -218,6 +218,7 @@ public class RoleManagerTests
         using (var h = new Harness(Settings))
         {
             OpenDownload(h);
+            h.Server.Roles["300001"].Sex = "1";     // a male role: the window's lists are the men's
             h.Do("type DownloadWindow/roleIdInput 300001", "click DownloadWindow/okButton OnClickDownload");
             Assert.True(h.Until(() => UserInfo.GetUserInfo.DownLoadUserRole != null && GameObject.Find("DownloadWindow/dowloadRoleObject") != null));
             h.Do("wait 0.1", "click DownloadWindow OnClickShare");
@@ -227,6 +228,8 @@ public class RoleManagerTests
             Assert.Equal(id, RoleManager.sInstance.CurrentSelectRole.Id);
             Assert.Equal("info_0085", Text("ChangeRoleWindow/shareTitleLabel"));
             Assert.Equal("11011_1", Sprite("ChangeRoleWindow/shareRoleGameObject/forntHairObject"));
+            Transform hair = GameObject.Find("ChangeRoleWindow/huiDetailsView/parent").transform;
+            Assert.Equal("11000 11024 11034", string.Join(" ", Enumerable.Range(0, hair.childCount).Select(i => hair.GetChild(i).name)));
         }
     }
 }
