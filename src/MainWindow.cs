@@ -516,7 +516,7 @@ public class MainWindow:IWindow
 	public void OnClickRoleManager()
 	{
 		Debug.Log("点击了管理");
-		UmengSDKManager.sInstance.SendStart("DownLoad");
+		UmengSDKManager.sInstance.SendStart("RoleManager");
 		ApplicationStateManager.sInstance.ChangeState(ApplicationState.AS_RoleManager);
 	}
 

@@ -65,12 +65,12 @@ public class RenWuRewardWindow : IWindow
         string str = UserInfo.GetUserInfo.LoginDays;
         if(str == "1")
         {
-            PlayAni(OneDayObject);
+            PlayAni(OneDayDongObject);
         }
         else if(str == "2")
         {
             // Earlier days play the plain object's tweens and the current day plays its Dong
-            // variant; on day 1 the plain object is the one played.
+            // variant; on day 1 its Dong variant is the one played.
             PlayAni(OneDayObject);
             PlayAni(TwoDayDongObject);
         }
