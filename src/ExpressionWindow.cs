@@ -146,7 +146,9 @@ public class ExpressionWindow :IWindow
 
     public void SetShowExpDetailsWindow(bool isShow, GameObject control)
     {
-        // Stops any loop left from an earlier share view, so that only one loop plays at a time.
+        // Stops any first play or loop left from an earlier share view, so that only one loop plays
+        // at a time.
+        CancelInvoke("InvokePlayShareAni");
         CancelInvoke("InvokePlayLoopShareAni");
         if (isShow)
         {
@@ -502,9 +504,9 @@ public class ExpressionWindow :IWindow
     {
         if (isPress)
         {
-            // Keeps sampling the pointer while the item is held, so lastPos is the last position
-            // before the release.
+            // Samples the pointer once after the press, so lastPos is where the swipe started.
             lastPos = Input.mousePosition;
+            isPress = false;
         }
     }
 
@@ -680,6 +682,7 @@ public class ExpressionWindow :IWindow
         {
             triggerCount--;
             //计算方向
+            currentTouchDir = TouchDirection.TD_NULL;
             if (Math.Abs(pos.x - lastPos.x) > Math.Abs(pos.y - lastPos.y))
             {
                 if (pos.x > lastPos.x)

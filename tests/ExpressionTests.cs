@@ -167,6 +167,33 @@ public class ExpressionTests
         }
     }
 
+    // The older ExpressionWindow (no prefab of its own, so put under the new one) turns the role page on
+    // a swipe over its items: one page for a side swipe whose pointer rests at its end before the
+    // release, as a drag's last frames do, and none for a vertical drag after it.
+    [Fact]
+    public void TheOlderWindowTurnsOnePageForASideSwipeAndNoneForAVerticalDrag()
+    {
+        using (var h = new Harness())
+        {
+            Open(h, "Bob", "Ann", "Cid");
+            ExpressionWindow old = GameObject.Find(W.TrimEnd('/')).transform.Find("ExpressionWindow").gameObject.AddComponent<ExpressionWindow>();
+            h.Do("wait 0.1");
+            Action<float, float, float, float> swipe = (x1, y1, x2, y2) =>
+            {
+                Player.Drag(x1, y1, x2, y2);
+                Player.Step();
+                old.OnPressItem();     // NGUI's press on the item, then its drag end on the release
+                for (int i = 0; i < 6; i++) Player.Step();
+                old.OnDragOver();
+                old.MoveFinished();     // the page tween's end
+            };
+            swipe(900, 960, 100, 960);
+            Assert.Equal("Ann", old.roleNameLabel.text);
+            swipe(500, 1400, 520, 400);
+            Assert.Equal("Ann", old.roleNameLabel.text);
+        }
+    }
+
     // An effect part at pos 25 (the Symbol node) goes when the clip ends, like the others.
     [Fact]
     public void EveryEffectNodeIsClearedAfterTheClip()
