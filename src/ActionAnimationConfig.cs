@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using UnityEngine;
@@ -49,7 +50,7 @@ public static class ActionAnimationConfig
             action.AnimationId = uint.Parse(actionEle.GetAttribute("AnimationId"));
             action.AnimationName = actionEle.GetAttribute("AnimationName");
             action.ShowName = actionEle.GetAttribute("ShowName");
-            action.PauseFrames = float.Parse(actionEle.GetAttribute("PauseFrames"));
+            action.PauseFrames = float.Parse(actionEle.GetAttribute("PauseFrames"), CultureInfo.InvariantCulture);
             action.ExpressionId = uint.Parse(actionEle.GetAttribute("ExpressionId"));
             action.EffectId = uint.Parse(actionEle.GetAttribute("EffectId"));
             if (!string.IsNullOrEmpty(actionEle.GetAttribute("gold")))

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using UnityEngine;
@@ -169,7 +170,7 @@ public class AnimationPackage
                 animation.AnimationId = uint.Parse(animationEle.GetAttribute("AnimationId"));
                 animation.AnimationName = animationEle.GetAttribute("AnimationName");
                 animation.ShowName = animationEle.GetAttribute("ShowName");
-                animation.PauseFrames = float.Parse(animationEle.GetAttribute("PauseFrames"));
+                animation.PauseFrames = float.Parse(animationEle.GetAttribute("PauseFrames"), CultureInfo.InvariantCulture);
                 animation.ExpressionId = uint.Parse(animationEle.GetAttribute("ExpressionId"));
                 animation.EffectId = uint.Parse(animationEle.GetAttribute("EffectId"));
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using UnityEngine;
@@ -193,9 +194,9 @@ public class CameraItems
                     // The table holds channels from 0 to 255, which are scaled to Unity's 0 to 1
                     // range. For example, ColorR 128 gives 128/255, about 0.502. Alpha is always
                     // set to fully opaque.
-                    item.color.r = float.Parse(itemEle.GetAttribute("ColorR")) / 255;
-                    item.color.g = float.Parse(itemEle.GetAttribute("ColorG")) / 255;
-                    item.color.b = float.Parse(itemEle.GetAttribute("ColorB")) / 255;
+                    item.color.r = float.Parse(itemEle.GetAttribute("ColorR"), CultureInfo.InvariantCulture) / 255;
+                    item.color.g = float.Parse(itemEle.GetAttribute("ColorG"), CultureInfo.InvariantCulture) / 255;
+                    item.color.b = float.Parse(itemEle.GetAttribute("ColorB"), CultureInfo.InvariantCulture) / 255;
                     item.color.a = 1;
                 }
                 else

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using UnityEngine;
@@ -123,8 +124,8 @@ public static class EffectAnimationConfig
                 // The number is cast to the enum without any range check, so a value with no named
                 // member is still stored.
                 component.Pos = (EmEffectAnmationPos)uint.Parse(animationEle.GetAttribute("pos"));
-                component.CoordinateX = float.Parse(animationEle.GetAttribute("coordinateX"));
-                component.CoordinateY = float.Parse(animationEle.GetAttribute("coordinateY"));
+                component.CoordinateX = float.Parse(animationEle.GetAttribute("coordinateX"), CultureInfo.InvariantCulture);
+                component.CoordinateY = float.Parse(animationEle.GetAttribute("coordinateY"), CultureInfo.InvariantCulture);
 
                 // An effect may have at most one component per pos. A second child with the same
                 // pos makes Add throw and ends the load.

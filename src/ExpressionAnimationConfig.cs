@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections.Generic;
 using UnityEngine;
@@ -154,7 +155,7 @@ public static class ExpressionAnimationConfig
             expression.AnimationAtlas = expressionEle.GetAttribute("AnimationAtlas");
             // LoopTime, AnimationId and each component's type, pos and coordinates are required.
             // Parsing an empty or missing value throws and stops the load.
-            expression.LoopTime = float.Parse(expressionEle.GetAttribute("LoopTime"));
+            expression.LoopTime = float.Parse(expressionEle.GetAttribute("LoopTime"), CultureInfo.InvariantCulture);
             expression.IconAtlas = expressionEle.GetAttribute("IconAtlas");
             expression.IconSpriteName = expressionEle.GetAttribute("IconSpriteName");
             
@@ -173,8 +174,8 @@ public static class ExpressionAnimationConfig
                 // type and pos must each fit in a byte, 0 to 255. The cast to the enum does not
                 // check that the value names a member.
                 component.Pos = (EmExpressionAnmationPos)byte.Parse(animationEle.GetAttribute("pos"));
-                component.CoordinateX = float.Parse(animationEle.GetAttribute("coordinateX"));
-                component.CoordinateY = float.Parse(animationEle.GetAttribute("coordinateY"));
+                component.CoordinateX = float.Parse(animationEle.GetAttribute("coordinateX"), CultureInfo.InvariantCulture);
+                component.CoordinateY = float.Parse(animationEle.GetAttribute("coordinateY"), CultureInfo.InvariantCulture);
 
                 // A second component with the same pos throws, so each position may be listed only
                 // once per expression.

@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -66,10 +67,9 @@ public static class ItemConfig
 
 
     /// <summary>
-    /// Empties itemDic and the twelve plain category dictionaries from hair to skin colour;
-    /// BackGroudItemDic and every SD dictionary keep their entries. After this call an item that
-    /// was moved earlier is no longer found by GetItem or the plain getters, while unmoved items
-    /// are still listed on the SD side.
+    /// Empties itemDic and the twelve plain category dictionaries from hair to skin colour,
+    /// BackGroudItemDic and every SD dictionary, so that LoadConfig can fill the catalog again
+    /// without meeting an id it already holds.
     /// </summary>
     public static void Clear()
     {
@@ -86,6 +86,21 @@ public static class ItemConfig
         lowerClothesItemDic.Clear();
         shoesItemDic.Clear();
         skinColorItemDic.Clear();
+        BackGroudItemDic.Clear();
+        SDitemDic.Clear();
+        SDhairItemDic.Clear();
+        SDfaceItemDic.Clear();
+        SDeyeItemDic.Clear();
+        SDeyebrowItemDic.Clear();
+        SDnoseItemDic.Clear();
+        SDfeaturesItemDic.Clear();
+        SDmouthItemDic.Clear();
+        SDglassesItemDic.Clear();
+        SDupperClothesItemDic.Clear();
+        SDlowerClothesItemDic.Clear();
+        SDshoesItemDic.Clear();
+        SDskinColorItemDic.Clear();
+        SDBackGroudItemDic.Clear();
     }
 
     /// <summary>
@@ -284,7 +299,7 @@ public static class ItemConfig
     /// <summary>
     /// Loads configPath as a TextAsset through Resources.Load, parses it as XML, and turns each
     /// child of the root Items element into an IItem with its components. Nothing is cleared first,
-    /// and the SD dictionaries are not emptied by Clear either, so a second load of the same file
+    /// and a second load of the same file without Clear in between
     /// throws on the first repeated id. If the resource is missing, Resources.Load returns null and
     /// reading text throws NullReferenceException.
     /// </summary>
@@ -350,10 +365,10 @@ public static class ItemConfig
                 comp.SpriteName = xeItemCom.GetAttribute("spriteName");
                 comp.AtlasName = xeItemCom.GetAttribute("atlasName");
                 // pos, coordinateX and coordinateY are required for the same reason as itemId.
-                // float.Parse reads the coordinates with the current culture's number format.
+                // float.Parse reads the coordinates with the invariant culture's number format.
                 comp.Pos = byte.Parse(xeItemCom.GetAttribute("pos"));
-                comp.CoordinateX = float.Parse(xeItemCom.GetAttribute("coordinateX"));
-                comp.CoordinateY = float.Parse(xeItemCom.GetAttribute("coordinateY"));
+                comp.CoordinateX = float.Parse(xeItemCom.GetAttribute("coordinateX"), CultureInfo.InvariantCulture);
+                comp.CoordinateY = float.Parse(xeItemCom.GetAttribute("coordinateY"), CultureInfo.InvariantCulture);
                 // Components are keyed by Pos, so two components of one item with the same pos
                 // value throw ArgumentException.
                 item.ItemComDic.Add(comp.Pos, comp);

@@ -1,4 +1,7 @@
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class TablesTests
@@ -29,6 +32,30 @@ public class TablesTests
 
             Assert.All(ItemPackage.DicItemPackage.Values, set => Assert.NotEmpty(set.ItemList));
             Assert.True(CameraItems.DicBubbolPackage.Count > 0 && CameraItems.DicDecorationPackage.Count > 0 && CameraItems.DicBackGroundPackage.Count > 0);
+
+            // Tables written with a decimal point read the same on a phone whose locale writes a decimal comma.
+            string root = Player.ResourcesRoot;
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            File.WriteAllText(Path.Combine(h.Dir, "Expressions.xml"), "<ExpressionAnimations><Expression AnimationId=\"1\" LoopTime=\"1.5\"><Part type=\"0\" pos=\"1\" coordinateX=\"-2.5\" coordinateY=\"0.5\"/></Expression></ExpressionAnimations>");
+            File.WriteAllText(Path.Combine(h.Dir, "Items.xml"), "<Items><Item itemId=\"1\" itemType=\"0\" ispackage=\"1\"><Part pos=\"1\" coordinateX=\"-2.5\" coordinateY=\"0.5\"/></Item></Items>");
+            try
+            {
+                Player.ResourcesRoot = h.Dir;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                ExpressionAnimationConfig.LoadConfig("Expressions");
+                ItemConfig.LoadConfig("Items");
+                IExpressionAnimation expression = ExpressionAnimationConfig.GetExpressionAnimation(1);
+                Assert.Equal((1.5f, -2.5f, 0.5f), (expression.LoopTime, expression.ExpressionComDic[1].CoordinateX, expression.ExpressionComDic[1].CoordinateY));
+                Assert.Equal((-2.5f, 0.5f), (ItemConfig.GetItem(1).ItemComDic[1].CoordinateX, ItemConfig.GetItem(1).ItemComDic[1].CoordinateY));
+            }
+            finally
+            {
+                Player.ResourcesRoot = root;
+                CultureInfo.CurrentCulture = culture;
+                ItemConfig.itemDic.Remove(1);
+                ExpressionAnimationConfig.Clear();
+                ExpressionAnimationConfig.LoadConfig(ExpressionAnimationConfig.FILE_NAME);
+            }
         }
     }
 }
