@@ -319,14 +319,17 @@ public class IRole : MonoBehaviour
                 {
                     // The timer length comes from the first clip reported for layer 0. For
                     // example, a 2.5-second clip schedules InvokeCloseEffect 2.5 seconds from now.
+                    // Animator.Play takes effect at the animator's next update, so Update(0)
+                    // starts the new state first; otherwise the previous clip would be reported.
+                    animator.Update(0);
                     AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                     if (animationInfo.Length > 0)
                     {
-                        // Invoke does not cancel earlier pending calls. If two Play calls are made
-                        // one second apart with clips of 2 and 3 seconds, calls are pending at 2 s
-                        // and 4 s. The first one to run hides the effects and cancels the second
-                        // through CancelInvoke.
+                        // Invoke does not cancel earlier pending calls, so the timer of an earlier
+                        // action still running is cancelled here; else it would hide this action's
+                        // effects early and cancel this timer.
+                        CancelInvoke("InvokeCloseEffect");
                         Invoke("InvokeCloseEffect", animationInfo[0].clip.length);
                     }
                 }
@@ -353,10 +356,12 @@ public class IRole : MonoBehaviour
                 Play(action.AnimationName);
                 if (animator != null)
                 {
+                    animator.Update(0);
                     AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                     if (animationInfo.Length > 0)
                     {
+                        CancelInvoke("InvokeCloseEffect");
                         Invoke("InvokeCloseEffect", animationInfo[0].clip.length);
                     }
                 }
@@ -381,10 +386,12 @@ public class IRole : MonoBehaviour
                 Play(action.AnimationName);
                 if (animator != null)
                 {
+                    animator.Update(0);
                     AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                     if (animationInfo.Length > 0)
                     {
+                        CancelInvoke("InvokeCloseEffect");
                         Invoke("InvokeCloseEffect", animationInfo[0].clip.length);
                     }
                 }
@@ -429,10 +436,12 @@ public class IRole : MonoBehaviour
         Play(AnimationName);
         if (animator != null)
         {
+            animator.Update(0);
             AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
             if (animationInfo.Length > 0)
             {
+                CancelInvoke("InvokeCloseEffect");
                 Invoke("InvokeCloseEffect", animationInfo[0].clip.length);
             }
         }
@@ -537,10 +546,12 @@ public class IRole : MonoBehaviour
             Play(action.AnimationName, frame);
             if (animator != null)
             {
+                animator.Update(0);
                 AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                 if (animationInfo.Length > 0)
                 {
+                    CancelInvoke("InvokeCloseEffect");
                     Invoke("InvokeCloseEffect", animationInfo[0].clip.length);
                 }
             }
@@ -571,6 +582,7 @@ public class IRole : MonoBehaviour
             Play(action.AnimationName, frame);
             if (animator != null)
             {
+                animator.Update(0);
                 AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                 if (animationInfo.Length > 0)
@@ -603,10 +615,14 @@ public class IRole : MonoBehaviour
             Play(action.AnimationName, frame);
             if (animator != null)
             {
+                animator.Update(0);
                 AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                 if (animationInfo.Length > 0)
                 {
+                    // InvokeCloseEffect above cancels only its own timers; an earlier main
+                    // action's return to the default animation is cancelled here.
+                    CancelInvoke("InvokeCloseEffectAndPlayDefual");
                     Invoke("InvokeCloseEffectAndPlayDefual", animationInfo[0].clip.length);
                 }
             }

@@ -167,7 +167,8 @@ public class ExpressionTests
         }
     }
 
-    // An effect part at pos 25 (the Symbol node) goes when the clip ends, like the others.
+    // An effect part at pos 25 (the Symbol node) goes when the clip ends, like the others: the
+    // action's own clip, not the one playing before it.
     [Fact]
     public void EveryEffectNodeIsClearedAfterTheClip()
     {
@@ -178,15 +179,28 @@ public class ExpressionTests
             Assert.True(h.Until(() => h.Shown("MainWindow") && !h.Shown("LoadingWindow")));
             var part = new IEffectComponent { SpriteName = "star_1", Pos = (EmEffectAnmationPos)25 };
             EffectAnimationConfig.GetEffect(70001).EffectComDic.Add(25, part);
+            AnimationClip.Lengths["wave"] = 2f;     // the other clips last 1 s
             try
             {
                 IRole role = GameObject.Find("MainWindow").GetComponentsInChildren<IRole>().Single(r => r.ThisUserRole != null && r.ThisUserRole.Name == "Bob");
                 for (int i = 0; i < 50 && role.Symbol.atlas == null; i++) h.Do("click MainWindow OnClickRole");     // a random action till the wave
                 Assert.True(role.Symbol.atlas != null && role.frontEffectNode1.atlas != null);
+                Assert.False(h.Until(() => role.frontEffectNode1.atlas == null, 1.5f));
                 Assert.True(h.Until(() => role.frontEffectNode1.atlas == null, 3));
                 Assert.Null(role.Symbol.atlas);
+
+                // a main action started during another plays its own length before the role stands
+                role.Play(ActionAnimationConfig.GetActionAnimation(60002), 0f, true);     // jump
+                h.Do("wait 0.4");
+                role.Play(ActionAnimationConfig.GetActionAnimation(60001), 0f, true);     // wave
+                Assert.False(h.Until(() => Playing(role, "stand"), 1.2f));
+                Assert.True(h.Until(() => Playing(role, "stand"), 2));
             }
-            finally { EffectAnimationConfig.GetEffect(70001).EffectComDic.Remove(25); }
+            finally
+            {
+                EffectAnimationConfig.GetEffect(70001).EffectComDic.Remove(25);
+                AnimationClip.Lengths.Remove("wave");
+            }
         }
     }
 

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's Animator: plays states by name; every clip lasts 1 s.
+// Stand-in for the Unity engine's Animator: plays states by name; a Play takes effect at the animator's
+// next update (the frame's or Update's), so the current state and clip until then are the previous ones.
 using System.Text;
 
 namespace UnityEngine
@@ -7,6 +8,8 @@ namespace UnityEngine
 	{
 		string state = "";
 		float normalized;
+		string next;
+		float nextTime;
 
 		public float speed { get; set; } = 1f;
 
@@ -18,11 +21,11 @@ namespace UnityEngine
 		{
 			if (float.IsNegativeInfinity(normalizedTime))
 			{
-				if (stateName == state) return;
+				if (stateName == (next ?? state)) return;
 				normalizedTime = 0;
 			}
-			state = stateName;
-			normalized = normalizedTime;
+			next = stateName;
+			nextTime = normalizedTime;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -35,6 +38,18 @@ namespace UnityEngine
 			return new[] { new AnimationInfo(new AnimationClip { name = state }) };
 		}
 
-		internal void Tick(float deltaTime) { if (state.Length > 0) normalized += deltaTime * speed; }
+		// Evaluates the animator: a pending Play starts, then the state moves on by deltaTime.
+		public void Update(float deltaTime) { Tick(deltaTime); }
+
+		internal void Tick(float deltaTime)
+		{
+			if (next != null)
+			{
+				state = next;
+				normalized = nextTime;
+				next = null;
+			}
+			if (state.Length > 0) normalized += deltaTime * speed;
+		}
 	}
 }
