@@ -199,6 +199,8 @@ public class ExpressionWindow :IWindow
             if(animationInfoList.Length > 0)
             {
                 wholeBodyRole.Play(this.wholeCurrentAniId);
+                // The period is the shared action's clip, which the Play above has started.
+                animationInfoList = wholeBodyRole.GetAnimator().GetCurrentAnimationClipState(0);
                 // Repeats every clip length plus 2 seconds, so there is a 2-second pause between
                 // plays. Example: a 3-second clip replays every 5 seconds.
                 InvokeRepeating("InvokePlayLoopShareAni",animationInfoList[0].clip.length+2.0f,animationInfoList[0].clip.length+2.0f);

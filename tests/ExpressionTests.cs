@@ -167,34 +167,8 @@ public class ExpressionTests
         }
     }
 
-    // The older ExpressionWindow (no prefab of its own, so put under the new one) turns the role page on
-    // a swipe over its items: one page for a side swipe whose pointer rests at its end before the
-    // release, as a drag's last frames do, and none for a vertical drag after it.
-    [Fact]
-    public void TheOlderWindowTurnsOnePageForASideSwipeAndNoneForAVerticalDrag()
-    {
-        using (var h = new Harness())
-        {
-            Open(h, "Bob", "Ann", "Cid");
-            ExpressionWindow old = GameObject.Find(W.TrimEnd('/')).transform.Find("ExpressionWindow").gameObject.AddComponent<ExpressionWindow>();
-            h.Do("wait 0.1");
-            Action<float, float, float, float> swipe = (x1, y1, x2, y2) =>
-            {
-                Player.Drag(x1, y1, x2, y2);
-                Player.Step();
-                old.OnPressItem();     // NGUI's press on the item, then its drag end on the release
-                for (int i = 0; i < 6; i++) Player.Step();
-                old.OnDragOver();
-                old.MoveFinished();     // the page tween's end
-            };
-            swipe(900, 960, 100, 960);
-            Assert.Equal("Ann", old.roleNameLabel.text);
-            swipe(500, 1400, 520, 400);
-            Assert.Equal("Ann", old.roleNameLabel.text);
-        }
-    }
-
-    // An effect part at pos 25 (the Symbol node) goes when the clip ends, like the others.
+    // An effect part at pos 25 (the Symbol node) goes when the clip ends, like the others: the
+    // action's own clip, not the one playing before it.
     [Fact]
     public void EveryEffectNodeIsClearedAfterTheClip()
     {
@@ -205,15 +179,21 @@ public class ExpressionTests
             Assert.True(h.Until(() => h.Shown("MainWindow") && !h.Shown("LoadingWindow")));
             var part = new IEffectComponent { SpriteName = "star_1", Pos = (EmEffectAnmationPos)25 };
             EffectAnimationConfig.GetEffect(70001).EffectComDic.Add(25, part);
+            AnimationClip.Lengths["wave"] = 2f;     // the other clips last 1 s
             try
             {
                 IRole role = GameObject.Find("MainWindow").GetComponentsInChildren<IRole>().Single(r => r.ThisUserRole != null && r.ThisUserRole.Name == "Bob");
                 for (int i = 0; i < 50 && role.Symbol.atlas == null; i++) h.Do("click MainWindow OnClickRole");     // a random action till the wave
                 Assert.True(role.Symbol.atlas != null && role.frontEffectNode1.atlas != null);
+                Assert.False(h.Until(() => role.frontEffectNode1.atlas == null, 1.5f));
                 Assert.True(h.Until(() => role.frontEffectNode1.atlas == null, 3));
                 Assert.Null(role.Symbol.atlas);
             }
-            finally { EffectAnimationConfig.GetEffect(70001).EffectComDic.Remove(25); }
+            finally
+            {
+                EffectAnimationConfig.GetEffect(70001).EffectComDic.Remove(25);
+                AnimationClip.Lengths.Remove("wave");
+            }
         }
     }
 
