@@ -170,80 +170,80 @@ public class ExpressionNewWindow : IWindow
 		// One running slot counter is shared by every section below, so owned packs, owned emotes,
 		// favoured sale items and the remaining shop items follow each other in the grid with no
 		// gaps. The order of these loops is the order the player sees.
-		int num = 1;
-		foreach (KeyValuePair<string, AnimationPackage> keyValuePair in AnimationPackage.MyDicAnimationPackage)
+		int slot = 1;
+		foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.MyDicAnimationPackage)
 		{
-			AnimationPackage value = keyValuePair.Value;
+			AnimationPackage animationPackage = pair.Value;
 			// Each tile's GameObject name carries the id that the click handlers read back from
 			// control.name. Package tiles hold the package id, and emote tiles hold the
 			// AnimationId in decimal.
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-			gameObject.name = value.id;
-			gameObject.transform.parent = this.centerExpScorllView.transform;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localEulerAngles = Vector3.zero;
-			gameObject.transform.localPosition = this.GetExpItem(num);
-			num++;
-			gameObject.SetActive(true);
-			gameObject.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickExpressionPackage);
-			this.tempExpList.Add(gameObject);
+			GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+			tile.name = animationPackage.id;
+			tile.transform.parent = this.centerExpScorllView.transform;
+			tile.transform.localScale = Vector3.one;
+			tile.transform.localEulerAngles = Vector3.zero;
+			tile.transform.localPosition = this.GetExpItem(slot);
+			slot++;
+			tile.SetActive(true);
+			tile.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickExpressionPackage);
+			this.tempExpList.Add(tile);
 			// The isActive marker is hidden for active packs and shown with the png icon
 			// otherwise. The sprite name is set in both branches so a reused prefab state does not
 			// leak through.
-			if (value.isActive)
+			if (animationPackage.isActive)
 			{
-				gameObject.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_gif";
-				gameObject.transform.FindChild("isActive").gameObject.SetActive(false);
+				tile.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_gif";
+				tile.transform.FindChild("isActive").gameObject.SetActive(false);
 			}
 			else
 			{
-				gameObject.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_png";
-				gameObject.transform.FindChild("isActive").gameObject.SetActive(true);
+				tile.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_png";
+				tile.transform.FindChild("isActive").gameObject.SetActive(true);
 			}
 			ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
-			expItem.root = gameObject;
-			expItem.bgSprite = gameObject.transform.FindChild("BGSprite").GetComponent<UISprite>();
-			expItem.fgSprite = gameObject.transform.FindChild("FGSprite").GetComponent<UISprite>();
+			expItem.root = tile;
+			expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+			expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
 			expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
 			this.expItemList.Add(expItem);
-			if (value != null)
+			if (animationPackage != null)
 			{
-				this.LoadSprite(expItem.fgSprite, value.PackAgeIconAtlas, value.PackAgeIcon);
+				this.LoadSprite(expItem.fgSprite, animationPackage.PackAgeIconAtlas, animationPackage.PackAgeIcon);
 				expItem.fgSprite.SetDimensions(160, 160);
 				expItem.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
 			}
 		}
-		foreach (KeyValuePair<uint, IActionAnimation> keyValuePair2 in this.actionList)
+		foreach (KeyValuePair<uint, IActionAnimation> pair in this.actionList)
 		{
 			// Emotes whose ExpressionId is 11111 are never given a tile. The shop loop further
 			// down applies the same filter.
-			if (keyValuePair2.Value.ExpressionId != 11111u)
+			if (pair.Value.ExpressionId != 11111u)
 			{
-				IActionAnimation value2 = keyValuePair2.Value;
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-				gameObject2.name = value2.AnimationId.ToString();
-				gameObject2.transform.parent = this.centerExpScorllView.transform;
-				gameObject2.transform.localScale = Vector3.one;
-				gameObject2.transform.localEulerAngles = Vector3.zero;
-				gameObject2.transform.localPosition = this.GetExpItem(num);
-				num++;
-				gameObject2.SetActive(true);
-				gameObject2.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickExpression);
-				this.tempExpList.Add(gameObject2);
-				ExpressionNewWindow.ExpItem expItem2 = new ExpressionNewWindow.ExpItem();
-				expItem2.root = gameObject2;
-				expItem2.bgSprite = gameObject2.transform.FindChild("BGSprite").GetComponent<UISprite>();
-				expItem2.fgSprite = gameObject2.transform.FindChild("FGSprite").GetComponent<UISprite>();
-				expItem2.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
-				this.expItemList.Add(expItem2);
-				if (value2 != null)
+				IActionAnimation actionAnimation = pair.Value;
+				GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+				tile.name = actionAnimation.AnimationId.ToString();
+				tile.transform.parent = this.centerExpScorllView.transform;
+				tile.transform.localScale = Vector3.one;
+				tile.transform.localEulerAngles = Vector3.zero;
+				tile.transform.localPosition = this.GetExpItem(slot);
+				slot++;
+				tile.SetActive(true);
+				tile.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickExpression);
+				this.tempExpList.Add(tile);
+				ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
+				expItem.root = tile;
+				expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+				expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
+				expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
+				this.expItemList.Add(expItem);
+				if (actionAnimation != null)
 				{
-					IExpressionAnimation expressionAnimation = ExpressionAnimationConfig.GetExpressionAnimation(value2.ExpressionId);
+					IExpressionAnimation expressionAnimation = ExpressionAnimationConfig.GetExpressionAnimation(actionAnimation.ExpressionId);
 					if (expressionAnimation != null)
 					{
-						this.LoadSprite(expItem2.fgSprite, expressionAnimation.IconAtlas, expressionAnimation.IconSpriteName);
-						expItem2.fgSprite.SetDimensions(160, 160);
-						expItem2.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
+						this.LoadSprite(expItem.fgSprite, expressionAnimation.IconAtlas, expressionAnimation.IconSpriteName);
+						expItem.fgSprite.SetDimensions(160, 160);
+						expItem.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
 					}
 				}
 			}
@@ -253,140 +253,140 @@ public class ExpressionNewWindow : IWindow
 		// actually placed an item.
 		foreach (uint theKey in UserInfo.GetUserInfo.favoredList)
 		{
-			if (this.AddSaleObjPackage(theKey, AnimationPackage.DicAnimationPackage, this.centerExpScorllView.transform, num))
+			if (this.AddSaleObjPackage(theKey, AnimationPackage.DicAnimationPackage, this.centerExpScorllView.transform, slot))
 			{
-				num++;
+				slot++;
 			}
 		}
-		foreach (uint theKey2 in UserInfo.GetUserInfo.favoredList)
+		foreach (uint theKey in UserInfo.GetUserInfo.favoredList)
 		{
-			if (this.AddSaleObjPackage(theKey2, AnimationPackage.DicTokenAnimationPackage, this.centerExpScorllView.transform, num))
+			if (this.AddSaleObjPackage(theKey, AnimationPackage.DicTokenAnimationPackage, this.centerExpScorllView.transform, slot))
 			{
-				num++;
+				slot++;
 			}
 		}
-		foreach (uint theKey3 in UserInfo.GetUserInfo.favoredList)
+		foreach (uint theKey in UserInfo.GetUserInfo.favoredList)
 		{
-			if (this.AddSaleObj(theKey3, this.actionShopList, this.centerExpScorllView.transform, num))
+			if (this.AddSaleObj(theKey, this.actionShopList, this.centerExpScorllView.transform, slot))
 			{
-				num++;
+				slot++;
 			}
 		}
 		// The later shop loops skip any key in the favoured list, so an item already shown in a
 		// sale slot is not shown twice. This relies on each package key parsing as an unsigned
 		// integer, because uint.Parse throws otherwise.
-		foreach (KeyValuePair<string, AnimationPackage> keyValuePair3 in AnimationPackage.DicAnimationPackage)
+		foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.DicAnimationPackage)
 		{
-			if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(keyValuePair3.Key)))
+			if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Key)))
 			{
-				AnimationPackage value3 = keyValuePair3.Value;
-				GameObject gameObject3 = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-				gameObject3.name = value3.id;
-				gameObject3.transform.parent = this.centerExpScorllView.transform;
-				gameObject3.transform.localScale = Vector3.one;
-				gameObject3.transform.localEulerAngles = Vector3.zero;
-				gameObject3.transform.localPosition = this.GetExpItem(num);
-				num++;
-				gameObject3.SetActive(true);
-				gameObject3.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpressionPackage);
-				gameObject3.transform.FindChild("LockSprite").gameObject.SetActive(true);
-				this.tempExpList.Add(gameObject3);
-				if (value3.isActive)
+				AnimationPackage animationPackage = pair.Value;
+				GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+				tile.name = animationPackage.id;
+				tile.transform.parent = this.centerExpScorllView.transform;
+				tile.transform.localScale = Vector3.one;
+				tile.transform.localEulerAngles = Vector3.zero;
+				tile.transform.localPosition = this.GetExpItem(slot);
+				slot++;
+				tile.SetActive(true);
+				tile.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpressionPackage);
+				tile.transform.FindChild("LockSprite").gameObject.SetActive(true);
+				this.tempExpList.Add(tile);
+				if (animationPackage.isActive)
 				{
-					gameObject3.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_gif";
-					gameObject3.transform.FindChild("isActive").gameObject.SetActive(false);
+					tile.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_gif";
+					tile.transform.FindChild("isActive").gameObject.SetActive(false);
 				}
 				else
 				{
-					gameObject3.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_png";
-					gameObject3.transform.FindChild("isActive").gameObject.SetActive(true);
+					tile.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_png";
+					tile.transform.FindChild("isActive").gameObject.SetActive(true);
 				}
-				ExpressionNewWindow.ExpItem expItem3 = new ExpressionNewWindow.ExpItem();
-				expItem3.root = gameObject3;
-				expItem3.bgSprite = gameObject3.transform.FindChild("BGSprite").GetComponent<UISprite>();
-				expItem3.fgSprite = gameObject3.transform.FindChild("FGSprite").GetComponent<UISprite>();
-				expItem3.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
-				this.expItemList.Add(expItem3);
-				if (value3 != null)
+				ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
+				expItem.root = tile;
+				expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+				expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
+				expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
+				this.expItemList.Add(expItem);
+				if (animationPackage != null)
 				{
-					this.LoadSprite(expItem3.fgSprite, value3.PackAgeIconAtlas, value3.PackAgeIcon);
-					expItem3.fgSprite.SetDimensions(160, 160);
-					expItem3.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
+					this.LoadSprite(expItem.fgSprite, animationPackage.PackAgeIconAtlas, animationPackage.PackAgeIcon);
+					expItem.fgSprite.SetDimensions(160, 160);
+					expItem.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
 				}
 			}
 		}
-		foreach (KeyValuePair<string, AnimationPackage> keyValuePair4 in AnimationPackage.DicTokenAnimationPackage)
+		foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.DicTokenAnimationPackage)
 		{
-			if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(keyValuePair4.Key)))
+			if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Key)))
 			{
-				AnimationPackage value4 = keyValuePair4.Value;
-				GameObject gameObject4 = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-				gameObject4.name = value4.id;
-				gameObject4.transform.parent = this.centerExpScorllView.transform;
-				gameObject4.transform.localScale = Vector3.one;
-				gameObject4.transform.localEulerAngles = Vector3.zero;
-				gameObject4.transform.localPosition = this.GetExpItem(num);
-				num++;
-				gameObject4.SetActive(true);
-				gameObject4.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpressionPackage);
-				gameObject4.transform.FindChild("LockSprite").gameObject.SetActive(true);
-				this.tempExpList.Add(gameObject4);
-				if (value4.isActive)
+				AnimationPackage animationPackage = pair.Value;
+				GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+				tile.name = animationPackage.id;
+				tile.transform.parent = this.centerExpScorllView.transform;
+				tile.transform.localScale = Vector3.one;
+				tile.transform.localEulerAngles = Vector3.zero;
+				tile.transform.localPosition = this.GetExpItem(slot);
+				slot++;
+				tile.SetActive(true);
+				tile.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpressionPackage);
+				tile.transform.FindChild("LockSprite").gameObject.SetActive(true);
+				this.tempExpList.Add(tile);
+				if (animationPackage.isActive)
 				{
-					gameObject4.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_gif";
-					gameObject4.transform.FindChild("isActive").gameObject.SetActive(false);
+					tile.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_gif";
+					tile.transform.FindChild("isActive").gameObject.SetActive(false);
 				}
 				else
 				{
-					gameObject4.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_png";
-					gameObject4.transform.FindChild("isActive").gameObject.SetActive(true);
+					tile.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_png";
+					tile.transform.FindChild("isActive").gameObject.SetActive(true);
 				}
-				ExpressionNewWindow.ExpItem expItem4 = new ExpressionNewWindow.ExpItem();
-				expItem4.root = gameObject4;
-				expItem4.bgSprite = gameObject4.transform.FindChild("BGSprite").GetComponent<UISprite>();
-				expItem4.fgSprite = gameObject4.transform.FindChild("FGSprite").GetComponent<UISprite>();
-				expItem4.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
-				this.expItemList.Add(expItem4);
-				if (value4 != null)
+				ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
+				expItem.root = tile;
+				expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+				expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
+				expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
+				this.expItemList.Add(expItem);
+				if (animationPackage != null)
 				{
-					this.LoadSprite(expItem4.fgSprite, value4.PackAgeIconAtlas, value4.PackAgeIcon);
-					expItem4.fgSprite.SetDimensions(160, 160);
-					expItem4.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
+					this.LoadSprite(expItem.fgSprite, animationPackage.PackAgeIconAtlas, animationPackage.PackAgeIcon);
+					expItem.fgSprite.SetDimensions(160, 160);
+					expItem.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
 				}
 			}
 		}
-		foreach (KeyValuePair<uint, IActionAnimation> keyValuePair5 in this.actionShopList)
+		foreach (KeyValuePair<uint, IActionAnimation> pair in this.actionShopList)
 		{
 			// The shop dictionary is keyed by uint, so it can be checked against the favoured list
 			// without parsing.
-			if (!UserInfo.GetUserInfo.favoredList.Contains(keyValuePair5.Key) && keyValuePair5.Value.ExpressionId != 11111u)
+			if (!UserInfo.GetUserInfo.favoredList.Contains(pair.Key) && pair.Value.ExpressionId != 11111u)
 			{
-				IActionAnimation value5 = keyValuePair5.Value;
-				GameObject gameObject5 = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-				gameObject5.name = value5.AnimationId.ToString();
-				gameObject5.transform.parent = this.centerExpScorllView.transform;
-				gameObject5.transform.localScale = Vector3.one;
-				gameObject5.transform.localEulerAngles = Vector3.zero;
-				gameObject5.transform.localPosition = this.GetExpItem(num);
-				num++;
-				gameObject5.SetActive(true);
-				gameObject5.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpression);
-				gameObject5.transform.FindChild("LockSprite").gameObject.SetActive(true);
-				this.tempExpList.Add(gameObject5);
-				ExpressionNewWindow.ExpItem expItem5 = new ExpressionNewWindow.ExpItem();
-				expItem5.root = gameObject5;
-				expItem5.bgSprite = gameObject5.transform.FindChild("BGSprite").GetComponent<UISprite>();
-				expItem5.fgSprite = gameObject5.transform.FindChild("FGSprite").GetComponent<UISprite>();
-				expItem5.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
-				this.expItemList.Add(expItem5);
-				if (value5 != null)
+				IActionAnimation actionAnimation = pair.Value;
+				GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+				tile.name = actionAnimation.AnimationId.ToString();
+				tile.transform.parent = this.centerExpScorllView.transform;
+				tile.transform.localScale = Vector3.one;
+				tile.transform.localEulerAngles = Vector3.zero;
+				tile.transform.localPosition = this.GetExpItem(slot);
+				slot++;
+				tile.SetActive(true);
+				tile.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpression);
+				tile.transform.FindChild("LockSprite").gameObject.SetActive(true);
+				this.tempExpList.Add(tile);
+				ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
+				expItem.root = tile;
+				expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+				expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
+				expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
+				this.expItemList.Add(expItem);
+				if (actionAnimation != null)
 				{
-					IExpressionAnimation expressionAnimation2 = ExpressionAnimationConfig.GetExpressionAnimation(value5.ExpressionId);
-					if (expressionAnimation2 != null)
+					IExpressionAnimation expressionAnimation = ExpressionAnimationConfig.GetExpressionAnimation(actionAnimation.ExpressionId);
+					if (expressionAnimation != null)
 					{
-						this.LoadSprite(expItem5.fgSprite, expressionAnimation2.IconAtlas, expressionAnimation2.IconSpriteName);
-						expItem5.fgSprite.SetDimensions(160, 160);
-						expItem5.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
+						this.LoadSprite(expItem.fgSprite, expressionAnimation.IconAtlas, expressionAnimation.IconSpriteName);
+						expItem.fgSprite.SetDimensions(160, 160);
+						expItem.fgSprite.transform.localPosition = new Vector3(10f, -10f, 0f);
 					}
 				}
 			}
@@ -402,24 +402,24 @@ public class ExpressionNewWindow : IWindow
 	{
 		this.isSecond = true;
 		this.DeleteAllExp(false);
-		int num = 1;
+		int slot = 1;
 		this.tempPackage = AnimationPackage.MyDicAnimationPackage[packageId];
 		foreach (IActionAnimation actionAnimation in this.tempPackage.AnimationList)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-			gameObject.name = actionAnimation.AnimationId.ToString();
-			gameObject.transform.parent = this.secondExpScorllView.transform;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localEulerAngles = Vector3.zero;
-			gameObject.transform.localPosition = this.GetExpItem(num);
-			num++;
-			gameObject.SetActive(true);
-			gameObject.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickExpression);
-			this.tempSecondExpList.Add(gameObject);
+			GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+			tile.name = actionAnimation.AnimationId.ToString();
+			tile.transform.parent = this.secondExpScorllView.transform;
+			tile.transform.localScale = Vector3.one;
+			tile.transform.localEulerAngles = Vector3.zero;
+			tile.transform.localPosition = this.GetExpItem(slot);
+			slot++;
+			tile.SetActive(true);
+			tile.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickExpression);
+			this.tempSecondExpList.Add(tile);
 			ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
-			expItem.root = gameObject;
-			expItem.bgSprite = gameObject.transform.FindChild("BGSprite").GetComponent<UISprite>();
-			expItem.fgSprite = gameObject.transform.FindChild("FGSprite").GetComponent<UISprite>();
+			expItem.root = tile;
+			expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+			expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
 			expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
 			this.expItemList.Add(expItem);
 			if (actionAnimation != null)
@@ -445,24 +445,24 @@ public class ExpressionNewWindow : IWindow
 			return false;
 		}
 		IActionAnimation actionAnimation = itemDic[theKey];
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-		gameObject.name = actionAnimation.AnimationId.ToString();
-		gameObject.transform.parent = this.centerExpScorllView.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localEulerAngles = Vector3.zero;
-		gameObject.transform.localPosition = this.GetExpItem(count);
-		gameObject.SetActive(true);
-		gameObject.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpression);
-		gameObject.transform.FindChild("LockSprite").gameObject.SetActive(true);
+		GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+		tile.name = actionAnimation.AnimationId.ToString();
+		tile.transform.parent = this.centerExpScorllView.transform;
+		tile.transform.localScale = Vector3.one;
+		tile.transform.localEulerAngles = Vector3.zero;
+		tile.transform.localPosition = this.GetExpItem(count);
+		tile.SetActive(true);
+		tile.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpression);
+		tile.transform.FindChild("LockSprite").gameObject.SetActive(true);
 		// The sale badge is what marks a favoured item apart from the ordinary locked tiles that
 		// follow it.
-		gameObject.transform.FindChild("sale").gameObject.SetActive(true);
-		gameObject.transform.FindChild("sale").gameObject.GetComponent<UISprite>().MakePixelPerfect();
-		this.tempExpList.Add(gameObject);
+		tile.transform.FindChild("sale").gameObject.SetActive(true);
+		tile.transform.FindChild("sale").gameObject.GetComponent<UISprite>().MakePixelPerfect();
+		this.tempExpList.Add(tile);
 		ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
-		expItem.root = gameObject;
-		expItem.bgSprite = gameObject.transform.FindChild("BGSprite").GetComponent<UISprite>();
-		expItem.fgSprite = gameObject.transform.FindChild("FGSprite").GetComponent<UISprite>();
+		expItem.root = tile;
+		expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+		expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
 		expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
 		this.expItemList.Add(expItem);
 		if (actionAnimation != null)
@@ -490,32 +490,32 @@ public class ExpressionNewWindow : IWindow
 			return false;
 		}
 		AnimationPackage animationPackage = itemDic[key];
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-		gameObject.name = animationPackage.id;
-		gameObject.transform.parent = this.centerExpScorllView.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localEulerAngles = Vector3.zero;
-		gameObject.transform.localPosition = this.GetExpItem(count);
-		gameObject.SetActive(true);
-		gameObject.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpressionPackage);
-		gameObject.transform.FindChild("LockSprite").gameObject.SetActive(true);
-		gameObject.transform.FindChild("sale").gameObject.SetActive(true);
-		gameObject.transform.FindChild("sale").gameObject.GetComponent<UISprite>().MakePixelPerfect();
-		this.tempExpList.Add(gameObject);
+		GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+		tile.name = animationPackage.id;
+		tile.transform.parent = this.centerExpScorllView.transform;
+		tile.transform.localScale = Vector3.one;
+		tile.transform.localEulerAngles = Vector3.zero;
+		tile.transform.localPosition = this.GetExpItem(count);
+		tile.SetActive(true);
+		tile.GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OnClickShopExpressionPackage);
+		tile.transform.FindChild("LockSprite").gameObject.SetActive(true);
+		tile.transform.FindChild("sale").gameObject.SetActive(true);
+		tile.transform.FindChild("sale").gameObject.GetComponent<UISprite>().MakePixelPerfect();
+		this.tempExpList.Add(tile);
 		if (animationPackage.isActive)
 		{
-			gameObject.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_gif";
-			gameObject.transform.FindChild("isActive").gameObject.SetActive(false);
+			tile.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_gif";
+			tile.transform.FindChild("isActive").gameObject.SetActive(false);
 		}
 		else
 		{
-			gameObject.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_png";
-			gameObject.transform.FindChild("isActive").gameObject.SetActive(true);
+			tile.transform.FindChild("isActive").gameObject.GetComponent<UISprite>().spriteName = "bq_icon_png";
+			tile.transform.FindChild("isActive").gameObject.SetActive(true);
 		}
 		ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
-		expItem.root = gameObject;
-		expItem.bgSprite = gameObject.transform.FindChild("BGSprite").GetComponent<UISprite>();
-		expItem.fgSprite = gameObject.transform.FindChild("FGSprite").GetComponent<UISprite>();
+		expItem.root = tile;
+		expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+		expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
 		expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
 		this.expItemList.Add(expItem);
 		if (animationPackage != null && animationPackage != null)
@@ -544,9 +544,9 @@ public class ExpressionNewWindow : IWindow
 		}
 		else
 		{
-			foreach (GameObject obj2 in this.tempSecondExpList)
+			foreach (GameObject obj in this.tempSecondExpList)
 			{
-				NGUITools.DestroyImmediate(obj2);
+				NGUITools.DestroyImmediate(obj);
 			}
 			this.tempSecondExpList.Clear();
 		}
@@ -554,17 +554,17 @@ public class ExpressionNewWindow : IWindow
 
 	public void CreatShopItem()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
-		gameObject.transform.parent = this.centerExpScorllView.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localEulerAngles = Vector3.zero;
-		gameObject.transform.localPosition = this.GetExpItem(1);
-		gameObject.SetActive(true);
-		gameObject.name = "shop";
+		GameObject tile = UnityEngine.Object.Instantiate(this.tempExpItemObject) as GameObject;
+		tile.transform.parent = this.centerExpScorllView.transform;
+		tile.transform.localScale = Vector3.one;
+		tile.transform.localEulerAngles = Vector3.zero;
+		tile.transform.localPosition = this.GetExpItem(1);
+		tile.SetActive(true);
+		tile.name = "shop";
 		ExpressionNewWindow.ExpItem expItem = new ExpressionNewWindow.ExpItem();
-		expItem.root = gameObject;
-		expItem.bgSprite = gameObject.transform.FindChild("BGSprite").GetComponent<UISprite>();
-		expItem.fgSprite = gameObject.transform.FindChild("FGSprite").GetComponent<UISprite>();
+		expItem.root = tile;
+		expItem.bgSprite = tile.transform.FindChild("BGSprite").GetComponent<UISprite>();
+		expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
 		expItem.fgSprite.width = 140;
 		expItem.fgSprite.height = 124;
 		expItem.fgSprite.gameObject.transform.localPosition = new Vector3(20f, -30f, 0f);
@@ -580,25 +580,25 @@ public class ExpressionNewWindow : IWindow
 	/// </summary>
 	private Vector3 GetExpItem(int number)
 	{
-		Vector3 zero = Vector3.zero;
+		Vector3 position = Vector3.zero;
 		// A multiple of three is the last column of the row it closes, so its row index is number
 		// / 3 - 1. For example, 6 gives row 1, not row 2.
 		if (number % 3 == 0)
 		{
-			zero.x = 114f;
-			zero.y = (float)(number / 3 - 1) * -200f;
+			position.x = 114f;
+			position.y = (float)(number / 3 - 1) * -200f;
 		}
 		else if (number % 3 == 1)
 		{
-			zero.x = -294f;
-			zero.y = (float)(number / 3) * -200f;
+			position.x = -294f;
+			position.y = (float)(number / 3) * -200f;
 		}
 		else if (number % 3 == 2)
 		{
-			zero.x = -90f;
-			zero.y = (float)(number / 3) * -200f;
+			position.x = -90f;
+			position.y = (float)(number / 3) * -200f;
 		}
-		return zero;
+		return position;
 	}
 
 	public void OnClickExpression(GameObject control)
@@ -646,9 +646,9 @@ public class ExpressionNewWindow : IWindow
 		this.tempShowRole.transform.localEulerAngles = Vector3.zero;
 		this.tempShowRole.transform.localPosition = Vector3.zero;
 		this.tempShowRole.gameObject.SetActive(true);
-		IRole component = this.tempShowRole.GetComponent<IRole>();
+		IRole previewRole = this.tempShowRole.GetComponent<IRole>();
 		UserRole userRole = new UserRole();
-		UserRole userRole2 = new UserRole();
+		UserRole selectedRole = new UserRole();
 		// The tile name is stored as the purchase id. The confirm handlers send it to the server
 		// later, and OnBuySuccess moves it to the owned lists.
 		this.tempBuyExpriessionId = control.name;
@@ -656,29 +656,29 @@ public class ExpressionNewWindow : IWindow
 		// player's current character. With no roles at all it stays a blank UserRole.
 		if (RoleManager.sInstance.GetRoleList().Count != 0)
 		{
-			userRole2 = RoleManager.sInstance.CurrentSelectRole;
-			userRole.Id = userRole2.Id;
-			userRole.Name = userRole2.Name;
-			userRole.Sex = userRole2.Sex;
-			userRole.FaceItem = userRole2.FaceItem;
-			userRole.HairItem = userRole2.HairItem;
-			userRole.EyebrowItem = userRole2.EyebrowItem;
-			userRole.EyeItem = userRole2.EyeItem;
-			userRole.NoseItem = userRole2.NoseItem;
-			userRole.MouthItem = userRole2.MouthItem;
-			userRole.FeaturesItem = userRole2.FeaturesItem;
-			userRole.GlassesItem = userRole2.GlassesItem;
-			userRole.UpperClothesItem = userRole2.UpperClothesItem;
-			userRole.LowerClothesItem = userRole2.LowerClothesItem;
-			userRole.ShoesItem = userRole2.ShoesItem;
-			userRole.SkinColorItem = userRole2.SkinColorItem;
+			selectedRole = RoleManager.sInstance.CurrentSelectRole;
+			userRole.Id = selectedRole.Id;
+			userRole.Name = selectedRole.Name;
+			userRole.Sex = selectedRole.Sex;
+			userRole.FaceItem = selectedRole.FaceItem;
+			userRole.HairItem = selectedRole.HairItem;
+			userRole.EyebrowItem = selectedRole.EyebrowItem;
+			userRole.EyeItem = selectedRole.EyeItem;
+			userRole.NoseItem = selectedRole.NoseItem;
+			userRole.MouthItem = selectedRole.MouthItem;
+			userRole.FeaturesItem = selectedRole.FeaturesItem;
+			userRole.GlassesItem = selectedRole.GlassesItem;
+			userRole.UpperClothesItem = selectedRole.UpperClothesItem;
+			userRole.LowerClothesItem = selectedRole.LowerClothesItem;
+			userRole.ShoesItem = selectedRole.ShoesItem;
+			userRole.SkinColorItem = selectedRole.SkinColorItem;
 		}
-		component.ThisUserRole = userRole;
-		component.ChangeSelected();
-		component.Play(ActionDefault.ANIMATION_MOREN);
+		previewRole.ThisUserRole = userRole;
+		previewRole.ChangeSelected();
+		previewRole.Play(ActionDefault.ANIMATION_MOREN);
 		// The coroutine runs on the shared CoroutineProvider, not on this window, so it is not
 		// stopped when this window's own coroutines are stopped.
-		CoroutineProvider.sInstance.StartCoroutine(this.MyPlay(component, uint.Parse(control.name)));
+		CoroutineProvider.sInstance.StartCoroutine(this.MyPlay(previewRole, uint.Parse(control.name)));
 		// The price shown comes from the action config, not from the shop dictionary the tile was
 		// built from.
 		IActionAnimation actionAnimation = ActionAnimationConfig.GetActionAnimation(uint.Parse(control.name));
@@ -688,13 +688,13 @@ public class ExpressionNewWindow : IWindow
 
 	/// <summary>
 	/// Looks the pack up first among gold packs and then among token packs. If it is in neither, it
-	/// returns right after the balance panel has been shown. A token pack sets flag, which selects
-	/// the two-price display.
+	/// returns right after the balance panel has been shown. A token pack sets isTokenPackage, which
+	/// selects the two-price display.
 	/// </summary>
 	public void OnClickShopExpressionPackage(GameObject control)
 	{
 		this.DisplayMoney(true);
-		bool flag = false;
+		bool isTokenPackage = false;
 		if (AnimationPackage.DicAnimationPackage.ContainsKey(control.name))
 		{
 			this.tempPackage = AnimationPackage.DicAnimationPackage[control.name];
@@ -705,7 +705,7 @@ public class ExpressionNewWindow : IWindow
 			{
 				return;
 			}
-			flag = true;
+			isTokenPackage = true;
 			this.tempPackage = AnimationPackage.DicTokenAnimationPackage[control.name];
 		}
 		this.tempSetPoint.gameObject.SetActive(true);
@@ -724,36 +724,36 @@ public class ExpressionNewWindow : IWindow
 		this.tempShowRole.transform.localEulerAngles = Vector3.zero;
 		this.tempShowRole.transform.localPosition = Vector3.zero;
 		this.tempShowRole.gameObject.SetActive(true);
-		IRole component = this.tempShowRole.GetComponent<IRole>();
+		IRole previewRole = this.tempShowRole.GetComponent<IRole>();
 		UserRole userRole = new UserRole();
-		UserRole userRole2 = new UserRole();
+		UserRole selectedRole = new UserRole();
 		this.tempBuyExpriessionId = control.name;
 		if (RoleManager.sInstance.GetRoleList().Count != 0)
 		{
-			userRole2 = RoleManager.sInstance.CurrentSelectRole;
-			userRole.Id = userRole2.Id;
-			userRole.Name = userRole2.Name;
-			userRole.Sex = userRole2.Sex;
-			userRole.FaceItem = userRole2.FaceItem;
-			userRole.HairItem = userRole2.HairItem;
-			userRole.EyebrowItem = userRole2.EyebrowItem;
-			userRole.EyeItem = userRole2.EyeItem;
-			userRole.NoseItem = userRole2.NoseItem;
-			userRole.MouthItem = userRole2.MouthItem;
-			userRole.FeaturesItem = userRole2.FeaturesItem;
-			userRole.GlassesItem = userRole2.GlassesItem;
-			userRole.UpperClothesItem = userRole2.UpperClothesItem;
-			userRole.LowerClothesItem = userRole2.LowerClothesItem;
-			userRole.ShoesItem = userRole2.ShoesItem;
-			userRole.SkinColorItem = userRole2.SkinColorItem;
+			selectedRole = RoleManager.sInstance.CurrentSelectRole;
+			userRole.Id = selectedRole.Id;
+			userRole.Name = selectedRole.Name;
+			userRole.Sex = selectedRole.Sex;
+			userRole.FaceItem = selectedRole.FaceItem;
+			userRole.HairItem = selectedRole.HairItem;
+			userRole.EyebrowItem = selectedRole.EyebrowItem;
+			userRole.EyeItem = selectedRole.EyeItem;
+			userRole.NoseItem = selectedRole.NoseItem;
+			userRole.MouthItem = selectedRole.MouthItem;
+			userRole.FeaturesItem = selectedRole.FeaturesItem;
+			userRole.GlassesItem = selectedRole.GlassesItem;
+			userRole.UpperClothesItem = selectedRole.UpperClothesItem;
+			userRole.LowerClothesItem = selectedRole.LowerClothesItem;
+			userRole.ShoesItem = selectedRole.ShoesItem;
+			userRole.SkinColorItem = selectedRole.SkinColorItem;
 		}
-		component.ThisUserRole = userRole;
-		component.ChangeSelected();
-		component.Play(ActionDefault.ANIMATION_MOREN);
+		previewRole.ThisUserRole = userRole;
+		previewRole.ChangeSelected();
+		previewRole.Play(ActionDefault.ANIMATION_MOREN);
 		// Previews the first animation of the pack, so the pack must contain at least one
 		// animation.
-		CoroutineProvider.sInstance.StartCoroutine(this.MyPlay(component, this.tempPackage.id, this.tempPackage.AnimationList[0].AnimationId));
-		if (flag)
+		CoroutineProvider.sInstance.StartCoroutine(this.MyPlay(previewRole, this.tempPackage.id, this.tempPackage.AnimationList[0].AnimationId));
+		if (isTokenPackage)
 		{
 			// Token packs also offer gold only when the gold price is not the literal string "0".
 			this.tempSetButton.SetMoney(this.tempPackage.gold, this.tempPackage.token, (!(this.tempPackage.gold == "0")) ? true : false);
@@ -770,21 +770,21 @@ public class ExpressionNewWindow : IWindow
 	/// setup after ChangeSelected and the default animation. Playing straight away would be
 	/// overridden by that setup.
 	/// </summary>
-	private IEnumerator MyPlay(IRole aaaRole, uint aaatemp)
+	private IEnumerator MyPlay(IRole role, uint animationId)
 	{
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
-		aaaRole.Play(aaatemp);
+		role.Play(animationId);
 		yield break;
 	}
 
-	private IEnumerator MyPlay(IRole aaaRole, string packageId, uint animationId)
+	private IEnumerator MyPlay(IRole role, string packageId, uint animationId)
 	{
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
-		aaaRole.PlayForPackage(packageId, animationId);
+		role.PlayForPackage(packageId, animationId);
 		yield break;
 	}
 
@@ -793,9 +793,9 @@ public class ExpressionNewWindow : IWindow
 	/// from scratch rather than reused, and the chosen animation starts after the same three-frame
 	/// wait.
 	/// </summary>
-	public void SetPackageDisplay(int num)
+	public void SetPackageDisplay(int pageIndex)
 	{
-		if (num < 0 || num >= this.tempPackage.AnimationList.Count)
+		if (pageIndex < 0 || pageIndex >= this.tempPackage.AnimationList.Count)
 		{
 			return;
 		}
@@ -806,32 +806,32 @@ public class ExpressionNewWindow : IWindow
 		this.tempShowRole.transform.localEulerAngles = Vector3.zero;
 		this.tempShowRole.transform.localPosition = Vector3.zero;
 		this.tempShowRole.gameObject.SetActive(true);
-		IRole component = this.tempShowRole.GetComponent<IRole>();
+		IRole previewRole = this.tempShowRole.GetComponent<IRole>();
 		UserRole userRole = new UserRole();
-		UserRole userRole2 = new UserRole();
+		UserRole selectedRole = new UserRole();
 		if (RoleManager.sInstance.GetRoleList().Count != 0)
 		{
-			userRole2 = RoleManager.sInstance.CurrentSelectRole;
-			userRole.Id = userRole2.Id;
-			userRole.Name = userRole2.Name;
-			userRole.Sex = userRole2.Sex;
-			userRole.FaceItem = userRole2.FaceItem;
-			userRole.HairItem = userRole2.HairItem;
-			userRole.EyebrowItem = userRole2.EyebrowItem;
-			userRole.EyeItem = userRole2.EyeItem;
-			userRole.NoseItem = userRole2.NoseItem;
-			userRole.MouthItem = userRole2.MouthItem;
-			userRole.FeaturesItem = userRole2.FeaturesItem;
-			userRole.GlassesItem = userRole2.GlassesItem;
-			userRole.UpperClothesItem = userRole2.UpperClothesItem;
-			userRole.LowerClothesItem = userRole2.LowerClothesItem;
-			userRole.ShoesItem = userRole2.ShoesItem;
-			userRole.SkinColorItem = userRole2.SkinColorItem;
+			selectedRole = RoleManager.sInstance.CurrentSelectRole;
+			userRole.Id = selectedRole.Id;
+			userRole.Name = selectedRole.Name;
+			userRole.Sex = selectedRole.Sex;
+			userRole.FaceItem = selectedRole.FaceItem;
+			userRole.HairItem = selectedRole.HairItem;
+			userRole.EyebrowItem = selectedRole.EyebrowItem;
+			userRole.EyeItem = selectedRole.EyeItem;
+			userRole.NoseItem = selectedRole.NoseItem;
+			userRole.MouthItem = selectedRole.MouthItem;
+			userRole.FeaturesItem = selectedRole.FeaturesItem;
+			userRole.GlassesItem = selectedRole.GlassesItem;
+			userRole.UpperClothesItem = selectedRole.UpperClothesItem;
+			userRole.LowerClothesItem = selectedRole.LowerClothesItem;
+			userRole.ShoesItem = selectedRole.ShoesItem;
+			userRole.SkinColorItem = selectedRole.SkinColorItem;
 		}
-		component.ThisUserRole = userRole;
-		component.ChangeSelected();
-		component.Play(ActionDefault.ANIMATION_MOREN);
-		CoroutineProvider.sInstance.StartCoroutine(this.MyPlay(component, this.tempPackage.id, this.tempPackage.AnimationList[num].AnimationId));
+		previewRole.ThisUserRole = userRole;
+		previewRole.ChangeSelected();
+		previewRole.Play(ActionDefault.ANIMATION_MOREN);
+		CoroutineProvider.sInstance.StartCoroutine(this.MyPlay(previewRole, this.tempPackage.id, this.tempPackage.AnimationList[pageIndex].AnimationId));
 	}
 
 	/// <summary>
@@ -1005,17 +1005,17 @@ public class ExpressionNewWindow : IWindow
 				// config.
 				if (this.isSecond)
 				{
-					bool flag = true;
+					bool notInPackage = true;
 					foreach (IActionAnimation actionAnimation in this.tempPackage.AnimationList)
 					{
 						if (actionAnimation.AnimationId == theActionId)
 						{
 							this.tempIAct = actionAnimation;
-							flag = false;
+							notInPackage = false;
 							break;
 						}
 					}
-					if (flag)
+					if (notInPackage)
 					{
 						return;
 					}
@@ -1166,12 +1166,12 @@ public class ExpressionNewWindow : IWindow
 	public void OnClickShare()
 	{
 		Debug.Log("点击了分享");
-		bool flag = true;
+		bool offerChoice = true;
 		if (this.isSecond && this.tempPackage != null && !this.tempPackage.isActive)
 		{
-			flag = false;
+			offerChoice = false;
 		}
-		if (flag)
+		if (offerChoice)
 		{
 			this.ShareChoosePanel.SetActive(true);
 			this.MyPlayAnimation();
@@ -1268,28 +1268,28 @@ public class ExpressionNewWindow : IWindow
 			// Records whether the current animation belongs to an owned pack or a token pack, and
 			// which one. Inside a pack only the open pack matches, so another pack with the same
 			// animation id does not overwrite ActionPackageId.
-			foreach (KeyValuePair<string, AnimationPackage> keyValuePair in AnimationPackage.MyDicAnimationPackage)
+			foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.MyDicAnimationPackage)
 			{
-				foreach (IActionAnimation actionAnimation in keyValuePair.Value.AnimationList)
+				foreach (IActionAnimation actionAnimation in pair.Value.AnimationList)
 				{
-					if (actionAnimation.AnimationId == this.wholeCurrentAniId && (!this.isSecond || keyValuePair.Value == this.tempPackage))
+					if (actionAnimation.AnimationId == this.wholeCurrentAniId && (!this.isSecond || pair.Value == this.tempPackage))
 					{
 						isPlayPackageAnimation = true;
-						UserInfo.GetUserInfo.ActionPackageId = uint.Parse(keyValuePair.Value.id);
+						UserInfo.GetUserInfo.ActionPackageId = uint.Parse(pair.Value.id);
 						break;
 					}
 				}
 			}
 			if (!isPlayPackageAnimation)
 			{
-				foreach (KeyValuePair<string, AnimationPackage> keyValuePair2 in AnimationPackage.DicTokenAnimationPackage)
+				foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.DicTokenAnimationPackage)
 				{
-					foreach (IActionAnimation actionAnimation2 in keyValuePair2.Value.AnimationList)
+					foreach (IActionAnimation actionAnimation in pair.Value.AnimationList)
 					{
-						if (actionAnimation2.AnimationId == this.wholeCurrentAniId)
+						if (actionAnimation.AnimationId == this.wholeCurrentAniId)
 						{
 							isPlayPackageAnimation = true;
-							UserInfo.GetUserInfo.ActionPackageId = uint.Parse(keyValuePair2.Value.id);
+							UserInfo.GetUserInfo.ActionPackageId = uint.Parse(pair.Value.id);
 							break;
 						}
 					}
@@ -1378,10 +1378,10 @@ public class ExpressionNewWindow : IWindow
 			{
 				if (changeObject.atlas == null || !changeObject.atlas.name.Equals(atlasName))
 				{
-					GameObject gameObject = Resources.Load(GlobalSetting.IconAtlasResources + atlasName + "/" + atlasName, typeof(GameObject)) as GameObject;
-					if (gameObject != null)
+					GameObject atlasObject = Resources.Load(GlobalSetting.IconAtlasResources + atlasName + "/" + atlasName, typeof(GameObject)) as GameObject;
+					if (atlasObject != null)
 					{
-						UIAtlas atlas = gameObject.GetComponent<UIAtlas>();
+						UIAtlas atlas = atlasObject.GetComponent<UIAtlas>();
 						if (atlas != null)
 						{
 							changeObject.atlas = atlas;
