@@ -138,8 +138,7 @@ public class ExpressionNewWindow : IWindow
 	private void PlayTheAnimation()
 	{
 		this.ShareButtonRoleR.Play(this.wholeCurrentAniId);
-		IActionAnimation actionAnimation = ActionAnimationConfig.GetActionAnimation(this.wholeCurrentAniId);
-		this.ShareButtonRoleL.Play(this.wholeCurrentAniId, actionAnimation.PauseFrames);
+		this.ShareButtonRoleL.Play(this.wholeCurrentAniId, ActionAnimationConfig.GetActionAnimation(this.wholeCurrentAniId).PauseFrames);
 		this.ShareButtonRoleL.Stop();
 	}
 
@@ -518,7 +517,7 @@ public class ExpressionNewWindow : IWindow
 		expItem.fgSprite = tile.transform.FindChild("FGSprite").GetComponent<UISprite>();
 		expItem.type = ExpressionNewWindow.ExpItemType.EIT_EXP;
 		this.expItemList.Add(expItem);
-		if (animationPackage != null && animationPackage != null)
+		if (animationPackage != null)
 		{
 			this.LoadSprite(expItem.fgSprite, animationPackage.PackAgeIconAtlas, animationPackage.PackAgeIcon);
 			expItem.fgSprite.SetDimensions(160, 160);
@@ -681,8 +680,7 @@ public class ExpressionNewWindow : IWindow
 		CoroutineProvider.sInstance.StartCoroutine(this.MyPlay(previewRole, uint.Parse(control.name)));
 		// The price shown comes from the action config, not from the shop dictionary the tile was
 		// built from.
-		IActionAnimation actionAnimation = ActionAnimationConfig.GetActionAnimation(uint.Parse(control.name));
-		this.tempSetButton.SetMoney(actionAnimation.Gold.ToString(), false);
+		this.tempSetButton.SetMoney(ActionAnimationConfig.GetActionAnimation(uint.Parse(control.name)).Gold.ToString(), false);
 		this.DisplayRolePanel.SetActive(true);
 	}
 
@@ -756,7 +754,7 @@ public class ExpressionNewWindow : IWindow
 		if (isTokenPackage)
 		{
 			// Token packs also offer gold only when the gold price is not the literal string "0".
-			this.tempSetButton.SetMoney(this.tempPackage.gold, this.tempPackage.token, (!(this.tempPackage.gold == "0")) ? true : false);
+			this.tempSetButton.SetMoney(this.tempPackage.gold, this.tempPackage.token, this.tempPackage.gold != "0");
 		}
 		else
 		{
@@ -903,7 +901,7 @@ public class ExpressionNewWindow : IWindow
 		WindowManager.sInstance.haveInfoWindow = false;
 		// The two purchase helpers take their arguments in different orders: the category value
 		// comes first here and last in BuyItemWithToken.
-		GetServerDataControler.GDC.BuyItemByID(base.gameObject, 14u.ToString(), this.tempBuyExpriessionId);
+		GetServerDataControler.GDC.BuyItemByID(base.gameObject, ((int)ShopWindow.GoodsType.GT_Expression).ToString(), this.tempBuyExpriessionId);
 	}
 
 	public void OnClickConfirmOtherMoneyBuy()
@@ -911,7 +909,7 @@ public class ExpressionNewWindow : IWindow
 		Debug.Log("点了一次购买物品");
 		WindowManager.sInstance.Show("LoadingWindow");
 		WindowManager.sInstance.haveInfoWindow = false;
-		GetServerDataControler.GDC.BuyItemWithToken(base.gameObject, this.tempBuyExpriessionId, 14u.ToString());
+		GetServerDataControler.GDC.BuyItemWithToken(base.gameObject, this.tempBuyExpriessionId, ((int)ShopWindow.GoodsType.GT_Expression).ToString());
 	}
 
 	public void OnClickConfirmBuyPackage()
@@ -927,7 +925,7 @@ public class ExpressionNewWindow : IWindow
 		Debug.Log("点了一次购买动画包");
 		WindowManager.sInstance.Show("LoadingWindow");
 		WindowManager.sInstance.haveInfoWindow = false;
-		GetServerDataControler.GDC.BuyItemWithToken(base.gameObject, this.tempBuyExpriessionId, 16u.ToString());
+		GetServerDataControler.GDC.BuyItemWithToken(base.gameObject, this.tempBuyExpriessionId, ((int)ShopWindow.GoodsType.GT_Pekage).ToString());
 	}
 
 	/// <summary>
@@ -1306,13 +1304,11 @@ public class ExpressionNewWindow : IWindow
 		this.pageBackground.gameObject.SetActive(true);
 		if (this.halfBodyRoleObject.activeSelf)
 		{
-			UIPanel uipanel = this.halfBodyRoleObject.GetComponent("UIPanel") as UIPanel;
-			uipanel.clipping = UIDrawCall.Clipping.SoftClip;
+			(this.halfBodyRoleObject.GetComponent("UIPanel") as UIPanel).clipping = UIDrawCall.Clipping.SoftClip;
 		}
 		else
 		{
-			UIPanel uipanel2 = this.wholeBodyRoleObject.GetComponent("UIPanel") as UIPanel;
-			uipanel2.clipping = UIDrawCall.Clipping.SoftClip;
+			(this.wholeBodyRoleObject.GetComponent("UIPanel") as UIPanel).clipping = UIDrawCall.Clipping.SoftClip;
 		}
 		PhoneCameraManager.sInstance.ActivateExpressionCamera();
 	}
