@@ -75,13 +75,13 @@ public class ExpressionNewWindow : IWindow
 		// Waiting for the end of the frame lets NGUI lay out the markers before their positions
 		// are read.
 		yield return new WaitForEndOfFrame();
-		Vector2 tempPoint1 = Camera.main.WorldToScreenPoint(this.RectSpriteBL.transform.position);
-		Vector2 tempPoint2 = Camera.main.WorldToScreenPoint(this.RectSpriteTR.transform.position);
+		Vector2 bottomLeft = Camera.main.WorldToScreenPoint(this.RectSpriteBL.transform.position);
+		Vector2 topRight = Camera.main.WorldToScreenPoint(this.RectSpriteTR.transform.position);
 		ScreenshotManager.sInstance.ExpressionShareScreenBeginPoint = Camera.main.WorldToScreenPoint(this.RectSpriteBL.transform.position);
 		// Width and height are the top-right point minus the bottom-left point. With markers at
 		// (100, 50) and (700, 450), the rectangle is 600 × 400.
-		ScreenshotManager.sInstance.ExpressionShareScreenW = tempPoint2.x - tempPoint1.x;
-		ScreenshotManager.sInstance.ExpressionShareScreenH = tempPoint2.y - tempPoint1.y;
+		ScreenshotManager.sInstance.ExpressionShareScreenW = topRight.x - bottomLeft.x;
+		ScreenshotManager.sInstance.ExpressionShareScreenH = topRight.y - bottomLeft.y;
 		yield return new WaitForSeconds(0.3f);
 		base.StartCoroutine(this.SetCutScreenRect());
 		yield break;
