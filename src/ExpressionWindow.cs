@@ -158,8 +158,8 @@ public class ExpressionWindow :IWindow
             {
                 // The clicked item's name must parse as a uint. It is the action id set in
                 // CreateExpItem.
-                uint value = System.Convert.ToUInt32(control.name);
-                IActionAnimation action = ActionAnimationConfig.GetActionAnimation(value);
+                uint actionId = System.Convert.ToUInt32(control.name);
+                IActionAnimation action = ActionAnimationConfig.GetActionAnimation(actionId);
                 if (action != null)
                 {
                     if (halfBodyRole != null)
@@ -284,22 +284,22 @@ public class ExpressionWindow :IWindow
     /// </summary>
     private void CalculationSelectNodePos()
     {
-        float value = 0.0f;
+        float offsetX = 0.0f;
         if (this.selectNodeList.Count > 0)
         {
             // Shifts the parent left by half the last node's x, which centres the row. Example:
             // five nodes end at x = 200, so the parent moves to x = -100.
-            value = -(this.selectNodeList[this.selectNodeList.Count - 1].root.transform.localPosition.x/2.0f);
+            offsetX = -(this.selectNodeList[this.selectNodeList.Count - 1].root.transform.localPosition.x/2.0f);
         }
 
-        this.selectListObject.transform.localPosition = new Vector3(value,this.selectListObject.transform.localPosition.y,this.selectListObject.transform.localPosition.z);
+        this.selectListObject.transform.localPosition = new Vector3(offsetX,this.selectListObject.transform.localPosition.y,this.selectListObject.transform.localPosition.z);
     }
 
     private void NextAnimationIndex()
     {
-        List<uint> exist = ActionAnimationConfig.GetActionAnimationList();
+        List<uint> actionIds = ActionAnimationConfig.GetActionAnimationList();
         // Stops at the last entry in the list, so the index never runs past the end.
-        if (exist.Count > this.currentAnimationIndex + 1)
+        if (actionIds.Count > this.currentAnimationIndex + 1)
         {
             this.currentAnimationIndex++;
         }
@@ -727,9 +727,9 @@ public class ExpressionWindow :IWindow
     /// <param name="isActive"></param>
     public void SetActiveAllExpBox(bool isActive)
     {
-        foreach (KeyValuePair<int, List<ExpItem>> aKeyValue in this.expDic)
+        foreach (KeyValuePair<int, List<ExpItem>> pair in this.expDic)
         {
-            List<ExpItem> currentList = aKeyValue.Value;
+            List<ExpItem> currentList = pair.Value;
             for (int i = 0; i < currentList.Count; i++)
             {
                 BoxCollider collider = currentList[i].root.GetComponent<BoxCollider>();
