@@ -493,8 +493,8 @@ public class ShopWindow : IWindow
 
         foreach (var item in UserInfo.GetUserInfo.favoredList)
         {
-            bool TorF = AddSaleObj(item, tempList, shopScrollView.transform, count);
-            if (TorF)
+            bool added = AddSaleObj(item, tempList, shopScrollView.transform, count);
+            if (added)
                 count++;
         }
         foreach (KeyValuePair<uint, IItem> item in tempList)
@@ -573,8 +573,8 @@ public class ShopWindow : IWindow
 
         foreach (var item in UserInfo.GetUserInfo.favoredList)
         {
-            bool TorF = AddSaleObj(item.ToString(), tempList, shopScrollView.transform, count);
-            if (TorF)
+            bool added = AddSaleObj(item.ToString(), tempList, shopScrollView.transform, count);
+            if (added)
                 count++;
         }
         foreach (KeyValuePair<string, ItemPackage> item in tempList)
@@ -900,10 +900,10 @@ public class ShopWindow : IWindow
         {
             IItem item = ItemConfig.SDBackGroudItemDic[uint.Parse(control.name)];
 
-            UITexture tt = ShowParentObj.gameObject.transform.FindChild("Panel/GameObject/Texture").gameObject.GetComponent<UITexture>();
+            UITexture texture = ShowParentObj.gameObject.transform.FindChild("Panel/GameObject/Texture").gameObject.GetComponent<UITexture>();
 
-            tt.mainTexture = Resources.Load("Texture/BackgroundTexture/" + item.ItemIcon, typeof(Texture2D)) as Texture2D;
-            tt.gameObject.SetActive(true);
+            texture.mainTexture = Resources.Load("Texture/BackgroundTexture/" + item.ItemIcon, typeof(Texture2D)) as Texture2D;
+            texture.gameObject.SetActive(true);
             tempSetButton.SetMoney(item.Gold.ToString(), false);
         }
         else
@@ -1310,8 +1310,8 @@ public class ShopWindow : IWindow
         }
         else
         {
-            IItem tempI = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
-            tempSetButton.SetMoney(tempI.Gold.ToString(), false);
+            IItem item = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
+            tempSetButton.SetMoney(item.Gold.ToString(), false);
         }
     }
 
@@ -1391,8 +1391,8 @@ public class ShopWindow : IWindow
 
             case 1:
                 Debug.Log(BuyItem.name + "asdasdasdqweqweqw");
-                IItem tempI = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
-                tempSetButton.SetMoney(tempI.Gold.ToString(), false);
+                IItem item = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
+                tempSetButton.SetMoney(item.Gold.ToString(), false);
                 break;
 
             case 2:
@@ -1416,23 +1416,23 @@ public class ShopWindow : IWindow
     /// <summary>
     /// 切换包裹预览页
     /// </summary>
-    /// <param name="num"></param>
-    public void SetPackageDisplay(int num)
+    /// <param name="page"></param>
+    public void SetPackageDisplay(int page)
     {
         WindowManager.sInstance.haveInfoWindow = false;
         if (currentGoods == GoodsType.GT_ToolsBubble)
         {
-            if (num < 0 || num >= CameraItems.DicBubbolPackage[BuyItem.name].list.Count)
+            if (page < 0 || page >= CameraItems.DicBubbolPackage[BuyItem.name].list.Count)
             {
                 return;
             }
             List<string> tempAtlasNameList = new List<string>();
             int ActiveCount = CameraItems.DicBubbolPackage[BuyItem.name].list.Count;
-            if (ActiveCount > 9 * (num + 1))
+            if (ActiveCount > 9 * (page + 1))
             {
-                ActiveCount = 9 * (num + 1);
+                ActiveCount = 9 * (page + 1);
             }
-            for (int i = num * 9; i < ActiveCount; i++)
+            for (int i = page * 9; i < ActiveCount; i++)
             {
                 tempAtlasNameList.Add(CameraItems.DicBubbolPackage[BuyItem.name].list[i].imagepath);
             }
@@ -1444,17 +1444,17 @@ public class ShopWindow : IWindow
         }
         else if (currentGoods == GoodsType.GT_ToolsExp)
         {
-            if (num < 0 || num >= CameraItems.DicDecorationPackage[BuyItem.name].list.Count)
+            if (page < 0 || page >= CameraItems.DicDecorationPackage[BuyItem.name].list.Count)
             {
                 return;
             }
             List<string> tempAtlasNameList = new List<string>();
             int ActiveCount = CameraItems.DicDecorationPackage[BuyItem.name].list.Count;
-            if (ActiveCount > 9 * (num + 1))
+            if (ActiveCount > 9 * (page + 1))
             {
-                ActiveCount = 9 * (num + 1);
+                ActiveCount = 9 * (page + 1);
             }
-            for (int i = num * 9; i < ActiveCount; i++)
+            for (int i = page * 9; i < ActiveCount; i++)
             {
                 tempAtlasNameList.Add(CameraItems.DicDecorationPackage[BuyItem.name].list[i].imagepath);
             }
@@ -1466,7 +1466,7 @@ public class ShopWindow : IWindow
         }
         else if (currentGoods == GoodsType.GT_ToolsBackground)
         {
-            if (num < 0 || num >= CameraItems.DicBackGroundPackage[BuyItem.name].list.Count)
+            if (page < 0 || page >= CameraItems.DicBackGroundPackage[BuyItem.name].list.Count)
             {
                 return;
             }
@@ -1474,11 +1474,11 @@ public class ShopWindow : IWindow
             List<Color> tempColorNameList = new List<Color>();
 
             int ActiveCount = CameraItems.DicBackGroundPackage[BuyItem.name].list.Count;
-            if (ActiveCount > 9 * (num + 1))
+            if (ActiveCount > 9 * (page + 1))
             {
-                ActiveCount = 9 * (num + 1);
+                ActiveCount = 9 * (page + 1);
             }
-            for (int i = num * 9; i < ActiveCount; i++)
+            for (int i = page * 9; i < ActiveCount; i++)
             {
                 if (CameraItems.DicBackGroundPackage[BuyItem.name].list[i].isColor)
                 {
@@ -1502,12 +1502,12 @@ public class ShopWindow : IWindow
         }
         else if (IsToken)
         {
-            if (num < 0 || num >= AnimationPackage.DicTokenAnimationPackage[BuyItem.name].AnimationList.Count)
+            if (page < 0 || page >= AnimationPackage.DicTokenAnimationPackage[BuyItem.name].AnimationList.Count)
                 return;
         }
         else
         {
-            if (num < 0 || num >= AnimationPackage.DicAnimationPackage[BuyItem.name].AnimationList.Count)
+            if (page < 0 || page >= AnimationPackage.DicAnimationPackage[BuyItem.name].AnimationList.Count)
                 return;
         }
 
@@ -1571,12 +1571,12 @@ public class ShopWindow : IWindow
         
         if (IsToken)
         {
-            tempPlayAnimationId = AnimationPackage.DicTokenAnimationPackage[BuyItem.name].AnimationList[num].AnimationId;
+            tempPlayAnimationId = AnimationPackage.DicTokenAnimationPackage[BuyItem.name].AnimationList[page].AnimationId;
             tempPlayPackageId = AnimationPackage.DicTokenAnimationPackage[BuyItem.name].id;
         }
         else
         {
-            tempPlayAnimationId = AnimationPackage.DicAnimationPackage[BuyItem.name].AnimationList[num].AnimationId;
+            tempPlayAnimationId = AnimationPackage.DicAnimationPackage[BuyItem.name].AnimationList[page].AnimationId;
             tempPlayPackageId = AnimationPackage.DicAnimationPackage[BuyItem.name].id;
         }
        
@@ -1993,19 +1993,19 @@ public class ShopWindow : IWindow
         }
     }
 
-    private void HideImage(GameObject temp)
+    private void HideImage(GameObject image)
     {
-        if (temp.activeSelf)
+        if (image.activeSelf)
         {
-            temp.SetActive(false);
+            image.SetActive(false);
         }
     }
 
-    private void ShowImage(GameObject temp)
+    private void ShowImage(GameObject image)
     {
-        if (!temp.activeSelf)
+        if (!image.activeSelf)
         {
-            temp.SetActive(true);
+            image.SetActive(true);
         }
     }
 
@@ -2451,7 +2451,7 @@ public class ShopWindow : IWindow
     /// <param name="item"></param>
     private void SetExpressionInfo(GameObject obj, GameObject childObj, LineItem.goodsInfo item)
     {
-        int number = 120;
+        int iconSize = 120;
         if (item.isHave)
         {
             childObj.gameObject.name = item.goodsId;
@@ -2466,7 +2466,7 @@ public class ShopWindow : IWindow
 
             LoadSprite(obj.transform.FindChild(item.goodsId + "/FGSprite").gameObject.GetComponent<UISprite>(), item.atlasName, item.goodsName);
             obj.transform.FindChild(item.goodsId + "/BuyMoneyObject/MoneyLabel").gameObject.GetComponent<UILabel>().text = item.goodsMoney;
-            obj.transform.FindChild(item.goodsId + "/FGSprite").gameObject.GetComponent<UISprite>().SetDimensions(number, number);
+            obj.transform.FindChild(item.goodsId + "/FGSprite").gameObject.GetComponent<UISprite>().SetDimensions(iconSize, iconSize);
             obj.transform.FindChild(item.goodsId + "/FGSprite").localPosition = Vector3.zero;
             obj.transform.FindChild(item.goodsId + "/GoodsInfo").gameObject.SetActive(false);
             obj.transform.FindChild(item.goodsId + "/sale").gameObject.SetActive(item.isSale);
@@ -2995,8 +2995,8 @@ public class ShopWindow : IWindow
 
             case 1:
                 Debug.Log(BuyItem.name + "asdasdasdqweqweqw");
-                IItem tempI = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
-                tempSetButton.SetMoney(tempI.Gold.ToString(), false);
+                IItem item = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
+                tempSetButton.SetMoney(item.Gold.ToString(), false);
                 break;
 
             case 2:
