@@ -2274,27 +2274,27 @@ public class ShopWindow : IWindow
 
         int theLineItemCount = -1;
         int itemIndex = 0;
-        foreach (KeyValuePair<string, AnimationPackage> items in AnimationPackage.DicAnimationPackage)
+        foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.DicAnimationPackage)
         {
 
-            if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(items.Key)))
+            if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Key)))
             {
                 continue;
             }
             switch (itemIndex % 3)
             {
                 case 0:
-                    LineItem itembye = new LineItem();
-                    itembye.Init();
-                    myLineItemArray.Add(itembye);
+                    LineItem newLine = new LineItem();
+                    newLine.Init();
+                    myLineItemArray.Add(newLine);
                     theLineItemCount++;
-                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, items.Value, true, true, true);
+                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, pair.Value, true, true, true);
                     break;
                 case 1:
-                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, items.Value, true, true, true);
+                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, pair.Value, true, true, true);
                     break;
                 case 2:
-                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, items.Value, true, true, true);
+                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, pair.Value, true, true, true);
                     break;
                 default:
                     break;
@@ -2302,26 +2302,26 @@ public class ShopWindow : IWindow
             itemIndex++;
         }
 
-        foreach (KeyValuePair<uint, IActionAnimation> items in tempDic)
+        foreach (KeyValuePair<uint, IActionAnimation> pair in tempDic)
         {
-            if (!UserInfo.GetUserInfo.favoredList.Contains(items.Key) || items.Value.ExpressionId == 11111)
+            if (!UserInfo.GetUserInfo.favoredList.Contains(pair.Key) || pair.Value.ExpressionId == 11111)
             {
                 continue;
             }
             switch (itemIndex % 3)
             {
                 case 0:
-                    LineItem itembye = new LineItem();
-                    itembye.Init();
-                    myLineItemArray.Add(itembye);
+                    LineItem newLine = new LineItem();
+                    newLine.Init();
+                    myLineItemArray.Add(newLine);
                     theLineItemCount++;
-                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, items, true, false, true);
+                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, pair, true, false, true);
                     break;
                 case 1:
-                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, items, true, false, true);
+                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, pair, true, false, true);
                     break;
                 case 2:
-                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, items, true, false, true);
+                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, pair, true, false, true);
                     break;
                 default:
                     break;
@@ -2329,27 +2329,27 @@ public class ShopWindow : IWindow
             itemIndex++;
         }
 
-        foreach (KeyValuePair<string, AnimationPackage> items in AnimationPackage.DicAnimationPackage)
+        foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.DicAnimationPackage)
         {
 
-            if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(items.Key)))
+            if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Key)))
             {
                 continue;
             }
             switch (itemIndex % 3)
             {
                 case 0:
-                    LineItem itembye = new LineItem();
-                    itembye.Init();
-                    myLineItemArray.Add(itembye);
+                    LineItem newLine = new LineItem();
+                    newLine.Init();
+                    myLineItemArray.Add(newLine);
                     theLineItemCount++;
-                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, items.Value, true, true, false);
+                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, pair.Value, true, true, false);
                     break;
                 case 1:
-                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, items.Value, true, true, false);
+                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, pair.Value, true, true, false);
                     break;
                 case 2:
-                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, items.Value, true, true, false);
+                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, pair.Value, true, true, false);
                     break;
                 default:
                     break;
@@ -2357,26 +2357,26 @@ public class ShopWindow : IWindow
             itemIndex++;
         }
 
-        foreach (KeyValuePair<uint, IActionAnimation> items in tempDic)
+        foreach (KeyValuePair<uint, IActionAnimation> pair in tempDic)
         {
-            if (UserInfo.GetUserInfo.favoredList.Contains(items.Key) || items.Value.ExpressionId == 11111)
+            if (UserInfo.GetUserInfo.favoredList.Contains(pair.Key) || pair.Value.ExpressionId == 11111)
             {
                 continue;
             }
             switch (itemIndex % 3)
             {
                 case 0:
-                    LineItem itembye = new LineItem();
-                    itembye.Init();
-                    myLineItemArray.Add(itembye);
+                    LineItem newLine = new LineItem();
+                    newLine.Init();
+                    myLineItemArray.Add(newLine);
                     theLineItemCount++;
-                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, items, true, false, false);
+                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, pair, true, false, false);
                     break;
                 case 1:
-                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, items, true, false, false);
+                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, pair, true, false, false);
                     break;
                 case 2:
-                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, items, true, false, false);
+                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, pair, true, false, false);
                     break;
                 default:
                     break;
@@ -2406,19 +2406,19 @@ public class ShopWindow : IWindow
     /// 根据原始物品将显示物品类转换为本视图的中介类
     /// </summary>
     /// <param name="item"></param>
-    /// <param name="Kitem"></param>
+    /// <param name="pair"></param>
     /// <param name="isHave"></param>
     /// <returns></returns>
-	private LineItem.goodsInfo SetGoodsInfo(LineItem.goodsInfo item, KeyValuePair<uint, IActionAnimation> Kitem, bool isHave, bool isPackage, bool isSale)
+	private LineItem.goodsInfo SetGoodsInfo(LineItem.goodsInfo item, KeyValuePair<uint, IActionAnimation> pair, bool isHave, bool isPackage, bool isSale)
     {
-        IExpressionAnimation tempExp = ExpressionAnimationConfig.GetExpressionAnimation(Kitem.Value.ExpressionId);
+        IExpressionAnimation tempExp = ExpressionAnimationConfig.GetExpressionAnimation(pair.Value.ExpressionId);
         item.isHave = isHave;
         item.isPackage = isPackage;
         item.isSale = isSale;
-        item.goodsId = Kitem.Key.ToString();
+        item.goodsId = pair.Key.ToString();
         item.atlasName = tempExp.IconAtlas;
         item.goodsName = tempExp.IconSpriteName;
-        item.goodsMoney = Kitem.Value.Gold.ToString();
+        item.goodsMoney = pair.Value.Gold.ToString();
         return item;
     }
 
@@ -2426,20 +2426,20 @@ public class ShopWindow : IWindow
     /// 根据原始物品将显示物品类转换为本视图的中介类
     /// </summary>
     /// <param name="item"></param>
-    /// <param name="temp"></param>
+    /// <param name="package"></param>
     /// <param name="isHave"></param>
     /// <returns></returns>
-	private LineItem.goodsInfo SetGoodsInfo(LineItem.goodsInfo item, AnimationPackage temp, bool isHave, bool isPackage, bool isSale)
+	private LineItem.goodsInfo SetGoodsInfo(LineItem.goodsInfo item, AnimationPackage package, bool isHave, bool isPackage, bool isSale)
     {
         item.isHave = isHave;
         item.isPackage = isPackage;
         item.isSale = isSale;
-        item.goodsId = temp.id;
-        item.atlasName = temp.PackAgeIconAtlas;
-        item.goodsName = temp.PackAgeIcon;
-        item.goodsMoney = temp.gold;
+        item.goodsId = package.id;
+        item.atlasName = package.PackAgeIconAtlas;
+        item.goodsName = package.PackAgeIcon;
+        item.goodsMoney = package.gold;
         item.displayIsActive = true;
-        item.isActive = temp.isActive;
+        item.isActive = package.isActive;
         return item;
     }
     
@@ -2503,11 +2503,11 @@ public class ShopWindow : IWindow
         }
         toolsBubbleObjArray.Clear();
 
-        List<KeyValuePair<string, NewGoodsItem>> Temp = MyGoodsDicSort(CameraItems.DicBubbolPackage);
-        foreach(var item in Temp)
+        List<KeyValuePair<string, NewGoodsItem>> sorted = MyGoodsDicSort(CameraItems.DicBubbolPackage);
+        foreach(var item in sorted)
         {
-            CameraItems.BubblePackage temp = item.Value.tempBubblePackage;
-            toolsBubbleObjArray.Add(CreateToolsItem(parentGrid, temp.id, temp.atlas, temp.icon, temp.gold, GoodsType.GT_ToolsBubble));
+            CameraItems.BubblePackage package = item.Value.tempBubblePackage;
+            toolsBubbleObjArray.Add(CreateToolsItem(parentGrid, package.id, package.atlas, package.icon, package.gold, GoodsType.GT_ToolsBubble));
         }
     }
 
@@ -2523,11 +2523,11 @@ public class ShopWindow : IWindow
         }
         toolsExpObjArray.Clear();
 
-        List<KeyValuePair<string, NewGoodsItem>> Temp = MyGoodsDicSort(CameraItems.DicDecorationPackage);
-        foreach (var item in Temp)
+        List<KeyValuePair<string, NewGoodsItem>> sorted = MyGoodsDicSort(CameraItems.DicDecorationPackage);
+        foreach (var item in sorted)
         {
-            CameraItems.DecorationPackage temp = item.Value.tempExpPackage;
-            toolsExpObjArray.Add(CreateToolsItem(parentGrid, temp.id, temp.atlas, temp.icon, temp.gold, GoodsType.GT_ToolsExp));
+            CameraItems.DecorationPackage package = item.Value.tempExpPackage;
+            toolsExpObjArray.Add(CreateToolsItem(parentGrid, package.id, package.atlas, package.icon, package.gold, GoodsType.GT_ToolsExp));
         }
     }
 
@@ -2543,12 +2543,12 @@ public class ShopWindow : IWindow
         }
         toolsBackgroundObjArray.Clear();
 
-        List<KeyValuePair<string, NewGoodsItem>> Temp = MyGoodsDicSort(CameraItems.DicBackGroundPackage);
-        foreach (var item in Temp)
+        List<KeyValuePair<string, NewGoodsItem>> sorted = MyGoodsDicSort(CameraItems.DicBackGroundPackage);
+        foreach (var item in sorted)
         {
-            CameraItems.BackGroundPackage temp = item.Value.tempBackgroundPackage;
+            CameraItems.BackGroundPackage package = item.Value.tempBackgroundPackage;
 
-            toolsBackgroundObjArray.Add(CreateToolsItem(parentGrid, temp.id, temp.atlas, temp.icon, temp.gold, GoodsType.GT_ToolsBackground));
+            toolsBackgroundObjArray.Add(CreateToolsItem(parentGrid, package.id, package.atlas, package.icon, package.gold, GoodsType.GT_ToolsBackground));
         }
     }
 
@@ -2723,122 +2723,122 @@ public class ShopWindow : IWindow
 
     private List<KeyValuePair<string, NewGoodsItem>> MyGoodsDicSort(Dictionary<string, CameraItems.BubblePackage> Dic)
     {
-        List<KeyValuePair<string, NewGoodsItem>> Temp = new List<KeyValuePair<string, NewGoodsItem>>();
+        List<KeyValuePair<string, NewGoodsItem>> sorted = new List<KeyValuePair<string, NewGoodsItem>>();
         foreach(var item in Dic)
         {
             if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempBubblePackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempBubblePackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
         foreach (var item in Dic)
         {
             if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempBubblePackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempBubblePackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
-        return Temp;
+        return sorted;
     }
 
     private List<KeyValuePair<string, NewGoodsItem>> MyGoodsDicSort(Dictionary<string, CameraItems.DecorationPackage> Dic)
     {
-        List<KeyValuePair<string, NewGoodsItem>> Temp = new List<KeyValuePair<string, NewGoodsItem>>();
+        List<KeyValuePair<string, NewGoodsItem>> sorted = new List<KeyValuePair<string, NewGoodsItem>>();
         foreach (var item in Dic)
         {
             if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempExpPackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempExpPackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
         foreach (var item in Dic)
         {
             if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempExpPackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempExpPackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
-        return Temp;
+        return sorted;
     }
 
     private List<KeyValuePair<string, NewGoodsItem>> MyGoodsDicSort(Dictionary<string, CameraItems.BackGroundPackage> Dic)
     {
-        List<KeyValuePair<string, NewGoodsItem>> Temp = new List<KeyValuePair<string, NewGoodsItem>>();
+        List<KeyValuePair<string, NewGoodsItem>> sorted = new List<KeyValuePair<string, NewGoodsItem>>();
         foreach (var item in Dic)
         {
             if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempBackgroundPackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempBackgroundPackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
         foreach (var item in Dic)
         {
             if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempBackgroundPackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempBackgroundPackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
-        return Temp;
+        return sorted;
     }
 
     private List<KeyValuePair<string, NewGoodsItem>> MyGoodsDicSort(Dictionary<string, AnimationPackage> Dic)
     {
-        List<KeyValuePair<string, NewGoodsItem>> Temp = new List<KeyValuePair<string, NewGoodsItem>>();
+        List<KeyValuePair<string, NewGoodsItem>> sorted = new List<KeyValuePair<string, NewGoodsItem>>();
         foreach (var item in Dic)
         {
             if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempstarExp = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempstarExp = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
         foreach (var item in Dic)
         {
             if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempstarExp = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempstarExp = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
-        return Temp;
+        return sorted;
     }
 
     /// <summary>
