@@ -493,8 +493,8 @@ public class ShopWindow : IWindow
 
         foreach (var item in UserInfo.GetUserInfo.favoredList)
         {
-            bool TorF = AddSaleObj(item, tempList, shopScrollView.transform, count);
-            if (TorF)
+            bool added = AddSaleObj(item, tempList, shopScrollView.transform, count);
+            if (added)
                 count++;
         }
         foreach (KeyValuePair<uint, IItem> item in tempList)
@@ -573,8 +573,8 @@ public class ShopWindow : IWindow
 
         foreach (var item in UserInfo.GetUserInfo.favoredList)
         {
-            bool TorF = AddSaleObj(item.ToString(), tempList, shopScrollView.transform, count);
-            if (TorF)
+            bool added = AddSaleObj(item.ToString(), tempList, shopScrollView.transform, count);
+            if (added)
                 count++;
         }
         foreach (KeyValuePair<string, ItemPackage> item in tempList)
@@ -900,10 +900,10 @@ public class ShopWindow : IWindow
         {
             IItem item = ItemConfig.SDBackGroudItemDic[uint.Parse(control.name)];
 
-            UITexture tt = ShowParentObj.gameObject.transform.FindChild("Panel/GameObject/Texture").gameObject.GetComponent<UITexture>();
+            UITexture texture = ShowParentObj.gameObject.transform.FindChild("Panel/GameObject/Texture").gameObject.GetComponent<UITexture>();
 
-            tt.mainTexture = Resources.Load("Texture/BackgroundTexture/" + item.ItemIcon, typeof(Texture2D)) as Texture2D;
-            tt.gameObject.SetActive(true);
+            texture.mainTexture = Resources.Load("Texture/BackgroundTexture/" + item.ItemIcon, typeof(Texture2D)) as Texture2D;
+            texture.gameObject.SetActive(true);
             tempSetButton.SetMoney(item.Gold.ToString(), false);
         }
         else
@@ -1310,8 +1310,8 @@ public class ShopWindow : IWindow
         }
         else
         {
-            IItem tempI = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
-            tempSetButton.SetMoney(tempI.Gold.ToString(), false);
+            IItem item = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
+            tempSetButton.SetMoney(item.Gold.ToString(), false);
         }
     }
 
@@ -1391,8 +1391,8 @@ public class ShopWindow : IWindow
 
             case 1:
                 Debug.Log(BuyItem.name + "asdasdasdqweqweqw");
-                IItem tempI = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
-                tempSetButton.SetMoney(tempI.Gold.ToString(), false);
+                IItem item = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
+                tempSetButton.SetMoney(item.Gold.ToString(), false);
                 break;
 
             case 2:
@@ -1416,23 +1416,23 @@ public class ShopWindow : IWindow
     /// <summary>
     /// 切换包裹预览页
     /// </summary>
-    /// <param name="num"></param>
-    public void SetPackageDisplay(int num)
+    /// <param name="page"></param>
+    public void SetPackageDisplay(int page)
     {
         WindowManager.sInstance.haveInfoWindow = false;
         if (currentGoods == GoodsType.GT_ToolsBubble)
         {
-            if (num < 0 || num >= CameraItems.DicBubbolPackage[BuyItem.name].list.Count)
+            if (page < 0 || page >= CameraItems.DicBubbolPackage[BuyItem.name].list.Count)
             {
                 return;
             }
             List<string> tempAtlasNameList = new List<string>();
             int ActiveCount = CameraItems.DicBubbolPackage[BuyItem.name].list.Count;
-            if (ActiveCount > 9 * (num + 1))
+            if (ActiveCount > 9 * (page + 1))
             {
-                ActiveCount = 9 * (num + 1);
+                ActiveCount = 9 * (page + 1);
             }
-            for (int i = num * 9; i < ActiveCount; i++)
+            for (int i = page * 9; i < ActiveCount; i++)
             {
                 tempAtlasNameList.Add(CameraItems.DicBubbolPackage[BuyItem.name].list[i].imagepath);
             }
@@ -1444,17 +1444,17 @@ public class ShopWindow : IWindow
         }
         else if (currentGoods == GoodsType.GT_ToolsExp)
         {
-            if (num < 0 || num >= CameraItems.DicDecorationPackage[BuyItem.name].list.Count)
+            if (page < 0 || page >= CameraItems.DicDecorationPackage[BuyItem.name].list.Count)
             {
                 return;
             }
             List<string> tempAtlasNameList = new List<string>();
             int ActiveCount = CameraItems.DicDecorationPackage[BuyItem.name].list.Count;
-            if (ActiveCount > 9 * (num + 1))
+            if (ActiveCount > 9 * (page + 1))
             {
-                ActiveCount = 9 * (num + 1);
+                ActiveCount = 9 * (page + 1);
             }
-            for (int i = num * 9; i < ActiveCount; i++)
+            for (int i = page * 9; i < ActiveCount; i++)
             {
                 tempAtlasNameList.Add(CameraItems.DicDecorationPackage[BuyItem.name].list[i].imagepath);
             }
@@ -1466,7 +1466,7 @@ public class ShopWindow : IWindow
         }
         else if (currentGoods == GoodsType.GT_ToolsBackground)
         {
-            if (num < 0 || num >= CameraItems.DicBackGroundPackage[BuyItem.name].list.Count)
+            if (page < 0 || page >= CameraItems.DicBackGroundPackage[BuyItem.name].list.Count)
             {
                 return;
             }
@@ -1474,11 +1474,11 @@ public class ShopWindow : IWindow
             List<Color> tempColorNameList = new List<Color>();
 
             int ActiveCount = CameraItems.DicBackGroundPackage[BuyItem.name].list.Count;
-            if (ActiveCount > 9 * (num + 1))
+            if (ActiveCount > 9 * (page + 1))
             {
-                ActiveCount = 9 * (num + 1);
+                ActiveCount = 9 * (page + 1);
             }
-            for (int i = num * 9; i < ActiveCount; i++)
+            for (int i = page * 9; i < ActiveCount; i++)
             {
                 if (CameraItems.DicBackGroundPackage[BuyItem.name].list[i].isColor)
                 {
@@ -1502,12 +1502,12 @@ public class ShopWindow : IWindow
         }
         else if (IsToken)
         {
-            if (num < 0 || num >= AnimationPackage.DicTokenAnimationPackage[BuyItem.name].AnimationList.Count)
+            if (page < 0 || page >= AnimationPackage.DicTokenAnimationPackage[BuyItem.name].AnimationList.Count)
                 return;
         }
         else
         {
-            if (num < 0 || num >= AnimationPackage.DicAnimationPackage[BuyItem.name].AnimationList.Count)
+            if (page < 0 || page >= AnimationPackage.DicAnimationPackage[BuyItem.name].AnimationList.Count)
                 return;
         }
 
@@ -1571,12 +1571,12 @@ public class ShopWindow : IWindow
         
         if (IsToken)
         {
-            tempPlayAnimationId = AnimationPackage.DicTokenAnimationPackage[BuyItem.name].AnimationList[num].AnimationId;
+            tempPlayAnimationId = AnimationPackage.DicTokenAnimationPackage[BuyItem.name].AnimationList[page].AnimationId;
             tempPlayPackageId = AnimationPackage.DicTokenAnimationPackage[BuyItem.name].id;
         }
         else
         {
-            tempPlayAnimationId = AnimationPackage.DicAnimationPackage[BuyItem.name].AnimationList[num].AnimationId;
+            tempPlayAnimationId = AnimationPackage.DicAnimationPackage[BuyItem.name].AnimationList[page].AnimationId;
             tempPlayPackageId = AnimationPackage.DicAnimationPackage[BuyItem.name].id;
         }
        
@@ -1993,19 +1993,19 @@ public class ShopWindow : IWindow
         }
     }
 
-    private void HideImage(GameObject temp)
+    private void HideImage(GameObject image)
     {
-        if (temp.activeSelf)
+        if (image.activeSelf)
         {
-            temp.SetActive(false);
+            image.SetActive(false);
         }
     }
 
-    private void ShowImage(GameObject temp)
+    private void ShowImage(GameObject image)
     {
-        if (!temp.activeSelf)
+        if (!image.activeSelf)
         {
-            temp.SetActive(true);
+            image.SetActive(true);
         }
     }
 
@@ -2274,27 +2274,27 @@ public class ShopWindow : IWindow
 
         int theLineItemCount = -1;
         int itemIndex = 0;
-        foreach (KeyValuePair<string, AnimationPackage> items in AnimationPackage.DicAnimationPackage)
+        foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.DicAnimationPackage)
         {
 
-            if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(items.Key)))
+            if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Key)))
             {
                 continue;
             }
             switch (itemIndex % 3)
             {
                 case 0:
-                    LineItem itembye = new LineItem();
-                    itembye.Init();
-                    myLineItemArray.Add(itembye);
+                    LineItem newLine = new LineItem();
+                    newLine.Init();
+                    myLineItemArray.Add(newLine);
                     theLineItemCount++;
-                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, items.Value, true, true, true);
+                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, pair.Value, true, true, true);
                     break;
                 case 1:
-                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, items.Value, true, true, true);
+                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, pair.Value, true, true, true);
                     break;
                 case 2:
-                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, items.Value, true, true, true);
+                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, pair.Value, true, true, true);
                     break;
                 default:
                     break;
@@ -2302,26 +2302,26 @@ public class ShopWindow : IWindow
             itemIndex++;
         }
 
-        foreach (KeyValuePair<uint, IActionAnimation> items in tempDic)
+        foreach (KeyValuePair<uint, IActionAnimation> pair in tempDic)
         {
-            if (!UserInfo.GetUserInfo.favoredList.Contains(items.Key) || items.Value.ExpressionId == 11111)
+            if (!UserInfo.GetUserInfo.favoredList.Contains(pair.Key) || pair.Value.ExpressionId == 11111)
             {
                 continue;
             }
             switch (itemIndex % 3)
             {
                 case 0:
-                    LineItem itembye = new LineItem();
-                    itembye.Init();
-                    myLineItemArray.Add(itembye);
+                    LineItem newLine = new LineItem();
+                    newLine.Init();
+                    myLineItemArray.Add(newLine);
                     theLineItemCount++;
-                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, items, true, false, true);
+                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, pair, true, false, true);
                     break;
                 case 1:
-                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, items, true, false, true);
+                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, pair, true, false, true);
                     break;
                 case 2:
-                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, items, true, false, true);
+                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, pair, true, false, true);
                     break;
                 default:
                     break;
@@ -2329,27 +2329,27 @@ public class ShopWindow : IWindow
             itemIndex++;
         }
 
-        foreach (KeyValuePair<string, AnimationPackage> items in AnimationPackage.DicAnimationPackage)
+        foreach (KeyValuePair<string, AnimationPackage> pair in AnimationPackage.DicAnimationPackage)
         {
 
-            if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(items.Key)))
+            if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Key)))
             {
                 continue;
             }
             switch (itemIndex % 3)
             {
                 case 0:
-                    LineItem itembye = new LineItem();
-                    itembye.Init();
-                    myLineItemArray.Add(itembye);
+                    LineItem newLine = new LineItem();
+                    newLine.Init();
+                    myLineItemArray.Add(newLine);
                     theLineItemCount++;
-                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, items.Value, true, true, false);
+                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, pair.Value, true, true, false);
                     break;
                 case 1:
-                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, items.Value, true, true, false);
+                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, pair.Value, true, true, false);
                     break;
                 case 2:
-                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, items.Value, true, true, false);
+                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, pair.Value, true, true, false);
                     break;
                 default:
                     break;
@@ -2357,26 +2357,26 @@ public class ShopWindow : IWindow
             itemIndex++;
         }
 
-        foreach (KeyValuePair<uint, IActionAnimation> items in tempDic)
+        foreach (KeyValuePair<uint, IActionAnimation> pair in tempDic)
         {
-            if (UserInfo.GetUserInfo.favoredList.Contains(items.Key) || items.Value.ExpressionId == 11111)
+            if (UserInfo.GetUserInfo.favoredList.Contains(pair.Key) || pair.Value.ExpressionId == 11111)
             {
                 continue;
             }
             switch (itemIndex % 3)
             {
                 case 0:
-                    LineItem itembye = new LineItem();
-                    itembye.Init();
-                    myLineItemArray.Add(itembye);
+                    LineItem newLine = new LineItem();
+                    newLine.Init();
+                    myLineItemArray.Add(newLine);
                     theLineItemCount++;
-                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, items, true, false, false);
+                    myLineItemArray[theLineItemCount].item1 = SetGoodsInfo(myLineItemArray[theLineItemCount].item1, pair, true, false, false);
                     break;
                 case 1:
-                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, items, true, false, false);
+                    myLineItemArray[theLineItemCount].item2 = SetGoodsInfo(myLineItemArray[theLineItemCount].item2, pair, true, false, false);
                     break;
                 case 2:
-                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, items, true, false, false);
+                    myLineItemArray[theLineItemCount].item3 = SetGoodsInfo(myLineItemArray[theLineItemCount].item3, pair, true, false, false);
                     break;
                 default:
                     break;
@@ -2406,19 +2406,19 @@ public class ShopWindow : IWindow
     /// 根据原始物品将显示物品类转换为本视图的中介类
     /// </summary>
     /// <param name="item"></param>
-    /// <param name="Kitem"></param>
+    /// <param name="pair"></param>
     /// <param name="isHave"></param>
     /// <returns></returns>
-	private LineItem.goodsInfo SetGoodsInfo(LineItem.goodsInfo item, KeyValuePair<uint, IActionAnimation> Kitem, bool isHave, bool isPackage, bool isSale)
+	private LineItem.goodsInfo SetGoodsInfo(LineItem.goodsInfo item, KeyValuePair<uint, IActionAnimation> pair, bool isHave, bool isPackage, bool isSale)
     {
-        IExpressionAnimation tempExp = ExpressionAnimationConfig.GetExpressionAnimation(Kitem.Value.ExpressionId);
+        IExpressionAnimation tempExp = ExpressionAnimationConfig.GetExpressionAnimation(pair.Value.ExpressionId);
         item.isHave = isHave;
         item.isPackage = isPackage;
         item.isSale = isSale;
-        item.goodsId = Kitem.Key.ToString();
+        item.goodsId = pair.Key.ToString();
         item.atlasName = tempExp.IconAtlas;
         item.goodsName = tempExp.IconSpriteName;
-        item.goodsMoney = Kitem.Value.Gold.ToString();
+        item.goodsMoney = pair.Value.Gold.ToString();
         return item;
     }
 
@@ -2426,20 +2426,20 @@ public class ShopWindow : IWindow
     /// 根据原始物品将显示物品类转换为本视图的中介类
     /// </summary>
     /// <param name="item"></param>
-    /// <param name="temp"></param>
+    /// <param name="package"></param>
     /// <param name="isHave"></param>
     /// <returns></returns>
-	private LineItem.goodsInfo SetGoodsInfo(LineItem.goodsInfo item, AnimationPackage temp, bool isHave, bool isPackage, bool isSale)
+	private LineItem.goodsInfo SetGoodsInfo(LineItem.goodsInfo item, AnimationPackage package, bool isHave, bool isPackage, bool isSale)
     {
         item.isHave = isHave;
         item.isPackage = isPackage;
         item.isSale = isSale;
-        item.goodsId = temp.id;
-        item.atlasName = temp.PackAgeIconAtlas;
-        item.goodsName = temp.PackAgeIcon;
-        item.goodsMoney = temp.gold;
+        item.goodsId = package.id;
+        item.atlasName = package.PackAgeIconAtlas;
+        item.goodsName = package.PackAgeIcon;
+        item.goodsMoney = package.gold;
         item.displayIsActive = true;
-        item.isActive = temp.isActive;
+        item.isActive = package.isActive;
         return item;
     }
     
@@ -2451,7 +2451,7 @@ public class ShopWindow : IWindow
     /// <param name="item"></param>
     private void SetExpressionInfo(GameObject obj, GameObject childObj, LineItem.goodsInfo item)
     {
-        int number = 120;
+        int iconSize = 120;
         if (item.isHave)
         {
             childObj.gameObject.name = item.goodsId;
@@ -2466,7 +2466,7 @@ public class ShopWindow : IWindow
 
             LoadSprite(obj.transform.FindChild(item.goodsId + "/FGSprite").gameObject.GetComponent<UISprite>(), item.atlasName, item.goodsName);
             obj.transform.FindChild(item.goodsId + "/BuyMoneyObject/MoneyLabel").gameObject.GetComponent<UILabel>().text = item.goodsMoney;
-            obj.transform.FindChild(item.goodsId + "/FGSprite").gameObject.GetComponent<UISprite>().SetDimensions(number, number);
+            obj.transform.FindChild(item.goodsId + "/FGSprite").gameObject.GetComponent<UISprite>().SetDimensions(iconSize, iconSize);
             obj.transform.FindChild(item.goodsId + "/FGSprite").localPosition = Vector3.zero;
             obj.transform.FindChild(item.goodsId + "/GoodsInfo").gameObject.SetActive(false);
             obj.transform.FindChild(item.goodsId + "/sale").gameObject.SetActive(item.isSale);
@@ -2503,11 +2503,11 @@ public class ShopWindow : IWindow
         }
         toolsBubbleObjArray.Clear();
 
-        List<KeyValuePair<string, NewGoodsItem>> Temp = MyGoodsDicSort(CameraItems.DicBubbolPackage);
-        foreach(var item in Temp)
+        List<KeyValuePair<string, NewGoodsItem>> sorted = MyGoodsDicSort(CameraItems.DicBubbolPackage);
+        foreach(var item in sorted)
         {
-            CameraItems.BubblePackage temp = item.Value.tempBubblePackage;
-            toolsBubbleObjArray.Add(CreateToolsItem(parentGrid, temp.id, temp.atlas, temp.icon, temp.gold, GoodsType.GT_ToolsBubble));
+            CameraItems.BubblePackage package = item.Value.tempBubblePackage;
+            toolsBubbleObjArray.Add(CreateToolsItem(parentGrid, package.id, package.atlas, package.icon, package.gold, GoodsType.GT_ToolsBubble));
         }
     }
 
@@ -2523,11 +2523,11 @@ public class ShopWindow : IWindow
         }
         toolsExpObjArray.Clear();
 
-        List<KeyValuePair<string, NewGoodsItem>> Temp = MyGoodsDicSort(CameraItems.DicDecorationPackage);
-        foreach (var item in Temp)
+        List<KeyValuePair<string, NewGoodsItem>> sorted = MyGoodsDicSort(CameraItems.DicDecorationPackage);
+        foreach (var item in sorted)
         {
-            CameraItems.DecorationPackage temp = item.Value.tempExpPackage;
-            toolsExpObjArray.Add(CreateToolsItem(parentGrid, temp.id, temp.atlas, temp.icon, temp.gold, GoodsType.GT_ToolsExp));
+            CameraItems.DecorationPackage package = item.Value.tempExpPackage;
+            toolsExpObjArray.Add(CreateToolsItem(parentGrid, package.id, package.atlas, package.icon, package.gold, GoodsType.GT_ToolsExp));
         }
     }
 
@@ -2543,12 +2543,12 @@ public class ShopWindow : IWindow
         }
         toolsBackgroundObjArray.Clear();
 
-        List<KeyValuePair<string, NewGoodsItem>> Temp = MyGoodsDicSort(CameraItems.DicBackGroundPackage);
-        foreach (var item in Temp)
+        List<KeyValuePair<string, NewGoodsItem>> sorted = MyGoodsDicSort(CameraItems.DicBackGroundPackage);
+        foreach (var item in sorted)
         {
-            CameraItems.BackGroundPackage temp = item.Value.tempBackgroundPackage;
+            CameraItems.BackGroundPackage package = item.Value.tempBackgroundPackage;
 
-            toolsBackgroundObjArray.Add(CreateToolsItem(parentGrid, temp.id, temp.atlas, temp.icon, temp.gold, GoodsType.GT_ToolsBackground));
+            toolsBackgroundObjArray.Add(CreateToolsItem(parentGrid, package.id, package.atlas, package.icon, package.gold, GoodsType.GT_ToolsBackground));
         }
     }
 
@@ -2723,122 +2723,122 @@ public class ShopWindow : IWindow
 
     private List<KeyValuePair<string, NewGoodsItem>> MyGoodsDicSort(Dictionary<string, CameraItems.BubblePackage> Dic)
     {
-        List<KeyValuePair<string, NewGoodsItem>> Temp = new List<KeyValuePair<string, NewGoodsItem>>();
+        List<KeyValuePair<string, NewGoodsItem>> sorted = new List<KeyValuePair<string, NewGoodsItem>>();
         foreach(var item in Dic)
         {
             if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempBubblePackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempBubblePackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
         foreach (var item in Dic)
         {
             if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempBubblePackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempBubblePackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
-        return Temp;
+        return sorted;
     }
 
     private List<KeyValuePair<string, NewGoodsItem>> MyGoodsDicSort(Dictionary<string, CameraItems.DecorationPackage> Dic)
     {
-        List<KeyValuePair<string, NewGoodsItem>> Temp = new List<KeyValuePair<string, NewGoodsItem>>();
+        List<KeyValuePair<string, NewGoodsItem>> sorted = new List<KeyValuePair<string, NewGoodsItem>>();
         foreach (var item in Dic)
         {
             if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempExpPackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempExpPackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
         foreach (var item in Dic)
         {
             if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempExpPackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempExpPackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
-        return Temp;
+        return sorted;
     }
 
     private List<KeyValuePair<string, NewGoodsItem>> MyGoodsDicSort(Dictionary<string, CameraItems.BackGroundPackage> Dic)
     {
-        List<KeyValuePair<string, NewGoodsItem>> Temp = new List<KeyValuePair<string, NewGoodsItem>>();
+        List<KeyValuePair<string, NewGoodsItem>> sorted = new List<KeyValuePair<string, NewGoodsItem>>();
         foreach (var item in Dic)
         {
             if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempBackgroundPackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempBackgroundPackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
         foreach (var item in Dic)
         {
             if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempBackgroundPackage = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempBackgroundPackage = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
-        return Temp;
+        return sorted;
     }
 
     private List<KeyValuePair<string, NewGoodsItem>> MyGoodsDicSort(Dictionary<string, AnimationPackage> Dic)
     {
-        List<KeyValuePair<string, NewGoodsItem>> Temp = new List<KeyValuePair<string, NewGoodsItem>>();
+        List<KeyValuePair<string, NewGoodsItem>> sorted = new List<KeyValuePair<string, NewGoodsItem>>();
         foreach (var item in Dic)
         {
             if (UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempstarExp = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempstarExp = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
         foreach (var item in Dic)
         {
             if (!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(item.Key)))
             {
-                NewGoodsItem temp = new NewGoodsItem();
-                temp.isPackage = true;
-                temp.isSale = true;
-                temp.isNew = false;
-                temp.tempstarExp = item.Value;
-                Temp.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, temp));
+                NewGoodsItem goods = new NewGoodsItem();
+                goods.isPackage = true;
+                goods.isSale = true;
+                goods.isNew = false;
+                goods.tempstarExp = item.Value;
+                sorted.Add(new KeyValuePair<string, NewGoodsItem>(item.Key, goods));
             }
         }
-        return Temp;
+        return sorted;
     }
 
     /// <summary>
@@ -2995,8 +2995,8 @@ public class ShopWindow : IWindow
 
             case 1:
                 Debug.Log(BuyItem.name + "asdasdasdqweqweqw");
-                IItem tempI = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
-                tempSetButton.SetMoney(tempI.Gold.ToString(), false);
+                IItem item = ItemConfig.SDitemDic[uint.Parse(BuyItem.name)];
+                tempSetButton.SetMoney(item.Gold.ToString(), false);
                 break;
 
             case 2:
