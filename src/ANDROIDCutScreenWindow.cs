@@ -237,8 +237,7 @@ public class AndroidCutScreenWindow : IWindow {
 		// upBackground, while 1080/1920 = 0.5625 leaves it unchanged.
 		if(hPix/wPix >= 0.6f)
 		{
-			UIAnchor tempAnchor = inputTitleLabel.GetComponent<UIAnchor>();
-			tempAnchor.container = upBackground;	
+			inputTitleLabel.GetComponent<UIAnchor>().container = upBackground;	
 		}
 	}
 	
@@ -647,9 +646,8 @@ public class AndroidCutScreenWindow : IWindow {
 	IEnumerator GetFreeBackgroundTexture(string result)
 	{
 		Debug.Log(result);
-		string filePath = string.Empty;
 		// A fixed file name, so each pick replaces the last picked image.
-		filePath = "file://" + GlobalSetting.GetSaveShotPath() + "/selectionpicture.png";
+		string filePath = "file://" + GlobalSetting.GetSaveShotPath() + "/selectionpicture.png";
 		
 		WWW www = new WWW (filePath);
 		yield return www;
@@ -665,7 +663,7 @@ public class AndroidCutScreenWindow : IWindow {
 		{
 			// The previous picked image is released before it is replaced.
 			Destroy(FreeBackgroundTexture.mainTexture);
-			FreeBackgroundTexture.mainTexture = (Texture) texture;
+			FreeBackgroundTexture.mainTexture = texture;
 			// Width over height. For example, a 1024x768 picture gives 1.333 before pixel-perfect
 			// sizing.
 			FreeBackgroundTexture.aspectRatio = (float) texture.width / (float) texture.height;
@@ -686,8 +684,6 @@ public class AndroidCutScreenWindow : IWindow {
 	{
 		// Works on whatever was pressed last, whether a role or a tool. The removal is tried on
 		// both lists.
-		int temp = DisplayRoleList.Count;
-
 		if(DisplayRoleList.Contains(tempDeleteRole))
 		{
 			DisplayRoleList.Remove(tempDeleteRole);
@@ -724,9 +720,9 @@ public class AndroidCutScreenWindow : IWindow {
 
 		// The screen-space heights of the two corner anchors are passed as the vertical bounds of
 		// the cut.
-		float a = Camera.main.WorldToScreenPoint(BLPointAnchor.transform.position).y;
-		float b = Camera.main.WorldToScreenPoint(TRPointAnchor.transform.position).y;
-		CoroutineProvider.sInstance.StartCoroutine(ScreenshotManager.sInstance.CutMainImage(this.gameObject, a, b));
+		float bottomY = Camera.main.WorldToScreenPoint(BLPointAnchor.transform.position).y;
+		float topY = Camera.main.WorldToScreenPoint(TRPointAnchor.transform.position).y;
+		CoroutineProvider.sInstance.StartCoroutine(ScreenshotManager.sInstance.CutMainImage(this.gameObject, bottomY, topY));
 	}
 	
 	void GoShow()
@@ -1107,27 +1103,27 @@ public class AndroidCutScreenWindow : IWindow {
 		
 		tempSetPoint.gameObject.SetActive(true);
 		
-		int temppageNumber = MenuParent.parentsUsedMenuInfo.goodsInfo.Count;
+		int itemCount = MenuParent.parentsUsedMenuInfo.goodsInfo.Count;
 		
 		// Nine previews per page. 1 + (n-1)/9 gives 1 page for 9 items and 2 pages for 10. An
 		// empty list gives 1, because integer division truncates -1/9 to 0.
-		tempSetPoint.InitPoint(1 + (temppageNumber - 1) / 9);
+		tempSetPoint.InitPoint(1 + (itemCount - 1) / 9);
 		
 		List<string>		keysList = new List<string>();
-		List<Color>			keysList2 = new List<Color>();
+		List<Color>			colorList = new List<Color>();
 		
-		if(temppageNumber > 9)
+		if(itemCount > 9)
 		{
-			temppageNumber = 9;
+			itemCount = 9;
 		}
 		
-		for(int i = 0; i < temppageNumber; i ++)
+		for(int i = 0; i < itemCount; i ++)
 		{
 			// The first item decides colour or icon for the whole package, so a package is taken
 			// to be all colours or all icons.
 			if(MenuParent.parentsUsedMenuInfo.goodsInfo[0].isColor)
 			{
-				keysList2.Add(MenuParent.parentsUsedMenuInfo.goodsInfo[i].color);
+				colorList.Add(MenuParent.parentsUsedMenuInfo.goodsInfo[i].color);
 			}
 			else
 			{
@@ -1140,9 +1136,9 @@ public class AndroidCutScreenWindow : IWindow {
 			tempSetPoint.SetLittleImage(MenuParent.parentsUsedMenuInfo.goodsInfo[0].atlasName, keysList);
 		}
 		
-		if(keysList2.Count > 0)
+		if(colorList.Count > 0)
 		{
-			tempSetPoint.SetLittleImage(keysList2);
+			tempSetPoint.SetLittleImage(colorList);
 		}
 		
 		// Remembered for OnClickConfirmBuy and the move into the owned dictionary after success.
@@ -1174,19 +1170,19 @@ public class AndroidCutScreenWindow : IWindow {
 	private void SetPackageDisplay(int number)
 	{
 		List<string>		keysList = new List<string>();
-		List<Color>			keysList2 = new List<Color>();
-		int temppageNumber = MenuParent.parentsUsedMenuInfo.goodsInfo.Count;
+		List<Color>			colorList = new List<Color>();
+		int itemCount = MenuParent.parentsUsedMenuInfo.goodsInfo.Count;
 		
-		if(temppageNumber > 9 * (number + 1))
+		if(itemCount > 9 * (number + 1))
 		{
-			temppageNumber = 9 * (number + 1);
+			itemCount = 9 * (number + 1);
 		}
 		
-		for(int i = number * 9; i < temppageNumber; i ++)
+		for(int i = number * 9; i < itemCount; i ++)
 		{
 			if(MenuParent.parentsUsedMenuInfo.goodsInfo[0].isColor)
 			{
-				keysList2.Add(MenuParent.parentsUsedMenuInfo.goodsInfo[i].color);
+				colorList.Add(MenuParent.parentsUsedMenuInfo.goodsInfo[i].color);
 			}
 			else
 			{
@@ -1199,9 +1195,9 @@ public class AndroidCutScreenWindow : IWindow {
 			tempSetPoint.SetLittleImage(MenuParent.parentsUsedMenuInfo.goodsInfo[0].atlasName, keysList);
 		}
 		
-		if(keysList2.Count > 0)
+		if(colorList.Count > 0)
 		{
-			tempSetPoint.SetLittleImage(keysList2);
+			tempSetPoint.SetLittleImage(colorList);
 		}
 	}
 	
@@ -1653,8 +1649,7 @@ public class AndroidCutScreenWindow : IWindow {
 			{
 				if(changeObject.atlas == null || !changeObject.atlas.name.Equals(atlasName))
 				{
-					GameObject atlasObj = null;
-					atlasObj = Resources.Load (GlobalSetting.ToolsAtlasResources + atlasName, typeof(GameObject)) as GameObject;
+					GameObject atlasObj = Resources.Load (GlobalSetting.ToolsAtlasResources + atlasName, typeof(GameObject)) as GameObject;
 					if (atlasObj != null)
 					{
 						UIAtlas atlas = atlasObj.GetComponent<UIAtlas>();
@@ -1725,11 +1720,11 @@ public class AndroidCutScreenWindow : IWindow {
 	{
 		// With no roles left, the most recently added tool is selected, so Delete never keeps a
 		// destroyed role.
-		int temp = DisplayRoleList.Count;
+		int roleCount = DisplayRoleList.Count;
 		
-		if(temp > 0)
+		if(roleCount > 0)
 		{
-			CleanOtherRoleLine(DisplayRoleList[temp-1]);
+			CleanOtherRoleLine(DisplayRoleList[roleCount-1]);
 		}
 		else if(toolsList.Count > 0)
 		{
@@ -1763,11 +1758,11 @@ public class AndroidCutScreenWindow : IWindow {
 	/// </summary>
 	private void PanelDepthSort()
 	{
-		bool tempBool = true;
+		bool sorted = true;
 		UIPanel tempPanel;
 		for (int j = 0; j < allPanelList.Count; j ++)
 		{
-			tempBool = true;
+			sorted = true;
 			for (int i = 0; i < allPanelList.Count - 1; i ++)
 			{
 				if(allPanelList[i].depth > allPanelList[i + 1].depth)
@@ -1776,11 +1771,11 @@ public class AndroidCutScreenWindow : IWindow {
 					allPanelList[i] = allPanelList[i + 1];
 					allPanelList[i + 1] = tempPanel;
 					
-					tempBool = false;
+					sorted = false;
 				}
 			}
 			
-			if(tempBool)
+			if(sorted)
 			{
 				break;
 			}
