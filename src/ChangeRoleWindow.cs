@@ -318,17 +318,17 @@ public class ChangeRoleWindow : IWindow
         // frame followed by Stop freezes the role in that pose for the capture.
         if (tempSex == 1)
         {
-            IActionAnimation temp = ActionAnimationConfig.GetActionAnimation(60046);
+            IActionAnimation pose = ActionAnimationConfig.GetActionAnimation(60046);
 
-            shareRole.Play(60046, temp.PauseFrames);
+            shareRole.Play(60046, pose.PauseFrames);
 
             shareRole.Stop();
         }
         else
         {
-            IActionAnimation temp = ActionAnimationConfig.GetActionAnimation(60047);
+            IActionAnimation pose = ActionAnimationConfig.GetActionAnimation(60047);
 
-            shareRole.Play(60047, temp.PauseFrames);
+            shareRole.Play(60047, pose.PauseFrames);
 
             shareRole.Stop();
         }
@@ -372,17 +372,17 @@ public class ChangeRoleWindow : IWindow
 
         if (tempSex == 1)
         {
-            IActionAnimation temp = ActionAnimationConfig.GetActionAnimation(60046);
+            IActionAnimation pose = ActionAnimationConfig.GetActionAnimation(60046);
 
-            shareRole.Play(60046, temp.PauseFrames);
+            shareRole.Play(60046, pose.PauseFrames);
 
             shareRole.Stop();
         }
         else
         {
-            IActionAnimation temp = ActionAnimationConfig.GetActionAnimation(60047);
+            IActionAnimation pose = ActionAnimationConfig.GetActionAnimation(60047);
 
-            shareRole.Play(60047, temp.PauseFrames);
+            shareRole.Play(60047, pose.PauseFrames);
 
             shareRole.Stop();
         }
@@ -543,20 +543,20 @@ public class ChangeRoleWindow : IWindow
         {
             for (int i = 0; i < 2; i++)
             {
-                UIPlayTween temp = (UIPlayTween)buttonObject.AddComponent<UIPlayTween>();
-                temp.includeChildren = true;
-                temp.tweenGroup = 1;
+                UIPlayTween tween = buttonObject.AddComponent<UIPlayTween>();
+                tween.includeChildren = true;
+                tween.tweenGroup = 1;
                 if (i == 0)
                 {
-                    temp.tweenTarget = huiDetailsGameObject;
+                    tween.tweenTarget = huiDetailsGameObject;
                 }
                 else if (i == 1)
                 {
-                    temp.tweenTarget = chuDetailsGameObject;
+                    tween.tweenTarget = chuDetailsGameObject;
                 }
 
-                temp.playDirection = AnimationOrTween.Direction.Toggle;//每次交替播放动画
-                temp.Play(true);
+                tween.playDirection = AnimationOrTween.Direction.Toggle;//每次交替播放动画
+                tween.Play(true);
             }
             UIPlayTween[] deleteTemp = buttonObject.GetComponents<UIPlayTween>();
             for (int j = 0; j < deleteTemp.Length; j++)
@@ -998,10 +998,10 @@ public class ChangeRoleWindow : IWindow
     {
         // Children are destroyed from the last index down. DestroyImmediate removes a child at
         // once, so going forward would skip entries as the indices shift.
-        for (int count = (int)view.transform.FindChild("parent").childCount - 1; count >= 0; count--)
+        for (int count = view.transform.FindChild("parent").childCount - 1; count >= 0; count--)
         {
-            Transform temp = view.transform.FindChild("parent").GetChild(count);
-            NGUITools.DestroyImmediate(temp.gameObject);
+            Transform child = view.transform.FindChild("parent").GetChild(count);
+            NGUITools.DestroyImmediate(child.gameObject);
         }
     }
 
@@ -1090,41 +1090,41 @@ public class ChangeRoleWindow : IWindow
             {
                 continue;
             }
-            GameObject temp = GameObject.Instantiate(tempDetailsItem) as GameObject;
-            temp.transform.parent = tempView.transform.FindChild("parent");
+            GameObject row = GameObject.Instantiate(tempDetailsItem) as GameObject;
+            row.transform.parent = tempView.transform.FindChild("parent");
             // The row's name is the item key. OnClickChangeDetails parses this name back to a
             // uint, so it must stay the bare numeric key.
-            temp.name = pair.Key.ToString();                         //此时 Type 就是 Key
-            temp.transform.localScale = Vector3.one;
-            temp.transform.localEulerAngles = Vector3.zero;
-            temp.transform.localPosition = new Vector3(-164, count * -detailsItemDis, 0);
-            temp.SetActive(true);
-            UIDragScrollView tempDrag = temp.GetComponent<UIDragScrollView>();
+            row.name = pair.Key.ToString();                         //此时 Type 就是 Key
+            row.transform.localScale = Vector3.one;
+            row.transform.localEulerAngles = Vector3.zero;
+            row.transform.localPosition = new Vector3(-164, count * -detailsItemDis, 0);
+            row.SetActive(true);
+            UIDragScrollView tempDrag = row.GetComponent<UIDragScrollView>();
             if (tempDrag != null)
             {
                 tempDrag.scrollView = tempView;                   //为了滚动
             }
-            UISprite temsSprite2 = temp.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
-            if (temsSprite2 != null)
+            UISprite iconSprite = row.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
+            if (iconSprite != null)
             {
-                if (temsSprite2.atlas != null)
+                if (iconSprite.atlas != null)
                 {
-                    if (temsSprite2.atlas.name.Equals(pair.Value.ItemIconAtlas))
+                    if (iconSprite.atlas.name.Equals(pair.Value.ItemIconAtlas))
                     {
-                        temsSprite2.spriteName = pair.Value.ItemIcon;                   //道具名代表道具的类型 和 道具的图片
-                        temsSprite2.MakePixelPerfect();
+                        iconSprite.spriteName = pair.Value.ItemIcon;                   //道具名代表道具的类型 和 道具的图片
+                        iconSprite.MakePixelPerfect();
                     }
                     else
                     {
-                        LoadIcon(temsSprite2, pair.Value);                          //动态加载Icon图片
+                        LoadIcon(iconSprite, pair.Value);                          //动态加载Icon图片
                     }
                 }
                 else
                 {
-                    LoadIcon(temsSprite2, pair.Value);                              //动态加载Icon图片
+                    LoadIcon(iconSprite, pair.Value);                              //动态加载Icon图片
                 }
 
-                temsSprite2.SetDimensions(iconWidth, iconWidth);
+                iconSprite.SetDimensions(iconWidth, iconWidth);
             }
             count++;
         }
@@ -1147,39 +1147,39 @@ public class ChangeRoleWindow : IWindow
                 continue;
             }
 
-            GameObject temp = GameObject.Instantiate(tempSDDetailsItem) as GameObject;
-            temp.transform.parent = tempView.transform.FindChild("parent");
-            temp.name = pair.Key.ToString();                         //此时 Type 就是 Key
-            temp.transform.localScale = Vector3.one;
-            temp.transform.localEulerAngles = Vector3.zero;
-            temp.transform.localPosition = new Vector3(-164, count * -detailsItemDis, 0);
-            temp.SetActive(true);
-            UIDragScrollView tempDrag = temp.GetComponent<UIDragScrollView>();
+            GameObject row = GameObject.Instantiate(tempSDDetailsItem) as GameObject;
+            row.transform.parent = tempView.transform.FindChild("parent");
+            row.name = pair.Key.ToString();                         //此时 Type 就是 Key
+            row.transform.localScale = Vector3.one;
+            row.transform.localEulerAngles = Vector3.zero;
+            row.transform.localPosition = new Vector3(-164, count * -detailsItemDis, 0);
+            row.SetActive(true);
+            UIDragScrollView tempDrag = row.GetComponent<UIDragScrollView>();
             if (tempDrag != null)
             {
                 tempDrag.scrollView = tempView;                   //为了滚动
             }
-            UISprite temsSprite2 = temp.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
-            if (temsSprite2 != null)
+            UISprite iconSprite = row.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
+            if (iconSprite != null)
             {
-                if (temsSprite2.atlas != null)
+                if (iconSprite.atlas != null)
                 {
-                    if (temsSprite2.atlas.name.Equals(pair.Value.ItemIconAtlas))
+                    if (iconSprite.atlas.name.Equals(pair.Value.ItemIconAtlas))
                     {
-                        temsSprite2.spriteName = pair.Value.ItemIcon;                   //道具名代表道具的类型 和 道具的图片
-                        temsSprite2.MakePixelPerfect();
+                        iconSprite.spriteName = pair.Value.ItemIcon;                   //道具名代表道具的类型 和 道具的图片
+                        iconSprite.MakePixelPerfect();
                     }
                     else
                     {
-                        LoadIcon(temsSprite2, pair.Value);                          //动态加载Icon图片
+                        LoadIcon(iconSprite, pair.Value);                          //动态加载Icon图片
                     }
                 }
                 else
                 {
-                    LoadIcon(temsSprite2, pair.Value);                              //动态加载Icon图片
+                    LoadIcon(iconSprite, pair.Value);                              //动态加载Icon图片
                 }
 
-                temsSprite2.SetDimensions(iconWidth, iconWidth);
+                iconSprite.SetDimensions(iconWidth, iconWidth);
             }
             count++;
         }
@@ -1197,39 +1197,39 @@ public class ChangeRoleWindow : IWindow
         //无道具 的创建
         foreach (KeyValuePair<string, ItemPackage> pair in itemDic)
         {
-            GameObject temp = GameObject.Instantiate(tempDetailsItem) as GameObject;
-            temp.transform.parent = tempView.transform.FindChild("parent");
-            temp.name = pair.Key.ToString();                         //此时 Type 就是 Key
-            temp.transform.localScale = Vector3.one;
-            temp.transform.localEulerAngles = Vector3.zero;
-            temp.transform.localPosition = new Vector3(-164, count * -detailsItemDis, 0);
-            temp.SetActive(true);
-            UIDragScrollView tempDrag = temp.GetComponent<UIDragScrollView>();
+            GameObject row = GameObject.Instantiate(tempDetailsItem) as GameObject;
+            row.transform.parent = tempView.transform.FindChild("parent");
+            row.name = pair.Key.ToString();                         //此时 Type 就是 Key
+            row.transform.localScale = Vector3.one;
+            row.transform.localEulerAngles = Vector3.zero;
+            row.transform.localPosition = new Vector3(-164, count * -detailsItemDis, 0);
+            row.SetActive(true);
+            UIDragScrollView tempDrag = row.GetComponent<UIDragScrollView>();
             if (tempDrag != null)
             {
                 tempDrag.scrollView = tempView;                   //为了滚动
             }
-            UISprite temsSprite2 = temp.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
-            if (temsSprite2 != null)
+            UISprite iconSprite = row.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
+            if (iconSprite != null)
             {
-                if (temsSprite2.atlas != null)
+                if (iconSprite.atlas != null)
                 {
-                    if (temsSprite2.atlas.name.Equals(pair.Value.PackAgeIconAtlas))
+                    if (iconSprite.atlas.name.Equals(pair.Value.PackAgeIconAtlas))
                     {
-                        temsSprite2.spriteName = pair.Value.PackAgeIcon;                   //道具名代表道具的类型 和 道具的图片
-                        temsSprite2.MakePixelPerfect();
+                        iconSprite.spriteName = pair.Value.PackAgeIcon;                   //道具名代表道具的类型 和 道具的图片
+                        iconSprite.MakePixelPerfect();
                     }
                     else
                     {
-                        LoadIcon(temsSprite2, pair.Value);                          //动态加载Icon图片
+                        LoadIcon(iconSprite, pair.Value);                          //动态加载Icon图片
                     }
                 }
                 else
                 {
-                    LoadIcon(temsSprite2, pair.Value);                              //动态加载Icon图片
+                    LoadIcon(iconSprite, pair.Value);                              //动态加载Icon图片
                 }
 
-                temsSprite2.SetDimensions(iconWidth, iconWidth);
+                iconSprite.SetDimensions(iconWidth, iconWidth);
             }
             count++;
         }
@@ -1252,39 +1252,39 @@ public class ChangeRoleWindow : IWindow
                 continue;
             }
 
-            GameObject temp = GameObject.Instantiate(tempSDDetailsItem) as GameObject;
-            temp.transform.parent = tempView.transform.FindChild("parent");
-            temp.name = pair.Key.ToString();                         //此时 Type 就是 Key
-            temp.transform.localScale = Vector3.one;
-            temp.transform.localEulerAngles = Vector3.zero;
-            temp.transform.localPosition = new Vector3(-164, count * -detailsItemDis, 0);
-            temp.SetActive(true);
-            UIDragScrollView tempDrag = temp.GetComponent<UIDragScrollView>();
+            GameObject row = GameObject.Instantiate(tempSDDetailsItem) as GameObject;
+            row.transform.parent = tempView.transform.FindChild("parent");
+            row.name = pair.Key.ToString();                         //此时 Type 就是 Key
+            row.transform.localScale = Vector3.one;
+            row.transform.localEulerAngles = Vector3.zero;
+            row.transform.localPosition = new Vector3(-164, count * -detailsItemDis, 0);
+            row.SetActive(true);
+            UIDragScrollView tempDrag = row.GetComponent<UIDragScrollView>();
             if (tempDrag != null)
             {
                 tempDrag.scrollView = tempView;                   //为了滚动
             }
-            UISprite temsSprite2 = temp.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
-            if (temsSprite2 != null)
+            UISprite iconSprite = row.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
+            if (iconSprite != null)
             {
-                if (temsSprite2.atlas != null)
+                if (iconSprite.atlas != null)
                 {
-                    if (temsSprite2.atlas.name.Equals(pair.Value.PackAgeIconAtlas))
+                    if (iconSprite.atlas.name.Equals(pair.Value.PackAgeIconAtlas))
                     {
-                        temsSprite2.spriteName = pair.Value.PackAgeIcon;                   //道具名代表道具的类型 和 道具的图片
-                        temsSprite2.MakePixelPerfect();
+                        iconSprite.spriteName = pair.Value.PackAgeIcon;                   //道具名代表道具的类型 和 道具的图片
+                        iconSprite.MakePixelPerfect();
                     }
                     else
                     {
-                        LoadIcon(temsSprite2, pair.Value);                          //动态加载Icon图片
+                        LoadIcon(iconSprite, pair.Value);                          //动态加载Icon图片
                     }
                 }
                 else
                 {
-                    LoadIcon(temsSprite2, pair.Value);                              //动态加载Icon图片
+                    LoadIcon(iconSprite, pair.Value);                              //动态加载Icon图片
                 }
 
-                temsSprite2.SetDimensions(iconWidth, iconWidth);
+                iconSprite.SetDimensions(iconWidth, iconWidth);
             }
             count++;
         }
@@ -1302,7 +1302,7 @@ public class ChangeRoleWindow : IWindow
         {
             return false;
         }
-        IItem tempPair = itemDic[theKey];
+        IItem item = itemDic[theKey];
 
         GameObject tempUnit = GameObject.Instantiate(tempDetailsItem) as GameObject;
         tempUnit.transform.parent = tempView.transform.FindChild("parent");
@@ -1316,26 +1316,26 @@ public class ChangeRoleWindow : IWindow
         {
             tempDrag.scrollView = tempView;                   //为了滚动
         }
-        UISprite tempUnitSprite2 = tempUnit.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
-        if (tempUnitSprite2 != null)
+        UISprite iconSprite = tempUnit.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
+        if (iconSprite != null)
         {
-            if (tempUnitSprite2.atlas != null)
+            if (iconSprite.atlas != null)
             {
-                if (tempUnitSprite2.atlas.name.Equals(tempPair.ItemIconAtlas))
+                if (iconSprite.atlas.name.Equals(item.ItemIconAtlas))
                 {
-                    tempUnitSprite2.spriteName = tempPair.ItemIcon;                   //道具名代表道具的类型 和 道具的图片
-                    tempUnitSprite2.MakePixelPerfect();
+                    iconSprite.spriteName = item.ItemIcon;                   //道具名代表道具的类型 和 道具的图片
+                    iconSprite.MakePixelPerfect();
                 }
                 else
                 {
-                    LoadIcon(tempUnitSprite2, tempPair);                          //动态加载Icon图片
+                    LoadIcon(iconSprite, item);                          //动态加载Icon图片
                 }
             }
             else
             {
-                LoadIcon(tempUnitSprite2, tempPair);                              //动态加载Icon图片
+                LoadIcon(iconSprite, item);                              //动态加载Icon图片
             }
-            tempUnitSprite2.SetDimensions(iconWidth, iconWidth);
+            iconSprite.SetDimensions(iconWidth, iconWidth);
         }
         return true;
     }
@@ -1354,7 +1354,7 @@ public class ChangeRoleWindow : IWindow
             return false;
         }
 
-        IItem tempPair = itemDic[theKey];
+        IItem item = itemDic[theKey];
 
         GameObject tempUnit = GameObject.Instantiate(tempSDDetailsItem) as GameObject;
         tempUnit.transform.parent = tempView.transform.FindChild("parent");
@@ -1369,26 +1369,26 @@ public class ChangeRoleWindow : IWindow
             tempDrag.scrollView = tempView;                   //为了滚动
         }
         tempUnit.transform.FindChild("IconObject/sale").gameObject.SetActive(true);
-        UISprite tempUnitSprite2 = tempUnit.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
-        if (tempUnitSprite2 != null)
+        UISprite iconSprite = tempUnit.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
+        if (iconSprite != null)
         {
-            if (tempUnitSprite2.atlas != null)
+            if (iconSprite.atlas != null)
             {
-                if (tempUnitSprite2.atlas.name.Equals(tempPair.ItemIconAtlas))
+                if (iconSprite.atlas.name.Equals(item.ItemIconAtlas))
                 {
-                    tempUnitSprite2.spriteName = tempPair.ItemIcon;                   //道具名代表道具的类型 和 道具的图片
-                    tempUnitSprite2.MakePixelPerfect();
+                    iconSprite.spriteName = item.ItemIcon;                   //道具名代表道具的类型 和 道具的图片
+                    iconSprite.MakePixelPerfect();
                 }
                 else
                 {
-                    LoadIcon(tempUnitSprite2, tempPair);                          //动态加载Icon图片
+                    LoadIcon(iconSprite, item);                          //动态加载Icon图片
                 }
             }
             else
             {
-                LoadIcon(tempUnitSprite2, tempPair);                              //动态加载Icon图片
+                LoadIcon(iconSprite, item);                              //动态加载Icon图片
             }
-            tempUnitSprite2.SetDimensions(iconWidth, iconWidth);
+            iconSprite.SetDimensions(iconWidth, iconWidth);
         }
         return true;
     }
@@ -1404,7 +1404,7 @@ public class ChangeRoleWindow : IWindow
         {
             return false;
         }
-        ItemPackage tempPair = itemDic[theKey];
+        ItemPackage item = itemDic[theKey];
 
         GameObject tempUnit = GameObject.Instantiate(tempSDDetailsItem) as GameObject;
         tempUnit.transform.parent = tempView.transform.FindChild("parent");
@@ -1419,26 +1419,26 @@ public class ChangeRoleWindow : IWindow
             tempDrag.scrollView = tempView;                   //为了滚动
         }
         tempUnit.transform.FindChild("IconObject/sale").gameObject.SetActive(true);
-        UISprite tempUnitSprite2 = tempUnit.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
-        if (tempUnitSprite2 != null)
+        UISprite iconSprite = tempUnit.transform.FindChild("IconObject/IconSprite").GetComponent<UISprite>();
+        if (iconSprite != null)
         {
-            if (tempUnitSprite2.atlas != null)
+            if (iconSprite.atlas != null)
             {
-                if (tempUnitSprite2.atlas.name.Equals(tempPair.PackAgeIconAtlas))
+                if (iconSprite.atlas.name.Equals(item.PackAgeIconAtlas))
                 {
-                    tempUnitSprite2.spriteName = tempPair.PackAgeIcon;                   //道具名代表道具的类型 和 道具的图片
-                    tempUnitSprite2.MakePixelPerfect();
+                    iconSprite.spriteName = item.PackAgeIcon;                   //道具名代表道具的类型 和 道具的图片
+                    iconSprite.MakePixelPerfect();
                 }
                 else
                 {
-                    LoadIcon(tempUnitSprite2, tempPair);                          //动态加载Icon图片
+                    LoadIcon(iconSprite, item);                          //动态加载Icon图片
                 }
             }
             else
             {
-                LoadIcon(tempUnitSprite2, tempPair);                              //动态加载Icon图片
+                LoadIcon(iconSprite, item);                              //动态加载Icon图片
             }
-            tempUnitSprite2.SetDimensions(iconWidth, iconWidth);
+            iconSprite.SetDimensions(iconWidth, iconWidth);
         }
         return true;
     }
@@ -1466,10 +1466,10 @@ public class ChangeRoleWindow : IWindow
             }
             if (iconAtlas != null)
             {
-                UIAtlas temp = iconAtlas.GetComponent<UIAtlas>();
-                if (temp != null)
+                UIAtlas atlas = iconAtlas.GetComponent<UIAtlas>();
+                if (atlas != null)
                 {
-                    sprite.atlas = temp;
+                    sprite.atlas = atlas;
                     sprite.spriteName = item.ItemIcon;
                     sprite.MakePixelPerfect();
                 }
@@ -1481,16 +1481,14 @@ public class ChangeRoleWindow : IWindow
     {
         if (item != null)
         {
-            GameObject iconAtlas = null;
-
-            iconAtlas = Resources.Load(GlobalSetting.IconAtlasResources + item.PackAgeIconAtlas + "/" + item.PackAgeIconAtlas, typeof(GameObject)) as GameObject;
+            GameObject iconAtlas = Resources.Load(GlobalSetting.IconAtlasResources + item.PackAgeIconAtlas + "/" + item.PackAgeIconAtlas, typeof(GameObject)) as GameObject;
 
             if (iconAtlas != null)
             {
-                UIAtlas temp = iconAtlas.GetComponent<UIAtlas>();
-                if (temp != null)
+                UIAtlas atlas = iconAtlas.GetComponent<UIAtlas>();
+                if (atlas != null)
                 {
-                    sprite.atlas = temp;
+                    sprite.atlas = atlas;
                     sprite.spriteName = item.PackAgeIcon;
                     sprite.MakePixelPerfect();
                 }
@@ -1549,7 +1547,7 @@ public class ChangeRoleWindow : IWindow
                 // Any key that is not owned is expected to be on sale. If it is in neither
                 // dictionary, the indexer throws KeyNotFoundException.
                 sdtemp = SDhairItemDic[key];
-                TempRole.ThisUserRole.HairItem = sdtemp as IItem;
+                TempRole.ThisUserRole.HairItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_FACE)
@@ -1563,7 +1561,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDfaceItemDic[key];
-                TempRole.ThisUserRole.FaceItem = sdtemp as IItem;
+                TempRole.ThisUserRole.FaceItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_EYE)
@@ -1577,7 +1575,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDeyeItemDic[key];
-                TempRole.ThisUserRole.EyeItem = sdtemp as IItem;
+                TempRole.ThisUserRole.EyeItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_EYEBROW)
@@ -1591,7 +1589,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDeyebrowItemDic[key];
-                TempRole.ThisUserRole.EyebrowItem = sdtemp as IItem;
+                TempRole.ThisUserRole.EyebrowItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_NOSE)
@@ -1605,7 +1603,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDnoseItemDic[key];
-                TempRole.ThisUserRole.NoseItem = sdtemp as IItem;
+                TempRole.ThisUserRole.NoseItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_FEATURES)
@@ -1619,7 +1617,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDfeaturesItemDic[key];
-                TempRole.ThisUserRole.FeaturesItem = sdtemp as IItem;
+                TempRole.ThisUserRole.FeaturesItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_MOUTH)
@@ -1633,7 +1631,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDmouthItemDic[key];
-                TempRole.ThisUserRole.MouthItem = sdtemp as IItem;
+                TempRole.ThisUserRole.MouthItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_GLASSES)
@@ -1647,7 +1645,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDglassesItemDic[key];
-                TempRole.ThisUserRole.GlassesItem = sdtemp as IItem;
+                TempRole.ThisUserRole.GlassesItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_UPPERCLOTHES)
@@ -1661,7 +1659,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDupperClothesItemDic[key];
-                TempRole.ThisUserRole.UpperClothesItem = sdtemp as IItem;
+                TempRole.ThisUserRole.UpperClothesItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_LOWERCLOTHES)
@@ -1675,7 +1673,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDlowerClothesItemDic[key];
-                TempRole.ThisUserRole.LowerClothesItem = sdtemp as IItem;
+                TempRole.ThisUserRole.LowerClothesItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_SHOES)
@@ -1689,7 +1687,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDshoesItemDic[key];
-                TempRole.ThisUserRole.ShoesItem = sdtemp as IItem;
+                TempRole.ThisUserRole.ShoesItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_SKINCOLOR)
@@ -1703,7 +1701,7 @@ public class ChangeRoleWindow : IWindow
             else
             {
                 sdtemp = SDskinColorItemDic[key];
-                TempRole.ThisUserRole.SkinColorItem = sdtemp as IItem;
+                TempRole.ThisUserRole.SkinColorItem = sdtemp;
             }
         }
         else if (currentItemType == EmItemType.IT_EquipSuit)
@@ -1712,31 +1710,31 @@ public class ChangeRoleWindow : IWindow
             // set; every other value takes ItemList.
             if (ItemPackage.MyDicItemPackage.ContainsKey(key.ToString()))
             {
-                ItemPackage temp = ItemPackage.MyDicItemPackage[key.ToString()];
-                if (temp.haveTwoSex)
+                ItemPackage package = ItemPackage.MyDicItemPackage[key.ToString()];
+                if (package.haveTwoSex)
                 {
                     if (tempSex == 0)
                     {
-                        useRole = RoleManager.sInstance.SetUserInfo(role, useRole, temp.FeMaleList);
+                        useRole = RoleManager.sInstance.SetUserInfo(role, useRole, package.FeMaleList);
                     }
                     else
                     {
-                        useRole = RoleManager.sInstance.SetUserInfo(role, useRole, temp.ItemList);
+                        useRole = RoleManager.sInstance.SetUserInfo(role, useRole, package.ItemList);
                     }
                 }
                 else
                 {
-                    useRole = RoleManager.sInstance.SetUserInfo(role, useRole, temp.ItemList);
+                    useRole = RoleManager.sInstance.SetUserInfo(role, useRole, package.ItemList);
                 }
 
                 // Putting on an owned set also switches the window background to that set's
                 // background right away. The flag set below tells OnClickOk to keep it when saving
                 // from the main screen.
-                ItemPackage.AddBackGround(temp);
+                ItemPackage.AddBackGround(package);
 
                 ChangeTheBackground(StartConfig.TheMainBackground);
 
-                tempChangeBackgroundItemPackage = temp;
+                tempChangeBackgroundItemPackage = package;
                 setItemPackageBackgroundIsOk = true;
                 //使用ItemPackage改变的内在地图
 
@@ -1749,26 +1747,26 @@ public class ChangeRoleWindow : IWindow
                 // roles side by side; a one-sex set is previewed on the single preview role.
                 Panlelr.SetActive(true);
 
-                ItemPackage temp = ItemPackage.DicItemPackage[key.ToString()];
-                if (temp.haveTwoSex)
+                ItemPackage package = ItemPackage.DicItemPackage[key.ToString()];
+                if (package.haveTwoSex)
                 {
                     TheRoleActive(false);
                     
-                    doubleRoleMan.ThisUserRole = RoleManager.sInstance.SetUserInfo(doubleRoleMan, doubleRoleMan.ThisUserRole, temp.ItemList);
+                    doubleRoleMan.ThisUserRole = RoleManager.sInstance.SetUserInfo(doubleRoleMan, doubleRoleMan.ThisUserRole, package.ItemList);
                    
-                    doubleRoleWoman.ThisUserRole = RoleManager.sInstance.SetUserInfo(doubleRoleWoman, doubleRoleWoman.ThisUserRole, temp.FeMaleList);
+                    doubleRoleWoman.ThisUserRole = RoleManager.sInstance.SetUserInfo(doubleRoleWoman, doubleRoleWoman.ThisUserRole, package.FeMaleList);
                     
                 }
                 else
                 {
                     
-                    TempRole.ThisUserRole = RoleManager.sInstance.SetUserInfo(TempRole, TempRole.ThisUserRole, temp.ItemList);
+                    TempRole.ThisUserRole = RoleManager.sInstance.SetUserInfo(TempRole, TempRole.ThisUserRole, package.ItemList);
                     
                     TempRole.ChangeSelected();
                 }
                 // The third argument is false only when the gold price string is exactly "0".
-                tempSetButton.SetMoney(temp.gold, temp.token, temp.gold == "0"? false:true);
-                sdtempItemPackage = temp;
+                tempSetButton.SetMoney(package.gold, package.token, package.gold == "0"? false:true);
+                sdtempItemPackage = package;
                 DisplayMoney(true);
                 return;
             }
