@@ -1050,16 +1050,16 @@ public class IRole : MonoBehaviour
     {
         if (item != null)
         {
-            IItemComponent frontHairObject = item.GetItemComponent(1);
-            IItemComponent leftHairObject = item.GetItemComponent(2);
-            IItemComponent rightHairObject = item.GetItemComponent(3);
-            IItemComponent backUpHairObject = item.GetItemComponent(4);
-            IItemComponent backHairObject = item.GetItemComponent(5);
-            IItemComponent backDownHairObject = item.GetItemComponent(6);
+            IItemComponent frontHair = item.GetItemComponent(1);
+            IItemComponent leftHair = item.GetItemComponent(2);
+            IItemComponent rightHair = item.GetItemComponent(3);
+            IItemComponent backUpHair = item.GetItemComponent(4);
+            IItemComponent backHair = item.GetItemComponent(5);
+            IItemComponent backDownHair = item.GetItemComponent(6);
             // ChangeHair takes its arguments in a different order from the index numbering above
             // (left, right, front, back, upper back, lower back), so both lists must change
             // together.
-            ChangeHair(leftHairObject, rightHairObject, frontHairObject, backHairObject, backUpHairObject, backDownHairObject);
+            ChangeHair(leftHair, rightHair, frontHair, backHair, backUpHair, backDownHair);
         }
         else
         {
