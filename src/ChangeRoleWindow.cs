@@ -568,40 +568,40 @@ public class ChangeRoleWindow : IWindow
 
     public void UpdateAlreadyHaveList()
     {
-		// This local variable hides the tempSex field. The main screen, the download screen and the
-		// role manager use the selected role's sex, as Init does; every other entry uses the creating role's sex.
-		byte tempSex=0;
+		// The main screen, the download screen and the role manager use the selected role's sex, as
+		// Init does; every other entry uses the creating role's sex. The tempSex field is left as it is.
+		byte sex=0;
 		if(ApplicationStateManager.sInstance.LastState ==ApplicationState.AS_Main || ApplicationStateManager.sInstance.LastState == ApplicationState.AS_DownLoad || ApplicationStateManager.sInstance.LastState == ApplicationState.AS_RoleManager)
 		{
-			tempSex=RoleManager.sInstance.CurrentSelectRole.Sex;
+			sex=RoleManager.sInstance.CurrentSelectRole.Sex;
 		}
 		else{
-			tempSex=RoleManager.sInstance.CreatingRole.Sex;
+			sex=RoleManager.sInstance.CreatingRole.Sex;
 		}
-        hairItemDic = ItemConfig.GetHairItems(tempSex);
-        SDhairItemDic = ItemConfig.GetSDHairItems(tempSex);
-        faceItemDic = ItemConfig.GetFaceItems(tempSex);
-        SDfaceItemDic = ItemConfig.GetSDFaceItems(tempSex);
-        eyeItemDic = ItemConfig.GetEyeItems(tempSex);
-        SDeyeItemDic = ItemConfig.GetSDEyeItems(tempSex);
-        eyebrowItemDic = ItemConfig.GetEyebrowItems(tempSex);
-        SDeyebrowItemDic = ItemConfig.GetSDEyebrowItems(tempSex);
-        noseItemDic = ItemConfig.GetNoseItems(tempSex);
-        SDnoseItemDic = ItemConfig.GetSDNoseItems(tempSex);
-        featuresItemDic = ItemConfig.GetFeaturesItems(tempSex);
-        SDfeaturesItemDic = ItemConfig.GetSDFeaturesItems(tempSex);
-        mouthItemDic = ItemConfig.GetMouthItems(tempSex);
-        SDmouthItemDic = ItemConfig.GetSDMouthItems(tempSex);
-        glassesItemDic = ItemConfig.GetGlassesItems(tempSex);
-        SDglassesItemDic = ItemConfig.GetSDGlassesItems(tempSex);
-        upperClothesItemDic = ItemConfig.GetUpperClothesItems(tempSex);
-        SDupperClothesItemDic = ItemConfig.GetSDUpperClothesItems(tempSex);
-        lowerClothesItemDic = ItemConfig.GetLowerClothesItems(tempSex);
-        SDlowerClothesItemDic = ItemConfig.GetSDLowerClothesItems(tempSex);
-        shoesItemDic = ItemConfig.GetShoesItems(tempSex);
-        SDshoesItemDic = ItemConfig.GetSDShoesItems(tempSex);
-        skinColorItemDic = ItemConfig.GetSkinColorItems(tempSex);
-        SDskinColorItemDic = ItemConfig.GetSDSkinColorItems(tempSex);
+        hairItemDic = ItemConfig.GetHairItems(sex);
+        SDhairItemDic = ItemConfig.GetSDHairItems(sex);
+        faceItemDic = ItemConfig.GetFaceItems(sex);
+        SDfaceItemDic = ItemConfig.GetSDFaceItems(sex);
+        eyeItemDic = ItemConfig.GetEyeItems(sex);
+        SDeyeItemDic = ItemConfig.GetSDEyeItems(sex);
+        eyebrowItemDic = ItemConfig.GetEyebrowItems(sex);
+        SDeyebrowItemDic = ItemConfig.GetSDEyebrowItems(sex);
+        noseItemDic = ItemConfig.GetNoseItems(sex);
+        SDnoseItemDic = ItemConfig.GetSDNoseItems(sex);
+        featuresItemDic = ItemConfig.GetFeaturesItems(sex);
+        SDfeaturesItemDic = ItemConfig.GetSDFeaturesItems(sex);
+        mouthItemDic = ItemConfig.GetMouthItems(sex);
+        SDmouthItemDic = ItemConfig.GetSDMouthItems(sex);
+        glassesItemDic = ItemConfig.GetGlassesItems(sex);
+        SDglassesItemDic = ItemConfig.GetSDGlassesItems(sex);
+        upperClothesItemDic = ItemConfig.GetUpperClothesItems(sex);
+        SDupperClothesItemDic = ItemConfig.GetSDUpperClothesItems(sex);
+        lowerClothesItemDic = ItemConfig.GetLowerClothesItems(sex);
+        SDlowerClothesItemDic = ItemConfig.GetSDLowerClothesItems(sex);
+        shoesItemDic = ItemConfig.GetShoesItems(sex);
+        SDshoesItemDic = ItemConfig.GetSDShoesItems(sex);
+        skinColorItemDic = ItemConfig.GetSkinColorItems(sex);
+        SDskinColorItemDic = ItemConfig.GetSDSkinColorItems(sex);
 
     }
 
