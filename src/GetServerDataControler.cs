@@ -592,7 +592,7 @@ public class GetServerDataControler
 			}
 			hashData = ht["data"] as Hashtable;
 			UserInfo.GetUserInfo.Authorize_id = hashData["authorize_id"].ToString();
-			UserInfo.GetUserInfo.tp = (TTYPE)((int)System.Enum.Parse(typeof(TTYPE),hashData["platform_type"].ToString()));
+			UserInfo.GetUserInfo.tp = (TTYPE)System.Enum.Parse(typeof(TTYPE),hashData["platform_type"].ToString());
 			UserInfo.GetUserInfo.Gold = int.Parse(hashData["gold_piece"].ToString());
 			// Token balance is optional in the login reply. The coin balance is not.
 			if(hashData["gold_token"]!=null)
@@ -602,19 +602,16 @@ public class GetServerDataControler
 			
 			if( hashData["favored"] != null )
 			{
-				string favoredInfo = hashData["favored"].ToString();
-				favored(favoredInfo);
+				favored(hashData["favored"].ToString());
 			}
 			
 			if( hashData["propertys"] != null )
 			{
-				string propertys = hashData["propertys"].ToString();
-				MoveItemToUserList(propertys);
+				MoveItemToUserList(hashData["propertys"].ToString());
 			}
 			if( hashData["freeMaterils"] != null )
 			{
-				string freeItem = hashData["freeMaterils"].ToString();
-				MoveItemToUserList(freeItem);
+				MoveItemToUserList(hashData["freeMaterils"].ToString());
 			}
 			if( hashData["background_id"] != null )
 			{
@@ -870,18 +867,18 @@ public class GetServerDataControler
 			if(ht["statusCode"].ToString()=="0")
 			{
 				hashData = ht["data"] as Hashtable;
-				string what = hashData["task_token_type"].ToString();
+				string questType = hashData["task_token_type"].ToString();
 				UserInfo.GetUserInfo.Gold_token = int.Parse(hashData["gold_token"].ToString());
 				UserInfo.GetUserInfo.Gold = int.Parse(hashData["gold_piece"].ToString());
 				// Task type "5" updates the balances but is not marked finished, and no result
 				// message is sent.
-				if(what=="5")
+				if(questType=="5")
 				{
 					return;
 				}
 				else
 				{
-					UserInfo.GetUserInfo.DQ.FinishQuest(what);
+					UserInfo.GetUserInfo.DQ.FinishQuest(questType);
 					GameObject.Find("PisApplication").SendMessage("RenWuShareResult");
 				}
 			}
@@ -997,8 +994,7 @@ public class GetServerDataControler
 		{
 			Hashtable h = ht["data"] as Hashtable;
 				
-			string ips = h["serverUrl"].ToString();
-			UserInfo.GetUserInfo.WorkServerIP = ips;
+			UserInfo.GetUserInfo.WorkServerIP = h["serverUrl"].ToString();
 			// The server sends 0 or 1. Any nonzero byte reads as true, and values above 255 throw.
 			UserInfo.GetUserInfo.ifMustUpdate = Convert.ToBoolean(byte.Parse(h["update_install"].ToString()));
 			if(UserInfo.GetUserInfo.ifMustUpdate && GameObject.Find("CreateAccountWindow")!=null)
@@ -1058,47 +1054,47 @@ public class GetServerDataControler
 		}
 		// Entries are comma-separated "kind_id" pairs. For example, "14_203,3_57" gives action
 		// animation 203 and then item 57 of kind 3. An entry without an underscore throws at
-		// sinfo[1].
+		// fields[1].
 		string [] itemlist = info.Split(',');
 		foreach( string s in itemlist)
 		{
-			string [] sinfo = s.Split('_');
-			uint sintid = uint.Parse(sinfo[1]);
+			string [] fields = s.Split('_');
+			uint itemId = uint.Parse(fields[1]);
 			//item is anction or item is pack//动作或者套装
-			if(sinfo[0] == "14")
+			if(fields[0] == "14")
 			{
-				ActionAnimationConfig.MoveItemToUser(sintid);
+				ActionAnimationConfig.MoveItemToUser(itemId);
 			}
-			else if(sinfo[0] == "15")
+			else if(fields[0] == "15")
 			{
-				ItemPackage.MoveToUserDic(sintid.ToString());
+				ItemPackage.MoveToUserDic(itemId.ToString());
 			}
-			else if(sinfo[0] == "16")
+			else if(fields[0] == "16")
 			{
-				AnimationPackage.MoveToUserDic(sintid.ToString());
+				AnimationPackage.MoveToUserDic(itemId.ToString());
 			}
 			//item is bubble item or decoration or backgroundItem
-			else if(sinfo[0] == "18")
+			else if(fields[0] == "18")
 			{
-				CameraItems.BubbolMoveToUserDic(sintid.ToString());
+				CameraItems.BubbolMoveToUserDic(itemId.ToString());
 			}
-			else if(sinfo[0] == "19")
+			else if(fields[0] == "19")
 			{
-				CameraItems.DecorationMoveToUserDic(sintid.ToString());
+				CameraItems.DecorationMoveToUserDic(itemId.ToString());
 			}
-			else if(sinfo[0] == "20")
+			else if(fields[0] == "20")
 			{
-				CameraItems.BackgroundMoveToUserDic(sintid.ToString());
+				CameraItems.BackgroundMoveToUserDic(itemId.ToString());
 			}
 			//item is normal item
 			else
 			{
 				// Any kind not listed above is cast to EmItemType. Ids that are not in SDitemDic
 				// are skipped silently.
-				EmItemType et = (EmItemType)(int.Parse(sinfo[0]));
-				if(ItemConfig.SDitemDic.ContainsKey(sintid))
+				EmItemType et = (EmItemType)(int.Parse(fields[0]));
+				if(ItemConfig.SDitemDic.ContainsKey(itemId))
 				{
-					IItem ii = ItemConfig.SDitemDic[sintid];
+					IItem ii = ItemConfig.SDitemDic[itemId];
 					ItemConfig.MoveItemToUserDic(et,ii);
 				} 
 			}
@@ -1119,37 +1115,37 @@ public class GetServerDataControler
 		UserInfo.GetUserInfo.favoredList.Clear();
 		foreach( string s in itemList )
 		{	
-			string[] sinfo = s.Split('_');
-			uint sintid = uint.Parse( sinfo[0] );
+			string[] fields = s.Split('_');
+			uint itemId = uint.Parse( fields[0] );
 			// The id is added before the kind is checked, so ids of unknown kinds still count as
 			// favourites even though no price is set for them.
-			UserInfo.GetUserInfo.favoredList.Add( sintid );
-			uint gold = uint.Parse( sinfo[2] );
+			UserInfo.GetUserInfo.favoredList.Add( itemId );
+			uint gold = uint.Parse( fields[2] );
 			//favored item is animation
-			if( sinfo[1] == "14")
+			if( fields[1] == "14")
 			{
-				IActionAnimation ai = ActionAnimationConfig.GetActionAnimation(sintid);
+				IActionAnimation ai = ActionAnimationConfig.GetActionAnimation(itemId);
 				ai.Gold = gold.ToString();
 			}
 			//favored item is packagetion
-			else if( sinfo[1] == "15")
+			else if( fields[1] == "15")
 			{
 				// The indexer throws if the package id is not in the dictionary, unlike the
 				// ContainsKey guard used for normal items.
-				ItemPackage ip = ItemPackage.DicItemPackage[sintid.ToString()];
+				ItemPackage ip = ItemPackage.DicItemPackage[itemId.ToString()];
 				ip.gold = gold.ToString();
 					
 			}
 			//favored item is animation packagetion
-			else if( sinfo[1] == "16")
+			else if( fields[1] == "16")
 			{
-				AnimationPackage ap = AnimationPackage.DicAnimationPackage[sintid.ToString()];
+				AnimationPackage ap = AnimationPackage.DicAnimationPackage[itemId.ToString()];
 				ap.gold = gold.ToString();
 			}
 			//favored item is normal item
-			else if( ItemConfig.SDitemDic.ContainsKey(sintid) )
+			else if( ItemConfig.SDitemDic.ContainsKey(itemId) )
 			{
-				ItemConfig.GetSDItem(sintid).Gold = gold;
+				ItemConfig.GetSDItem(itemId).Gold = gold;
 			}
 		}
 	}
