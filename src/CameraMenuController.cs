@@ -12,8 +12,8 @@ public class CameraMenuController : MonoBehaviour
 	public CameraMenu parentsUsedMenuInfo;
 	private bool isBackground;
 
-	private GameObject clone1;
-	private GameObject clone2;
+	private GameObject closeBackgroundButton;
+	private GameObject chooseImageButton;
 
 	public List<CameraMenu> goodsInfoList = new List<CameraMenu>();
 
@@ -63,26 +63,26 @@ public class CameraMenuController : MonoBehaviour
 		SetAllButton(false);
 		if(isBackground)
 		{
-			clone1 = Instantiate(GoodsPrefab) as GameObject;
-			clone1.transform.parent = MenuParent.gameObject.transform;
-			clone1.name = "CloseBackground";
-			clone1.transform.localScale = Vector3.one;
-			clone1.transform.localEulerAngles = Vector3.zero;
-			clone1.transform.localPosition = new Vector3 (- 125, - 40, 0);
-			UIEventListener.Get(clone1).onClick = CloseBackground;
-			clone1.GetComponent<UISprite>().spriteName = "pz_k_bg_x";
+			closeBackgroundButton = Instantiate(GoodsPrefab) as GameObject;
+			closeBackgroundButton.transform.parent = MenuParent.gameObject.transform;
+			closeBackgroundButton.name = "CloseBackground";
+			closeBackgroundButton.transform.localScale = Vector3.one;
+			closeBackgroundButton.transform.localEulerAngles = Vector3.zero;
+			closeBackgroundButton.transform.localPosition = new Vector3 (- 125, - 40, 0);
+			UIEventListener.Get(closeBackgroundButton).onClick = CloseBackground;
+			closeBackgroundButton.GetComponent<UISprite>().spriteName = "pz_k_bg_x";
 			
-			clone2 = Instantiate(GoodsPrefab) as GameObject;
-			clone2.transform.parent = MenuParent.gameObject.transform;
-			clone2.name = "ChooseImageToBackground";
-			clone2.transform.localScale = Vector3.one;
-			clone2.transform.localEulerAngles = Vector3.zero;
-			clone2.transform.localPosition = new Vector3 ( 125, - 40, 0);
-			UIEventListener.Get(clone2).onClick = ChooseImageToBackground;
-			clone2.GetComponent<UISprite>().spriteName = "pz_k_bg_images";
+			chooseImageButton = Instantiate(GoodsPrefab) as GameObject;
+			chooseImageButton.transform.parent = MenuParent.gameObject.transform;
+			chooseImageButton.name = "ChooseImageToBackground";
+			chooseImageButton.transform.localScale = Vector3.one;
+			chooseImageButton.transform.localEulerAngles = Vector3.zero;
+			chooseImageButton.transform.localPosition = new Vector3 ( 125, - 40, 0);
+			UIEventListener.Get(chooseImageButton).onClick = ChooseImageToBackground;
+			chooseImageButton.GetComponent<UISprite>().spriteName = "pz_k_bg_images";
 			
-			clone1.GetComponent<UISprite>().SetDimensions(245, 60);
-			clone2.GetComponent<UISprite>().SetDimensions(245, 60);
+			closeBackgroundButton.GetComponent<UISprite>().SetDimensions(245, 60);
+			chooseImageButton.GetComponent<UISprite>().SetDimensions(245, 60);
 		}
 		
 		for(int i = 0; i < goodsInfoList.Count; i ++)
@@ -139,7 +139,7 @@ public class CameraMenuController : MonoBehaviour
 
 		foreach (KeyValuePair<string, BubblePackage>  pair in myDic) 
 		{ 
-			myPackageList.Add(pair.Value as BubblePackage);
+			myPackageList.Add(pair.Value);
 		}
 			
 		foreach (KeyValuePair<string, BubblePackage> pair in shopDic) 
@@ -147,13 +147,13 @@ public class CameraMenuController : MonoBehaviour
 			// A package id that is not a valid unsigned number makes uint.Parse throw and stops
 			// the rebuild.
 			if( UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Value.id)))
-				shopPackageHaveFavoredList.Add(pair.Value as BubblePackage);
+				shopPackageHaveFavoredList.Add(pair.Value);
 		}
 
 		foreach (KeyValuePair<string, BubblePackage>  pair in shopDic) 
 		{
 			if(!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Value.id)))
-				shopPackageDontHaveFavoredList.Add(pair.Value as BubblePackage);
+				shopPackageDontHaveFavoredList.Add(pair.Value);
 		}
 
 		// Serves only as a swap slot inside MySort; its contents are never read.
@@ -180,19 +180,19 @@ public class CameraMenuController : MonoBehaviour
 
 		foreach (KeyValuePair<string, DecorationPackage>  pair in myDic) 
 		{ 
-			myPackageList.Add(pair.Value as DecorationPackage);
+			myPackageList.Add(pair.Value);
 		}
 		
 		foreach (KeyValuePair<string, DecorationPackage> pair in shopDic) 
 		{ 
 			if( UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Value.id)))
-				shopPackageHaveFavoredList.Add(pair.Value as DecorationPackage);
+				shopPackageHaveFavoredList.Add(pair.Value);
 		}
 		
 		foreach (KeyValuePair<string, DecorationPackage>  pair in shopDic) 
 		{
 			if(!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Value.id)))
-				shopPackageDontHaveFavoredList.Add(pair.Value as DecorationPackage);
+				shopPackageDontHaveFavoredList.Add(pair.Value);
 		}
 		
 		DecorationPackage tempPackage =  new DecorationPackage();
@@ -223,19 +223,19 @@ public class CameraMenuController : MonoBehaviour
 
 		foreach (KeyValuePair<string, BackGroundPackage>  pair in myDic) 
 		{ 
-			myPackageList.Add(pair.Value as BackGroundPackage);
+			myPackageList.Add(pair.Value);
 		}
 			
 		foreach (KeyValuePair<string, BackGroundPackage> pair in shopDic) 
 		{ 
 			if( UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Value.id)))
-				shopPackageHaveFavoredList.Add(pair.Value as BackGroundPackage);
+				shopPackageHaveFavoredList.Add(pair.Value);
 		}
 
 		foreach (KeyValuePair<string, BackGroundPackage>  pair in shopDic) 
 		{
 			if(!UserInfo.GetUserInfo.favoredList.Contains(uint.Parse(pair.Value.id)))
-				shopPackageDontHaveFavoredList.Add(pair.Value as BackGroundPackage);
+				shopPackageDontHaveFavoredList.Add(pair.Value);
 		}
 		
 		BackGroundPackage tempPackage =  new BackGroundPackage();
@@ -273,13 +273,13 @@ public class CameraMenuController : MonoBehaviour
 			UIEventListener.Get(obj).onClick = OpenMenu;
 			temp.titleNowState = CameraMenu.CameraMenuState.Close;
 
-			int _num = 4;
-			if(temp.goodsInfo.Count < _num)
+			int previewCount = 4;
+			if(temp.goodsInfo.Count < previewCount)
 			{
-				_num = temp.goodsInfo.Count;
+				previewCount = temp.goodsInfo.Count;
 			}
 			
-			for(int i = 0; i < _num; i ++)
+			for(int i = 0; i < previewCount; i ++)
 			{
 				// The name argument is the pack's index as a string, which is how it selects the
 				// matching entry in MenuGoodsList. A non-numeric name would make int.Parse throw.
@@ -344,13 +344,13 @@ public class CameraMenuController : MonoBehaviour
 		}else{
 
 			// Caps the preview at four items. Packs with fewer items show all of them.
-			int _num = 4;
-			if(temp.goodsInfo.Count < _num)
+			int previewCount = 4;
+			if(temp.goodsInfo.Count < previewCount)
 			{
-				_num = temp.goodsInfo.Count;
+				previewCount = temp.goodsInfo.Count;
 			}
 			
-			for(int i = 0; i < _num; i ++)
+			for(int i = 0; i < previewCount; i ++)
 			{
 				AddGoods(i, obj.transform.FindChild("Grid").GetComponent<UIGrid>(), temp, MenuGoodsList[int.Parse(name)]);
 			}
@@ -364,19 +364,19 @@ public class CameraMenuController : MonoBehaviour
 		temp.SetGoodsInfo();
 	}
 
-	private void AddGoods(int num, UIGrid tempParent, CameraMenu tempCameraMenu, List<GameObject> tempList)
+	private void AddGoods(int goodsIndex, UIGrid tempParent, CameraMenu tempCameraMenu, List<GameObject> tempList)
 	{
 		GameObject obj = Instantiate(GoodsPrefab) as GameObject;
 		obj.transform.parent = tempParent.gameObject.transform;
-		obj.name = tempCameraMenu.goodsInfo[num].id;
+		obj.name = tempCameraMenu.goodsInfo[goodsIndex].id;
 		obj.transform.localScale = Vector3.one;
 		obj.transform.localEulerAngles = Vector3.zero;
 		obj.transform.localPosition = Vector3.zero;
 
 		// Colour-only items tint a shared plain sprite. SetGoodsInfo loads that sprite later but
 		// keeps this tint.
-		if(tempCameraMenu.goodsInfo[num].isColor)
-			obj.GetComponent<UISprite>().color = tempCameraMenu.goodsInfo[num].color;
+		if(tempCameraMenu.goodsInfo[goodsIndex].isColor)
+			obj.GetComponent<UISprite>().color = tempCameraMenu.goodsInfo[goodsIndex].color;
 
 		tempList.Add(obj);
 		tempCameraMenu.goodsInfoSprite.Add(obj.GetComponent<UISprite>());
@@ -396,13 +396,13 @@ public class CameraMenuController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shifts every menu cell from index num to the end down by value, or up if value is negative.
+	/// Shifts every menu cell from index startIndex to the end down by value, or up if value is negative.
 	/// Shifts add up, so opening one pack pushes every pack below it, and closing it must apply the
 	/// same amount negated.
 	/// </summary>
-	private void AllMove(int num, float value)
+	private void AllMove(int startIndex, float value)
 	{
-		for(int i = num; i < MenuObjList.Count; i++)
+		for(int i = startIndex; i < MenuObjList.Count; i++)
 		{
 			MenuObjList[i].transform.localPosition = new Vector3(MenuObjList[i].transform.localPosition.x, 
 			                                                     MenuObjList[i].transform.localPosition.y -  value, 
@@ -418,9 +418,9 @@ public class CameraMenuController : MonoBehaviour
 
 	private void OpenMenu(GameObject obj)
 	{
-		int num = MenuObjList.IndexOf(obj);
+		int cellIndex = MenuObjList.IndexOf(obj);
 
-		CameraMenu tempCameraMenu = goodsInfoList[num];
+		CameraMenu tempCameraMenu = goodsInfoList[cellIndex];
 
 		tempCameraMenu.titleNowState = CameraMenu.CameraMenuState.Open;
 
@@ -428,27 +428,27 @@ public class CameraMenuController : MonoBehaviour
 
 		UIEventListener.Get(obj).onClick = CloseMenu;
 
-		int _num = tempCameraMenu.goodsInfo.Count;
+		int goodsCount = tempCameraMenu.goodsInfo.Count;
 
-		if(_num <= 4)
+		if(goodsCount <= 4)
 		{
-			ChangeObjTargetFunction(MenuGoodsList[num]);
+			ChangeObjTargetFunction(MenuGoodsList[cellIndex]);
 			return;
 		}
 		else{
 			// Items 0 to 3 already exist as the preview, so only items from index 4 on are created
 			// here. The existing items are rebound so that clicking them applies the item instead
 			// of reopening the pack.
-			for(int i = 4; i < _num; i++)
+			for(int i = 4; i < goodsCount; i++)
 			{
-				ChangeObjTargetFunction(MenuGoodsList[num]);
-				AddGoods(i, obj.transform.FindChild("Grid").GetComponent<UIGrid>(), tempCameraMenu, MenuGoodsList[num]);
+				ChangeObjTargetFunction(MenuGoodsList[cellIndex]);
+				AddGoods(i, obj.transform.FindChild("Grid").GetComponent<UIGrid>(), tempCameraMenu, MenuGoodsList[cellIndex]);
 			}
 			
 			// Each extra row of four items needs 120 units. For example, 9 items give
 			// 120*((9-1)/4) = 240, which is two extra rows below the first. Only the packs after
 			// this one move.
-			AllMove(num + 1, 120*((_num - 1)/4));
+			AllMove(cellIndex + 1, 120*((goodsCount - 1)/4));
 			
 			tempCameraMenu.SetGoodsInfo();
 		}
@@ -456,8 +456,8 @@ public class CameraMenuController : MonoBehaviour
 	
 	private void CloseMenu(GameObject obj)
 	{
-		int num = MenuObjList.IndexOf(obj);
-		CameraMenu tempCameraMenu = goodsInfoList[num];
+		int cellIndex = MenuObjList.IndexOf(obj);
+		CameraMenu tempCameraMenu = goodsInfoList[cellIndex];
 
 		tempCameraMenu.titleNowState = CameraMenu.CameraMenuState.Close;
 
@@ -465,29 +465,29 @@ public class CameraMenuController : MonoBehaviour
 
 		UIEventListener.Get(obj).onClick = OpenMenu;
 
-		int _num = tempCameraMenu.goodsInfo.Count;
+		int goodsCount = tempCameraMenu.goodsInfo.Count;
 
-		if(_num <= 4)
+		if(goodsCount <= 4)
 		{
-			ChangeObjOpenFunction(MenuGoodsList[num]);
+			ChangeObjOpenFunction(MenuGoodsList[cellIndex]);
 			return;
 		}
 
 		// Destroys from the end down to index 4, leaving the first four items as the collapsed
 		// preview. Removing from goodsInfoSprite at the same index keeps it aligned with
 		// MenuGoodsList for SetGoodsInfo.
-		for(int i = _num - 1 ; i > 3; i --)
+		for(int i = goodsCount - 1 ; i > 3; i --)
 		{
-			NGUITools.Destroy(MenuGoodsList[num][i]);
-			MenuGoodsList[num].RemoveAt(i);
+			NGUITools.Destroy(MenuGoodsList[cellIndex][i]);
+			MenuGoodsList[cellIndex].RemoveAt(i);
 			tempCameraMenu.goodsInfoSprite.RemoveAt(i);
 		}
 
-		ChangeObjOpenFunction(MenuGoodsList[num]);
+		ChangeObjOpenFunction(MenuGoodsList[cellIndex]);
 
 		// Undoes the exact shift applied in OpenMenu for the same item count, so the cells below
 		// return to where they were.
-		AllMove(num + 1, -120*((_num - 1)/4));
+		AllMove(cellIndex + 1, -120*((goodsCount - 1)/4));
 	}
 
 	private void ChangeObjTargetFunction(List<GameObject> tempList)
@@ -518,9 +518,9 @@ public class CameraMenuController : MonoBehaviour
 	/// </summary>
 	private void OnClickBuyMenuCell(GameObject obj)
 	{
-		int num = MenuObjList.IndexOf(obj);
+		int cellIndex = MenuObjList.IndexOf(obj);
 
-		parentsUsedMenuInfo = goodsInfoList[num];
+		parentsUsedMenuInfo = goodsInfoList[cellIndex];
 
 		OnClickBuyMenu(obj);
 	}
@@ -530,9 +530,9 @@ public class CameraMenuController : MonoBehaviour
 	/// </summary>
 	private void OnClickBuyMenuCellGoods(GameObject obj)
 	{
-		int num = MenuObjList.IndexOf(obj.transform.parent.parent.gameObject);
+		int cellIndex = MenuObjList.IndexOf(obj.transform.parent.parent.gameObject);
 
-		parentsUsedMenuInfo = goodsInfoList[num];
+		parentsUsedMenuInfo = goodsInfoList[cellIndex];
 
 		OnClickBuyMenu(obj);
 	}
@@ -543,8 +543,8 @@ public class CameraMenuController : MonoBehaviour
 	/// </summary>
 	private void TheClean()
 	{
-		NGUITools.Destroy(clone1);
-		NGUITools.Destroy(clone2);
+		NGUITools.Destroy(closeBackgroundButton);
+		NGUITools.Destroy(chooseImageButton);
 
 		for(int i = 0; i < MenuObjList.Count; i ++)
 		{
