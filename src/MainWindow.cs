@@ -50,12 +50,12 @@ public class MainWindow:IWindow
     public UILabel YinDaoLabel;                 //新手引导大底图上的文字
     public GameObject YinDaoTwo;                //新手引导提示玩过
     public GameObject Cat;                      //点击确认音按钮
-    private string text1 = "喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵";
-    private string text2 = "嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶";
-    private string text3 = "咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩";
-    private string text4 = "汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪";
-    private string text5 = "咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪";
-    private string text6 = "跳转到新建页面";
+    private string newButtonTip = "喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵喵";
+    private string headButtonTip = "嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶嘶";
+    private string expressionButtonTip = "咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩咩";
+    private string cameraButtonTip = "汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪汪";
+    private string shopButtonTip = "咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪咪";
+    private string goToNewTip = "跳转到新建页面";
     //------------------------------------------------------
     #region unity的方法
     void Start()
@@ -191,7 +191,7 @@ public class MainWindow:IWindow
     }
     void LabeltextOne()
     {
-        YinDaoLabel.text = text1;
+        YinDaoLabel.text = newButtonTip;
         CancelInvoke("LabeltextOne");
     }
     void NewButtonTrue()
@@ -204,7 +204,7 @@ public class MainWindow:IWindow
     {
         NewButton.gameObject.SetActive(false);
         HeadButton.gameObject.SetActive(true);
-        YinDaoLabel.text = text2;
+        YinDaoLabel.text = headButtonTip;
         CancelInvoke("HeadButtonTrue");
         Invoke("ExpressionButtonTrue", 2f);
     }
@@ -212,7 +212,7 @@ public class MainWindow:IWindow
     {
         HeadButton.gameObject.SetActive(false);
         ExpressionButton.gameObject.SetActive(true);
-        YinDaoLabel.text = text3;
+        YinDaoLabel.text = expressionButtonTip;
         CancelInvoke("ExpressionButtonTrue");
         Invoke("CameraButtonTrue", 2f);
     }
@@ -220,7 +220,7 @@ public class MainWindow:IWindow
     {
         ExpressionButton.gameObject.SetActive(false);
         CameraButton.gameObject.SetActive(true);
-        YinDaoLabel.text = text4;
+        YinDaoLabel.text = cameraButtonTip;
         CancelInvoke("CameraButtonTrue");
         Invoke("ShopButtonTrue", 2f);
     }
@@ -228,14 +228,14 @@ public class MainWindow:IWindow
     {
         CameraButton.gameObject.SetActive(false);
         ShopButton.gameObject.SetActive(true);
-        YinDaoLabel.text = text5;
+        YinDaoLabel.text = shopButtonTip;
         CancelInvoke("ShopButtonTrue");
         Invoke("Over", 2f);
     }
     void Over()
     {
         ShopButton.gameObject.SetActive(false);
-        YinDaoLabel.text = text6;
+        YinDaoLabel.text = goToNewTip;
         CancelInvoke("Over");
         Invoke("OnClickNew", 2f);
     }
@@ -249,7 +249,7 @@ public class MainWindow:IWindow
         CancelInvoke("HeadButtonTrue");
         NewButton.gameObject.SetActive(false);
         HeadButton.gameObject.SetActive(true);
-        YinDaoLabel.text = text2;
+        YinDaoLabel.text = headButtonTip;
         Invoke("ExpressionButtonTrue", 2f);
         
     }
@@ -259,7 +259,7 @@ public class MainWindow:IWindow
         CancelInvoke("ExpressionButtonTrue");
         HeadButton.gameObject.SetActive(false);
         ExpressionButton.gameObject.SetActive(true);
-        YinDaoLabel.text = text3;
+        YinDaoLabel.text = expressionButtonTip;
         Invoke("CameraButtonTrue", 2f);
          
     }
@@ -268,7 +268,7 @@ public class MainWindow:IWindow
         CancelInvoke("CameraButtonTrue");
         ExpressionButton.gameObject.SetActive(false);
         CameraButton.gameObject.SetActive(true);
-        YinDaoLabel.text = text4;
+        YinDaoLabel.text = cameraButtonTip;
         Invoke("ShopButtonTrue", 2f);
     }
     public void OnClickCameraButton()
@@ -276,14 +276,14 @@ public class MainWindow:IWindow
         CancelInvoke("ShopButtonTrue");
         CameraButton.gameObject.SetActive(false);
         ShopButton.gameObject.SetActive(true);
-        YinDaoLabel.text = text5;
+        YinDaoLabel.text = shopButtonTip;
         Invoke("Over", 2f);
     }
     public void OnClickShopButton()
     {
         CancelInvoke("Over");
         ShopButton.gameObject.SetActive(false);
-        YinDaoLabel.text = text6;
+        YinDaoLabel.text = goToNewTip;
         Invoke("OnClickNew", 2f);
     }
     //点击提示玩过
@@ -324,14 +324,14 @@ public class MainWindow:IWindow
             // Each list item is named after its role id in CreateRole, so the centered object's
             // name is the lookup key.
             string Id = centerChild.centeredObject.name;
-            UserRole temp = RoleManager.sInstance.GetRole(Id);
+            UserRole role = RoleManager.sInstance.GetRole(Id);
             
-            if (temp != null)
+            if (role != null)
             {
-                nameLabel.text = temp.Name;
-                idLabel.text = temp.Id.ToString();
+                nameLabel.text = role.Name;
+                idLabel.text = role.Id.ToString();
 				
-                RoleManager.sInstance.CurrentSelectRole = temp;
+                RoleManager.sInstance.CurrentSelectRole = role;
              
                 
 
@@ -373,7 +373,6 @@ public class MainWindow:IWindow
         for (int i = 0; i < roleCount; i++)
         {
             GameObject tempRole = Instantiate(tempViewItem) as GameObject;
-            UserRole temp = roleList[i];
             tempRole.name = roleList[i].Id.ToString();
             tempRole.transform.parent = roleScrollView.transform;
             tempRole.transform.localScale = Vector3.one;
@@ -447,8 +446,8 @@ public class MainWindow:IWindow
 		{
 			if(roleList.Count>0)
 			{
-				IActionAnimation temp=ActionAnimationConfig.GetActionAnimation(60019);
-				roleListObject[0].GetComponentInChildren<IRole>().Play(temp,temp.PauseFrames);
+				IActionAnimation greeting=ActionAnimationConfig.GetActionAnimation(60019);
+				roleListObject[0].GetComponentInChildren<IRole>().Play(greeting,greeting.PauseFrames);
 
 				Invoke("PlayDrfualAnimation",1.2f);
 			}
@@ -479,8 +478,8 @@ public class MainWindow:IWindow
     }
     void PlayRandomAnimation()
     {
-        IActionAnimation temp = ActionAnimationConfig.RandomMainAction();
-        if (temp != null)
+        IActionAnimation action = ActionAnimationConfig.RandomMainAction();
+        if (action != null)
         {
             for (int i = 0; i < roleListObject.Count; i++)
             {
@@ -491,7 +490,7 @@ public class MainWindow:IWindow
                     IRole tempWuJiAvatar = roleListObject[i].GetComponentInChildren<IRole>();
                     if (tempWuJiAvatar != null)
                     {
-                        tempWuJiAvatar.Play(temp.AnimationId);
+                        tempWuJiAvatar.Play(action.AnimationId);
                     }
 
                 }
@@ -690,25 +689,25 @@ public class MainWindow:IWindow
     }
 
     /// <summary>
-    /// num is the page index from SetPoint and must be in range of tempBackgroundKeys; the paid
+    /// pageIndex comes from SetPoint and must be in range of tempBackgroundKeys; the paid
     /// dictionary is checked first, so an id in both is shown as paid with its price.
     /// </summary>
-    public void SetPackageDisplay(int num)
+    public void SetPackageDisplay(int pageIndex)
     {
-        if (ItemConfig.SDBackGroudItemDic.ContainsKey(tempBackgroundKeys[num]))
+        if (ItemConfig.SDBackGroudItemDic.ContainsKey(tempBackgroundKeys[pageIndex]))
         {
-            displayTexture.mainTexture = Resources.Load("Texture/BackgroundTexture/" + ItemConfig.SDBackGroudItemDic[tempBackgroundKeys[num]].ItemIcon, typeof(Texture2D)) as Texture2D;
+            displayTexture.mainTexture = Resources.Load("Texture/BackgroundTexture/" + ItemConfig.SDBackGroudItemDic[tempBackgroundKeys[pageIndex]].ItemIcon, typeof(Texture2D)) as Texture2D;
             displayTexture.gameObject.transform.FindChild("Sprite").gameObject.SetActive(true);
-            tempSetButton.SetMoney(ItemConfig.SDBackGroudItemDic[tempBackgroundKeys[num]].Gold.ToString(), false);
+            tempSetButton.SetMoney(ItemConfig.SDBackGroudItemDic[tempBackgroundKeys[pageIndex]].Gold.ToString(), false);
         }
         else
         {
-            displayTexture.mainTexture = Resources.Load("Texture/BackgroundTexture/" + ItemConfig.BackGroudItemDic[tempBackgroundKeys[num]].ItemIcon, typeof(Texture2D)) as Texture2D;
+            displayTexture.mainTexture = Resources.Load("Texture/BackgroundTexture/" + ItemConfig.BackGroudItemDic[tempBackgroundKeys[pageIndex]].ItemIcon, typeof(Texture2D)) as Texture2D;
             displayTexture.gameObject.transform.FindChild("Sprite").gameObject.SetActive(false);
             tempSetButton.SetMoney("是否替换当前背景", true);
         }
 
-        nowTheBackgroundNumber = num;
+        nowTheBackgroundNumber = pageIndex;
 
 
     }
