@@ -31,30 +31,30 @@ public class SetPoint : MonoBehaviour {
 		
 	}
 	
-	public void InitPoint(int num){
+	public void InitPoint(int count){
 		MyClean();
 		// Zero or negative counts leave pointCount and the label untouched, so the previous total
 		// still shows.
-		if(num<=0){
+		if(count<=0){
 			return;
 		}
-		pointCount=num;
+		pointCount=count;
 		tempNowPointNum=0;
 		SetOnePointDisplay(0);
 		SetNumberLabel();
 	}
 	
 	
-	public void SetNowNumber(int num){
+	public void SetNowNumber(int index){
 		MyClean();
 		// No range check here; a value outside 0..pointCount-1 shows as-is in the label and is
 		// only wrapped on the next move.
-		tempNowPointNum=num;
-		SetOnePointDisplay(num);
+		tempNowPointNum=index;
+		SetOnePointDisplay(index);
 		SetNumberLabel();
 	}
 	
-	public void SetOnePointDisplay(int num){
+	public void SetOnePointDisplay(int index){
 
 	}
 	
@@ -165,12 +165,12 @@ public class SetPoint : MonoBehaviour {
 				
 				if(atlasName!=string.Empty){
 					if(changeObject.atlas==null || (!changeObject.atlas.name.Equals(atlasName))){
-						GameObject go1=null;
+						GameObject atlasObject=null;
 						
-						go1=Resources.Load(GlobalSetting.ToolsAtlasResources+atlasName,typeof(GameObject)) as GameObject ;
-						if(go1!=null){
+						atlasObject=Resources.Load(GlobalSetting.ToolsAtlasResources+atlasName,typeof(GameObject)) as GameObject ;
+						if(atlasObject!=null){
 							
-							UIAtlas ua=go1.GetComponent<UIAtlas>();
+							UIAtlas ua=atlasObject.GetComponent<UIAtlas>();
 							if(ua!=null){
 								changeObject.atlas=ua;
 								changeObject.spriteName=spriteName;
