@@ -308,7 +308,6 @@ public class BeginStudyController : IWindow
     /// </summary>
     public void UpdateAlreadyHaveList(byte theSex)
     {
-        byte sex = theSex;
         ItemConfig.SetAllRandomDic(theSex, hairItemDic, faceItemDic, eyeItemDic, eyebrowItemDic, noseItemDic, featuresItemDic, mouthItemDic, glassesItemDic, upperClothesItemDic, lowerClothesItemDic, shoesItemDic, skinColorItemDic);
     }
 
