@@ -296,18 +296,18 @@ public class RoleManagerWindow : IWindow
     /// </summary>
     private Vector3 GetRoleItem(int number)
     {
-        Vector3 tempRole = new Vector3();
+        Vector3 position = new Vector3();
         if (number % 2 == 0)
         {
-            tempRole.x = 25f;
-            tempRole.y = (number / 2 - 1) * -290f;
+            position.x = 25f;
+            position.y = (number / 2 - 1) * -290f;
         }
         else
         {
-            tempRole.x = -266f;
-            tempRole.y = ((number) / 2) * -290f;
+            position.x = -266f;
+            position.y = ((number) / 2) * -290f;
         }
-        return tempRole;
+        return position;
     }
 
     public void CreateAllRole()
@@ -335,7 +335,7 @@ public class RoleManagerWindow : IWindow
         tempRoleItemObject.transform.parent = theGrid.gameObject.transform;
         tempRoleItemObject.transform.localScale = Vector3.one;
         tempRoleItemObject.transform.localEulerAngles = Vector3.zero;
-        GameObject Checkmark = tempRoleItemObject.transform.FindChild("AddSprite").gameObject;
+        GameObject addSprite = tempRoleItemObject.transform.FindChild("AddSprite").gameObject;
         if (role != null)
         {
             tempRoleItemObject.name = role.Id.ToString();
@@ -360,9 +360,9 @@ public class RoleManagerWindow : IWindow
                 tempRoleItem.role.ThisUserRole = role;
                 tempRoleItem.role.ChangeSelected();
             }
-            if (Checkmark != null)
+            if (addSprite != null)
             {
-                Checkmark.SetActive(false);
+                addSprite.SetActive(false);
             }
 
             if(number == 1)
@@ -401,9 +401,9 @@ public class RoleManagerWindow : IWindow
             {
                 theRoleObject.SetActive(false);
             }
-            if (Checkmark != null)
+            if (addSprite != null)
             {
-                Checkmark.SetActive(true);
+                addSprite.SetActive(true);
             }
             tempRoleItemObject.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
             tempRoleItem.nameLabel.text = "新建人物";
@@ -473,8 +473,8 @@ public class RoleManagerWindow : IWindow
 		{
 		AllRoleStop();
 		GetNowRole(id);
-		IActionAnimation TheRandomAction = ActionAnimationConfig.RandomMainAction();
-		tempNowRole.Play(TheRandomAction,TheRandomAction.PauseFrames);
+		IActionAnimation randomAction = ActionAnimationConfig.RandomMainAction();
+		tempNowRole.Play(randomAction,randomAction.PauseFrames);
 		}
 	}
 	
