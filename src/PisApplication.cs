@@ -138,14 +138,14 @@ public class PisApplication : MonoBehaviour
         // The PNG was encoded before this, so compression only changes the texture in memory, not
         // the file.
         tex.Compress(false);
-        string name = GlobalSetting.GetSaveShotPath() + "/mainscreenshot.png";
+        string path = GlobalSetting.GetSaveShotPath() + "/mainscreenshot.png";
         // FileMode.Create overwrites any earlier screenshot at this path.
-        Stream flstr = new FileStream(name, FileMode.Create);
+        Stream fileStream = new FileStream(path, FileMode.Create);
         // The text encoding does not affect Write(byte[]), which writes the PNG bytes as they are.
-        BinaryWriter sw = new BinaryWriter(flstr, Encoding.Unicode);
-        sw.Write(bytes);
-        sw.Close();
-        flstr.Close();
+        BinaryWriter writer = new BinaryWriter(fileStream, Encoding.Unicode);
+        writer.Write(bytes);
+        writer.Close();
+        fileStream.Close();
         Destroy(tex);
     }
 }
