@@ -12,14 +12,14 @@ public class GuideWindow : IWindow {
 	// 初始化
 	void Start ()
 	{
-		UISprite[] arr = scrollView.GetComponentsInChildren<UISprite>();
-		for(int i = 0;i < arr.Length;i++)
+		UISprite[] sprites = scrollView.GetComponentsInChildren<UISprite>();
+		for(int i = 0;i < sprites.Length;i++)
 		{
 			// Only sprites named Sprite1, Sprite2 and so on, in child order, get placed. Each sits
 			// one sprite width to the right of the one before.
-			if(arr[i].name == "Sprite"+(i+1).ToString())
+			if(sprites[i].name == "Sprite"+(i+1).ToString())
 			{
-				arr[i].transform.localPosition = new Vector3(i*arr[i].width,arr[i].transform.localPosition.y,arr[i].transform.localPosition.z);
+				sprites[i].transform.localPosition = new Vector3(i*sprites[i].width,sprites[i].transform.localPosition.y,sprites[i].transform.localPosition.z);
 			}
 		}
     }
