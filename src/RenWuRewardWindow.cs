@@ -62,32 +62,32 @@ public class RenWuRewardWindow : IWindow
         SevenDayMoney.text = UserInfo.GetUserInfo.DQ.sign_reward[6];
         // LoginDays is compared as text, so only "1" to "7" animate; any other value, including
         // null, plays nothing.
-        string str = UserInfo.GetUserInfo.LoginDays;
-        if(str == "1")
+        string loginDays = UserInfo.GetUserInfo.LoginDays;
+        if(loginDays == "1")
         {
             PlayAni(OneDayDongObject);
         }
-        else if(str == "2")
+        else if(loginDays == "2")
         {
             // Earlier days play the plain object's tweens and the current day plays its Dong
             // variant; on day 1 its Dong variant is the one played.
             PlayAni(OneDayObject);
             PlayAni(TwoDayDongObject);
         }
-        else if(str == "3")
+        else if(loginDays == "3")
         {
             PlayAni(OneDayObject);
             PlayAni(TwoDayObject);
             PlayAni(ThreeDayDongObject);
         }
-        else if (str == "4")
+        else if (loginDays == "4")
         {
             PlayAni(OneDayObject);
             PlayAni(TwoDayObject);
             PlayAni(ThreeDayObject);
             PlayAni(FourDayDongObject);
         }
-        else if(str == "5")
+        else if(loginDays == "5")
         {
             PlayAni(OneDayObject);
             PlayAni(TwoDayObject);
@@ -95,7 +95,7 @@ public class RenWuRewardWindow : IWindow
             PlayAni(FourDayObject);
             PlayAni(FiveDayDongObject);
         }
-        else if(str == "6")
+        else if(loginDays == "6")
         {
             PlayAni(OneDayObject);
             PlayAni(TwoDayObject);
@@ -104,7 +104,7 @@ public class RenWuRewardWindow : IWindow
             PlayAni(FiveDayObject);
             PlayAni(SixDayDongObject);
         }
-        else if(str == "7")
+        else if(loginDays == "7")
         {
             PlayAni(OneDayObject);
             PlayAni(TwoDayObject);
