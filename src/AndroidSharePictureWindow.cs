@@ -65,7 +65,7 @@ public class AndroidSharePictureWindow : IWindow
         WWW www = new WWW(filePath);
         // Waits for the local file load before the texture is assigned.
         yield return www;
-        BackgroundTexture.GetComponent<UITexture>().mainTexture = www.texture as Texture;
+        BackgroundTexture.GetComponent<UITexture>().mainTexture = www.texture;
         www.Dispose();
     }
 
