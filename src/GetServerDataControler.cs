@@ -206,17 +206,17 @@ public class GetServerDataControler
 	/// <param name='windows'>
 	/// Windows.
 	/// </param>
-	/// <param name='ir'>
-	/// Ir.
+	/// <param name='role'>
+	/// Role.
 	/// </param>
-	public void ChangeName(GameObject windows,UserRole ir)
+	public void ChangeName(GameObject windows,UserRole role)
 	{
 		NowWindows = windows;
 		Dictionary<string,string> post = new Dictionary<string, string>();
 		post.Add("type","6");
 		post.Add("authorize_id",UserInfo.GetUserInfo.Authorize_id);
-		post.Add("characters_id",ir.Id);
-		post.Add("characters_name",ir.Name);
+		post.Add("characters_id",role.Id);
+		post.Add("characters_name",role.Name);
 		CoroutineProvider.sInstance.StartCoroutine(HttpServerHelper.HSH.Post(UserInfo.GetUserInfo.WorkServerIP, post));
 	}
 	
@@ -257,45 +257,45 @@ public class GetServerDataControler
 	/// <param name='windows'>
 	/// Windows.
 	/// </param>
-	/// <param name='ir'>
-	/// Ir.
+	/// <param name='role'>
+	/// Role.
 	/// </param>
-	public void UpdateRole( GameObject windows,UserRole ir )
+	public void UpdateRole( GameObject windows,UserRole role )
 	{
 		NowWindows = windows;
 		Dictionary<string,string> post = new Dictionary<string, string>();
 		post.Add("type","6");
 		post.Add("authorize_id",UserInfo.GetUserInfo.Authorize_id);
-		post.Add("characters_id",ir.Id);
-		post.Add("characters_name",ir.Name);
-		post.Add("sex",ir.Sex.ToString());
-		post.Add("material_face_id",ir.FaceItem.ItemId.ToString());
-		post.Add("material_hair_id",ir.HairItem.ItemId.ToString());
-		post.Add("material_eyebrow_id",ir.EyebrowItem.ItemId.ToString());
-		post.Add("material_eye_id",ir.EyeItem.ItemId.ToString());
-		post.Add("material_nose_id",ir.NoseItem.ItemId.ToString());
-		post.Add("material_mouth_id",ir.MouthItem.ItemId.ToString());
-		if( ir.FeaturesItem != null )
+		post.Add("characters_id",role.Id);
+		post.Add("characters_name",role.Name);
+		post.Add("sex",role.Sex.ToString());
+		post.Add("material_face_id",role.FaceItem.ItemId.ToString());
+		post.Add("material_hair_id",role.HairItem.ItemId.ToString());
+		post.Add("material_eyebrow_id",role.EyebrowItem.ItemId.ToString());
+		post.Add("material_eye_id",role.EyeItem.ItemId.ToString());
+		post.Add("material_nose_id",role.NoseItem.ItemId.ToString());
+		post.Add("material_mouth_id",role.MouthItem.ItemId.ToString());
+		if( role.FeaturesItem != null )
 		{
-			post.Add("material_feature_id",ir.FeaturesItem.ItemId.ToString());			
+			post.Add("material_feature_id",role.FeaturesItem.ItemId.ToString());			
 		}
 		// Unlike in CreatRoleInfo, skin colour is required here and is read without a null check.
-		post.Add("material_skincolor",ir.SkinColorItem.ItemId.ToString());
-		if( ir.GlassesItem != null )
+		post.Add("material_skincolor",role.SkinColorItem.ItemId.ToString());
+		if( role.GlassesItem != null )
 		{
-			post.Add("material_glasses_id",ir.GlassesItem.ItemId.ToString());			
+			post.Add("material_glasses_id",role.GlassesItem.ItemId.ToString());			
 		}
-		if( ir.UpperClothesItem != null )
+		if( role.UpperClothesItem != null )
 		{
-			post.Add("material_upper_clothes_id",ir.UpperClothesItem.ItemId.ToString());
+			post.Add("material_upper_clothes_id",role.UpperClothesItem.ItemId.ToString());
 		}
-		if( ir.LowerClothesItem != null )
+		if( role.LowerClothesItem != null )
 		{
-			post.Add("material_lower_clothes_id",ir.LowerClothesItem.ItemId.ToString());			
+			post.Add("material_lower_clothes_id",role.LowerClothesItem.ItemId.ToString());			
 		}
-		if( ir.ShoesItem != null )
+		if( role.ShoesItem != null )
 		{
-			post.Add("material_shoes_id",ir.ShoesItem.ItemId.ToString());			
+			post.Add("material_shoes_id",role.ShoesItem.ItemId.ToString());			
 		}
 		
 		CoroutineProvider.sInstance.StartCoroutine(HttpServerHelper.HSH.Post(UserInfo.GetUserInfo.WorkServerIP, post));
@@ -1016,32 +1016,32 @@ public class GetServerDataControler
 	/// </summary>
 	public static void CreatNewUserRole(Hashtable h)
 	{
-		UserRole ir = new UserRole();
-		ir.Id = h["characters_id"].ToString();
-		ir.Name = h["characters_name"].ToString();
-		ir.Sex = Convert.ToByte(h["sex"].ToString());
-		ir.FaceItem = ItemConfig.GetFaceItem(Convert.ToUInt32(h["material_face_id"].ToString()));
-		ir.HairItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_hair_id"].ToString()));
-		ir.EyebrowItem = ItemConfig.GetEyebrowItem(Convert.ToUInt32(h["material_eyebrow_id"].ToString()));
-		ir.EyeItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_eye_id"].ToString()));
-		ir.NoseItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_nose_id"].ToString()));
-		ir.MouthItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_mouth_id"].ToString()));
+		UserRole role = new UserRole();
+		role.Id = h["characters_id"].ToString();
+		role.Name = h["characters_name"].ToString();
+		role.Sex = Convert.ToByte(h["sex"].ToString());
+		role.FaceItem = ItemConfig.GetFaceItem(Convert.ToUInt32(h["material_face_id"].ToString()));
+		role.HairItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_hair_id"].ToString()));
+		role.EyebrowItem = ItemConfig.GetEyebrowItem(Convert.ToUInt32(h["material_eyebrow_id"].ToString()));
+		role.EyeItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_eye_id"].ToString()));
+		role.NoseItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_nose_id"].ToString()));
+		role.MouthItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_mouth_id"].ToString()));
 		// Optional slots are given an item only when the id string is non-empty, so an empty id
 		// leaves the slot null. Face, hair, eyebrow, eye, nose, mouth and skin colour are always
 		// parsed and must be numeric.
 		if(!string.IsNullOrEmpty(h["material_feature_id"].ToString()))
-			ir.FeaturesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_feature_id"].ToString()));
+			role.FeaturesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_feature_id"].ToString()));
 		if(!string.IsNullOrEmpty(h["material_glasses_id"].ToString()))
-			ir.GlassesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_glasses_id"].ToString()));
+			role.GlassesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_glasses_id"].ToString()));
 		if(!string.IsNullOrEmpty(h["material_upper_clothes_id"].ToString()))
-			ir.UpperClothesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_upper_clothes_id"].ToString()));
+			role.UpperClothesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_upper_clothes_id"].ToString()));
 		if(!string.IsNullOrEmpty(h["material_lower_clothes_id"].ToString()))
-			ir.LowerClothesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_lower_clothes_id"].ToString()));
+			role.LowerClothesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_lower_clothes_id"].ToString()));
 		if(!string.IsNullOrEmpty(h["material_shoes_id"].ToString()))
-			ir.ShoesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_shoes_id"].ToString()));
-		ir.SkinColorItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_skincolor"].ToString()));
-		RoleManager.sInstance.AddRole(ir);
-		UserInfo.GetUserInfo.DownLoadUserRole = ir;
+			role.ShoesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_shoes_id"].ToString()));
+		role.SkinColorItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_skincolor"].ToString()));
+		RoleManager.sInstance.AddRole(role);
+		UserInfo.GetUserInfo.DownLoadUserRole = role;
 	}
 	
 	
