@@ -206,17 +206,17 @@ public class GetServerDataControler
 	/// <param name='windows'>
 	/// Windows.
 	/// </param>
-	/// <param name='ir'>
-	/// Ir.
+	/// <param name='role'>
+	/// Role.
 	/// </param>
-	public void ChangeName(GameObject windows,UserRole ir)
+	public void ChangeName(GameObject windows,UserRole role)
 	{
 		NowWindows = windows;
 		Dictionary<string,string> post = new Dictionary<string, string>();
 		post.Add("type","6");
 		post.Add("authorize_id",UserInfo.GetUserInfo.Authorize_id);
-		post.Add("characters_id",ir.Id);
-		post.Add("characters_name",ir.Name);
+		post.Add("characters_id",role.Id);
+		post.Add("characters_name",role.Name);
 		CoroutineProvider.sInstance.StartCoroutine(HttpServerHelper.HSH.Post(UserInfo.GetUserInfo.WorkServerIP, post));
 	}
 	
@@ -257,45 +257,45 @@ public class GetServerDataControler
 	/// <param name='windows'>
 	/// Windows.
 	/// </param>
-	/// <param name='ir'>
-	/// Ir.
+	/// <param name='role'>
+	/// Role.
 	/// </param>
-	public void UpdateRole( GameObject windows,UserRole ir )
+	public void UpdateRole( GameObject windows,UserRole role )
 	{
 		NowWindows = windows;
 		Dictionary<string,string> post = new Dictionary<string, string>();
 		post.Add("type","6");
 		post.Add("authorize_id",UserInfo.GetUserInfo.Authorize_id);
-		post.Add("characters_id",ir.Id);
-		post.Add("characters_name",ir.Name);
-		post.Add("sex",ir.Sex.ToString());
-		post.Add("material_face_id",ir.FaceItem.ItemId.ToString());
-		post.Add("material_hair_id",ir.HairItem.ItemId.ToString());
-		post.Add("material_eyebrow_id",ir.EyebrowItem.ItemId.ToString());
-		post.Add("material_eye_id",ir.EyeItem.ItemId.ToString());
-		post.Add("material_nose_id",ir.NoseItem.ItemId.ToString());
-		post.Add("material_mouth_id",ir.MouthItem.ItemId.ToString());
-		if( ir.FeaturesItem != null )
+		post.Add("characters_id",role.Id);
+		post.Add("characters_name",role.Name);
+		post.Add("sex",role.Sex.ToString());
+		post.Add("material_face_id",role.FaceItem.ItemId.ToString());
+		post.Add("material_hair_id",role.HairItem.ItemId.ToString());
+		post.Add("material_eyebrow_id",role.EyebrowItem.ItemId.ToString());
+		post.Add("material_eye_id",role.EyeItem.ItemId.ToString());
+		post.Add("material_nose_id",role.NoseItem.ItemId.ToString());
+		post.Add("material_mouth_id",role.MouthItem.ItemId.ToString());
+		if( role.FeaturesItem != null )
 		{
-			post.Add("material_feature_id",ir.FeaturesItem.ItemId.ToString());			
+			post.Add("material_feature_id",role.FeaturesItem.ItemId.ToString());			
 		}
 		// Unlike in CreatRoleInfo, skin colour is required here and is read without a null check.
-		post.Add("material_skincolor",ir.SkinColorItem.ItemId.ToString());
-		if( ir.GlassesItem != null )
+		post.Add("material_skincolor",role.SkinColorItem.ItemId.ToString());
+		if( role.GlassesItem != null )
 		{
-			post.Add("material_glasses_id",ir.GlassesItem.ItemId.ToString());			
+			post.Add("material_glasses_id",role.GlassesItem.ItemId.ToString());			
 		}
-		if( ir.UpperClothesItem != null )
+		if( role.UpperClothesItem != null )
 		{
-			post.Add("material_upper_clothes_id",ir.UpperClothesItem.ItemId.ToString());
+			post.Add("material_upper_clothes_id",role.UpperClothesItem.ItemId.ToString());
 		}
-		if( ir.LowerClothesItem != null )
+		if( role.LowerClothesItem != null )
 		{
-			post.Add("material_lower_clothes_id",ir.LowerClothesItem.ItemId.ToString());			
+			post.Add("material_lower_clothes_id",role.LowerClothesItem.ItemId.ToString());			
 		}
-		if( ir.ShoesItem != null )
+		if( role.ShoesItem != null )
 		{
-			post.Add("material_shoes_id",ir.ShoesItem.ItemId.ToString());			
+			post.Add("material_shoes_id",role.ShoesItem.ItemId.ToString());			
 		}
 		
 		CoroutineProvider.sInstance.StartCoroutine(HttpServerHelper.HSH.Post(UserInfo.GetUserInfo.WorkServerIP, post));
@@ -592,7 +592,7 @@ public class GetServerDataControler
 			}
 			hashData = ht["data"] as Hashtable;
 			UserInfo.GetUserInfo.Authorize_id = hashData["authorize_id"].ToString();
-			UserInfo.GetUserInfo.tp = (TTYPE)((int)System.Enum.Parse(typeof(TTYPE),hashData["platform_type"].ToString()));
+			UserInfo.GetUserInfo.tp = (TTYPE)System.Enum.Parse(typeof(TTYPE),hashData["platform_type"].ToString());
 			UserInfo.GetUserInfo.Gold = int.Parse(hashData["gold_piece"].ToString());
 			// Token balance is optional in the login reply. The coin balance is not.
 			if(hashData["gold_token"]!=null)
@@ -602,19 +602,16 @@ public class GetServerDataControler
 			
 			if( hashData["favored"] != null )
 			{
-				string favoredInfo = hashData["favored"].ToString();
-				favored(favoredInfo);
+				favored(hashData["favored"].ToString());
 			}
 			
 			if( hashData["propertys"] != null )
 			{
-				string propertys = hashData["propertys"].ToString();
-				MoveItemToUserList(propertys);
+				MoveItemToUserList(hashData["propertys"].ToString());
 			}
 			if( hashData["freeMaterils"] != null )
 			{
-				string freeItem = hashData["freeMaterils"].ToString();
-				MoveItemToUserList(freeItem);
+				MoveItemToUserList(hashData["freeMaterils"].ToString());
 			}
 			if( hashData["background_id"] != null )
 			{
@@ -870,18 +867,18 @@ public class GetServerDataControler
 			if(ht["statusCode"].ToString()=="0")
 			{
 				hashData = ht["data"] as Hashtable;
-				string what = hashData["task_token_type"].ToString();
+				string questType = hashData["task_token_type"].ToString();
 				UserInfo.GetUserInfo.Gold_token = int.Parse(hashData["gold_token"].ToString());
 				UserInfo.GetUserInfo.Gold = int.Parse(hashData["gold_piece"].ToString());
 				// Task type "5" updates the balances but is not marked finished, and no result
 				// message is sent.
-				if(what=="5")
+				if(questType=="5")
 				{
 					return;
 				}
 				else
 				{
-					UserInfo.GetUserInfo.DQ.FinishQuest(what);
+					UserInfo.GetUserInfo.DQ.FinishQuest(questType);
 					GameObject.Find("PisApplication").SendMessage("RenWuShareResult");
 				}
 			}
@@ -997,8 +994,7 @@ public class GetServerDataControler
 		{
 			Hashtable h = ht["data"] as Hashtable;
 				
-			string ips = h["serverUrl"].ToString();
-			UserInfo.GetUserInfo.WorkServerIP = ips;
+			UserInfo.GetUserInfo.WorkServerIP = h["serverUrl"].ToString();
 			// The server sends 0 or 1. Any nonzero byte reads as true, and values above 255 throw.
 			UserInfo.GetUserInfo.ifMustUpdate = Convert.ToBoolean(byte.Parse(h["update_install"].ToString()));
 			if(UserInfo.GetUserInfo.ifMustUpdate && GameObject.Find("CreateAccountWindow")!=null)
@@ -1020,32 +1016,32 @@ public class GetServerDataControler
 	/// </summary>
 	public static void CreatNewUserRole(Hashtable h)
 	{
-		UserRole ir = new UserRole();
-		ir.Id = h["characters_id"].ToString();
-		ir.Name = h["characters_name"].ToString();
-		ir.Sex = Convert.ToByte(h["sex"].ToString());
-		ir.FaceItem = ItemConfig.GetFaceItem(Convert.ToUInt32(h["material_face_id"].ToString()));
-		ir.HairItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_hair_id"].ToString()));
-		ir.EyebrowItem = ItemConfig.GetEyebrowItem(Convert.ToUInt32(h["material_eyebrow_id"].ToString()));
-		ir.EyeItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_eye_id"].ToString()));
-		ir.NoseItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_nose_id"].ToString()));
-		ir.MouthItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_mouth_id"].ToString()));
+		UserRole role = new UserRole();
+		role.Id = h["characters_id"].ToString();
+		role.Name = h["characters_name"].ToString();
+		role.Sex = Convert.ToByte(h["sex"].ToString());
+		role.FaceItem = ItemConfig.GetFaceItem(Convert.ToUInt32(h["material_face_id"].ToString()));
+		role.HairItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_hair_id"].ToString()));
+		role.EyebrowItem = ItemConfig.GetEyebrowItem(Convert.ToUInt32(h["material_eyebrow_id"].ToString()));
+		role.EyeItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_eye_id"].ToString()));
+		role.NoseItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_nose_id"].ToString()));
+		role.MouthItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_mouth_id"].ToString()));
 		// Optional slots are given an item only when the id string is non-empty, so an empty id
 		// leaves the slot null. Face, hair, eyebrow, eye, nose, mouth and skin colour are always
 		// parsed and must be numeric.
 		if(!string.IsNullOrEmpty(h["material_feature_id"].ToString()))
-			ir.FeaturesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_feature_id"].ToString()));
+			role.FeaturesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_feature_id"].ToString()));
 		if(!string.IsNullOrEmpty(h["material_glasses_id"].ToString()))
-			ir.GlassesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_glasses_id"].ToString()));
+			role.GlassesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_glasses_id"].ToString()));
 		if(!string.IsNullOrEmpty(h["material_upper_clothes_id"].ToString()))
-			ir.UpperClothesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_upper_clothes_id"].ToString()));
+			role.UpperClothesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_upper_clothes_id"].ToString()));
 		if(!string.IsNullOrEmpty(h["material_lower_clothes_id"].ToString()))
-			ir.LowerClothesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_lower_clothes_id"].ToString()));
+			role.LowerClothesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_lower_clothes_id"].ToString()));
 		if(!string.IsNullOrEmpty(h["material_shoes_id"].ToString()))
-			ir.ShoesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_shoes_id"].ToString()));
-		ir.SkinColorItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_skincolor"].ToString()));
-		RoleManager.sInstance.AddRole(ir);
-		UserInfo.GetUserInfo.DownLoadUserRole = ir;
+			role.ShoesItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_shoes_id"].ToString()));
+		role.SkinColorItem = ItemConfig.GetItem(Convert.ToUInt32(h["material_skincolor"].ToString()));
+		RoleManager.sInstance.AddRole(role);
+		UserInfo.GetUserInfo.DownLoadUserRole = role;
 	}
 	
 	
@@ -1058,47 +1054,47 @@ public class GetServerDataControler
 		}
 		// Entries are comma-separated "kind_id" pairs. For example, "14_203,3_57" gives action
 		// animation 203 and then item 57 of kind 3. An entry without an underscore throws at
-		// sinfo[1].
+		// fields[1].
 		string [] itemlist = info.Split(',');
 		foreach( string s in itemlist)
 		{
-			string [] sinfo = s.Split('_');
-			uint sintid = uint.Parse(sinfo[1]);
+			string [] fields = s.Split('_');
+			uint itemId = uint.Parse(fields[1]);
 			//item is anction or item is pack//动作或者套装
-			if(sinfo[0] == "14")
+			if(fields[0] == "14")
 			{
-				ActionAnimationConfig.MoveItemToUser(sintid);
+				ActionAnimationConfig.MoveItemToUser(itemId);
 			}
-			else if(sinfo[0] == "15")
+			else if(fields[0] == "15")
 			{
-				ItemPackage.MoveToUserDic(sintid.ToString());
+				ItemPackage.MoveToUserDic(itemId.ToString());
 			}
-			else if(sinfo[0] == "16")
+			else if(fields[0] == "16")
 			{
-				AnimationPackage.MoveToUserDic(sintid.ToString());
+				AnimationPackage.MoveToUserDic(itemId.ToString());
 			}
 			//item is bubble item or decoration or backgroundItem
-			else if(sinfo[0] == "18")
+			else if(fields[0] == "18")
 			{
-				CameraItems.BubbolMoveToUserDic(sintid.ToString());
+				CameraItems.BubbolMoveToUserDic(itemId.ToString());
 			}
-			else if(sinfo[0] == "19")
+			else if(fields[0] == "19")
 			{
-				CameraItems.DecorationMoveToUserDic(sintid.ToString());
+				CameraItems.DecorationMoveToUserDic(itemId.ToString());
 			}
-			else if(sinfo[0] == "20")
+			else if(fields[0] == "20")
 			{
-				CameraItems.BackgroundMoveToUserDic(sintid.ToString());
+				CameraItems.BackgroundMoveToUserDic(itemId.ToString());
 			}
 			//item is normal item
 			else
 			{
 				// Any kind not listed above is cast to EmItemType. Ids that are not in SDitemDic
 				// are skipped silently.
-				EmItemType et = (EmItemType)(int.Parse(sinfo[0]));
-				if(ItemConfig.SDitemDic.ContainsKey(sintid))
+				EmItemType et = (EmItemType)(int.Parse(fields[0]));
+				if(ItemConfig.SDitemDic.ContainsKey(itemId))
 				{
-					IItem ii = ItemConfig.SDitemDic[sintid];
+					IItem ii = ItemConfig.SDitemDic[itemId];
 					ItemConfig.MoveItemToUserDic(et,ii);
 				} 
 			}
@@ -1119,37 +1115,37 @@ public class GetServerDataControler
 		UserInfo.GetUserInfo.favoredList.Clear();
 		foreach( string s in itemList )
 		{	
-			string[] sinfo = s.Split('_');
-			uint sintid = uint.Parse( sinfo[0] );
+			string[] fields = s.Split('_');
+			uint itemId = uint.Parse( fields[0] );
 			// The id is added before the kind is checked, so ids of unknown kinds still count as
 			// favourites even though no price is set for them.
-			UserInfo.GetUserInfo.favoredList.Add( sintid );
-			uint gold = uint.Parse( sinfo[2] );
+			UserInfo.GetUserInfo.favoredList.Add( itemId );
+			uint gold = uint.Parse( fields[2] );
 			//favored item is animation
-			if( sinfo[1] == "14")
+			if( fields[1] == "14")
 			{
-				IActionAnimation ai = ActionAnimationConfig.GetActionAnimation(sintid);
+				IActionAnimation ai = ActionAnimationConfig.GetActionAnimation(itemId);
 				ai.Gold = gold.ToString();
 			}
 			//favored item is packagetion
-			else if( sinfo[1] == "15")
+			else if( fields[1] == "15")
 			{
 				// The indexer throws if the package id is not in the dictionary, unlike the
 				// ContainsKey guard used for normal items.
-				ItemPackage ip = ItemPackage.DicItemPackage[sintid.ToString()];
+				ItemPackage ip = ItemPackage.DicItemPackage[itemId.ToString()];
 				ip.gold = gold.ToString();
 					
 			}
 			//favored item is animation packagetion
-			else if( sinfo[1] == "16")
+			else if( fields[1] == "16")
 			{
-				AnimationPackage ap = AnimationPackage.DicAnimationPackage[sintid.ToString()];
+				AnimationPackage ap = AnimationPackage.DicAnimationPackage[itemId.ToString()];
 				ap.gold = gold.ToString();
 			}
 			//favored item is normal item
-			else if( ItemConfig.SDitemDic.ContainsKey(sintid) )
+			else if( ItemConfig.SDitemDic.ContainsKey(itemId) )
 			{
-				ItemConfig.GetSDItem(sintid).Gold = gold;
+				ItemConfig.GetSDItem(itemId).Gold = gold;
 			}
 		}
 	}
