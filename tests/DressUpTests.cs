@@ -14,7 +14,7 @@ public class DressUpTests
 
     static Role AddRole(Harness h, Account a, string id, string name)
     {
-        return h.Server.Roles[id] = new Role { Id = id, Owner = a.AuthorizeId, Name = name, Sex = "1", Parts = Look.ToDictionary(p => p.Split('=')[0], p => p.Split('=')[1]) };
+        lock (h.Server) return h.Server.Roles[id] = new Role { Id = id, Owner = a.AuthorizeId, Name = name, Sex = "1", Parts = Look.ToDictionary(p => p.Split('=')[0], p => p.Split('=')[1]) };
     }
 
     // A guest who has been on this device before (account and roles on the server), by the fast login.

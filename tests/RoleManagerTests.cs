@@ -18,7 +18,7 @@ public class RoleManagerTests
     {
         Role r = new Role { Id = id, Owner = owner, Name = name, Sex = "0", Parts = FreeLook.ToDictionary(p => p.Split('=')[0], p => p.Split('=')[1]) };
         r.Parts["material_hair_id"] = hair;
-        return h.Server.Roles[id] = r;
+        lock (h.Server) return h.Server.Roles[id] = r;
     }
 
     // A player who has been here before with the given roles on the server, logged in to the main screen:
