@@ -319,9 +319,6 @@ public class IRole : MonoBehaviour
                 {
                     // The timer length comes from the first clip reported for layer 0. For
                     // example, a 2.5-second clip schedules InvokeCloseEffect 2.5 seconds from now.
-                    // Animator.Play takes effect at the animator's next update, so Update(0)
-                    // starts the new state first; otherwise the previous clip would be reported.
-                    animator.Update(0);
                     AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                     if (animationInfo.Length > 0)
@@ -356,7 +353,6 @@ public class IRole : MonoBehaviour
                 Play(action.AnimationName);
                 if (animator != null)
                 {
-                    animator.Update(0);
                     AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                     if (animationInfo.Length > 0)
@@ -386,7 +382,6 @@ public class IRole : MonoBehaviour
                 Play(action.AnimationName);
                 if (animator != null)
                 {
-                    animator.Update(0);
                     AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                     if (animationInfo.Length > 0)
@@ -436,7 +431,6 @@ public class IRole : MonoBehaviour
         Play(AnimationName);
         if (animator != null)
         {
-            animator.Update(0);
             AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
             if (animationInfo.Length > 0)
@@ -546,7 +540,6 @@ public class IRole : MonoBehaviour
             Play(action.AnimationName, frame);
             if (animator != null)
             {
-                animator.Update(0);
                 AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                 if (animationInfo.Length > 0)
@@ -582,7 +575,6 @@ public class IRole : MonoBehaviour
             Play(action.AnimationName, frame);
             if (animator != null)
             {
-                animator.Update(0);
                 AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                 if (animationInfo.Length > 0)
@@ -615,7 +607,6 @@ public class IRole : MonoBehaviour
             Play(action.AnimationName, frame);
             if (animator != null)
             {
-                animator.Update(0);
                 AnimationInfo[] animationInfo = animator.GetCurrentAnimationClipState(0);
 
                 if (animationInfo.Length > 0)
@@ -639,6 +630,9 @@ public class IRole : MonoBehaviour
         {
             animator.speed = 1;
             animator.Play(name);
+            // Animator.Play takes effect at the animator's next update, so Update(0) starts the new
+            // state now and a clip read right after this call is the new one.
+            animator.Update(0);
         }
         else
         {
@@ -656,6 +650,7 @@ public class IRole : MonoBehaviour
         {
             animator.Play(name, 0, frame);
             animator.speed = 1;
+            animator.Update(0);
         }
         else
         {
